@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[CreateAssetMenu]
+public class BaseLevelList : ScriptableObject
+{
+    public List<BaseLevel> baseLevels;
+}

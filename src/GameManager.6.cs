@@ -157,7 +157,7 @@ public partial class GameManager : MonoBehaviour
         {
             switch (stateGame)
             {
-                case StateGame.play:
+                case StateGame.normal:
                     if (UnityEngine.Random.Range(0, 400) == 0)
                     {
                         CountFreeBox++;

@@ -11,78 +11,6 @@ using UnityEngine.UI;
 
 public partial class GameManager : MonoBehaviour
 {
-    public ListGroundData listGroundData;
-    public GameObject popupUpdateGame;
-    
-    public GameObject panelRank;
-    public DataConfig dataConfig;
-
-    public GameObject sale0;
-    public GameObject sale1;
-    public GameObject sale2;
-    public GameObject sale3;
-    public GameObject sale4;
-    public GameObject sale5;
-    public GameObject sale6;
-    public GameObject sale7;
-    public GameObject sale8;
-    public GameObject sale9;
-    public GameObject sale10;
-
-    private Sale0 sale0Scripts;
-    private Sale1 sale1Scripts;
-    private Sale2 sale2Scripts;
-    private Sale3 sale3Scripts;
-    private Sale4 sale4Scripts;
-    private Sale5 sale5Scripts;
-    private Sale6 sale6Scripts;
-    private Sale7 sale7Scripts;
-    private Sale8 sale8Scripts;
-    private Sale9 sale9Scripts;
-    private Sale10 sale10Scripts;
-
-    public UIControl uIControl;
-
-
-    private List<BaseProduct> listComon;
-
-    private List<BaseProduct> listUnComon;
-
-    private List<BaseProduct> listRare;
-
-    private List<BaseProduct> listLegendary;
-
-    public List<BaseProduct> listLock;
-
-
-
-
-
-
-    public AudioControl audioControl;
-
-    public double scaleCloud;
-    public double scaleLoa;
-
-
-    public double CashPurchase
-    {
-        set;
-        get;
-    }
-
-    public double CashEarn
-    {
-        set;
-        get;
-    }
-
-    public double CashSpend
-    {
-        set;
-        get;
-    }
-
     #region UI
 
     public void OpenFeedBack()
@@ -147,8 +75,6 @@ public partial class GameManager : MonoBehaviour
     #endregion
 
     #region Event Report
-
-    public static GameManager Instance;
 
 
     private IEnumerator CountTimeOnline()

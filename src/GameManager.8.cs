@@ -649,14 +649,6 @@ public partial class GameManager : MonoBehaviour
         hideObject.Play("out");
     }
 
-	public enum StateGame
-	{
-		normal,
-		upgrade,
-		reset,
-		high
-	}
-
 	private enum UnitString
 	{
 		K,
@@ -741,13 +733,6 @@ public partial class GameManager : MonoBehaviour
 		XX,
 		YY,
 		ZZ
-	}
-
-	public enum StateUpgrade
-	{
-		one,
-		ten,
-		max
 	}
 
 	public void showTutorial()

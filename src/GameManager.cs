@@ -134,7 +134,7 @@ public partial class GameManager : MonoBehaviour
             listGroundData.profit = value;
             uIControl.ProfitTxt.text = GetTextUnit(value);
             uIControl.ProfitinShopTxt.text = GetTextUnit(value);
-            if (stateGame == StateGame.Normal)
+            if (stateGame == StateGame.normal)
             {
                 for (int i = 0; i < productControl.Length; i++)
                 {
@@ -210,7 +210,7 @@ public partial class GameManager : MonoBehaviour
                         }
                         break;
                     case 2://Tur3
-                        if (value > priceUnlock[1] && stateGame == StateGame.Normal)
+                        if (value > priceUnlock[1] && stateGame == StateGame.normal)
                         {
                             audioControl.misionSource.Play();
                             uIControl.animNV1.Play("in");
@@ -695,17 +695,6 @@ public partial class GameManager : MonoBehaviour
     #endregion
     #region SSGame
     public StateGame stateGame;
-    public enum StateGame
-    {
-        Normal,
-        Preview
-    }
     public StateUpgrade stateUpgrade;
-    public enum StateUpgrade
-    {
-        Upgrade1,
-        Min,
-        Added,
-    }
     #endregion
 }

@@ -412,13 +412,13 @@ public class ProductControl : MonoBehaviour
                 if(GameManager.Instance.dataConfig.listMission.Count == 0) {
                     GameManager.Instance.uIControl.btnMissionObj.SetActive(true);
                     for(int i = 0; i < 6; i++) {
-                        ListMission tmp = new ListMission();
+                        ListMission mission = new ListMission();
                         if(i == 2 || i == 3) {
-                            tmp.baseMission = 101;
+                            mission.baseMission = 101;
                         } else if(i == 4 || i == 5) {
-                            tmp.baseMission = 102;
+                            mission.baseMission = 102;
                         }
-                        GameManager.Instance.dataConfig.listMission.Add(tmp);
+                        GameManager.Instance.dataConfig.listMission.Add(mission);
                         GameManager.Instance.CreateMission(i);
                     }
                 }

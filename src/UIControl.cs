@@ -211,7 +211,7 @@ public class UIControl : MonoBehaviour
     public List<ItemChoseProduct> itemVip;
     public MissionUIControl[] missionUI;
     public ItemOpenBox itemOpenBox;
-    public ItemOpenBoxGold itemOpenBoxGold;
+    public ItemOpenBoxGoldIap itemOpenBoxGold;
     public ButtonTur buttonTur;
 
     public Animator animNV1;

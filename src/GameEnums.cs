@@ -1,0 +1,41 @@
+/*
+ * The game's enums and constants: sale offers (their values select sale0 ... sale10), mission ids,
+ * the unlock steps of a crop and the crop qualities.
+ */
+public enum SaleType
+{
+    Cloud = 0,
+    Sun = 1,
+    NewPlant = 2,
+    Fireplace = 3,
+    Underlight = 4,
+    Fupa = 5,
+    MonthPack = 6,
+    AirDrone = 7,
+    Wall = 8,
+    RemoveAds = 9,
+    Haul = 10
+}
+
+public enum MissionType
+{
+    purchase_Fence = 7,
+    purchasestories = 8,
+    Purchase_cat_dog = 9,
+    Upgrade_car = 11
+}
+
+public enum IndexProduct
+{
+    unlock = 1,
+    buy = 2
+}
+
+public static class Quality
+{
+    public const int common = 0;
+    public const int uncommon = 1;
+    public const int rare = 2;
+    public const int legendary = 3;
+    public const int vip = 4;
+}

@@ -192,28 +192,28 @@ public partial class GameManager : MonoBehaviour
 
                 StructItemList structItemNew1 = new StructItemList();
                 int c = (int)(listGroundData.maxIndexScaleAllProfitSeed % 13);
-                structItemNew1.idItem = baseItemScaleAllProfit.idTypeItem;
+                structItemNew1.idItem = baseScaleAllProfitsSeed.idTypeItem;
                 structItemNew1.state = BaseItem.State.seed;
                 if (c < 6)
                 {
-                    structItemNew1.price = baseItemScaleAllProfit.basePrice *
-                                           Math.Pow(baseItemScaleAllProfit.scaleValue,
-                                                    (14 * (listGroundData.maxIndexScaleAllProfit / 13) + c));
+                    structItemNew1.price = baseScaleAllProfitsSeed.basePrice *
+                                           Math.Pow(baseScaleAllProfitsSeed.scaleValue,
+                                                    (14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + c));
                 }
                 else if (c >= 6 && c < 10)
                 {
-                    structItemNew1.price = baseItemScaleAllProfit.basePrice *
-                                           Math.Pow(baseItemScaleAllProfit.scaleValue,
-                                                    (14 * (listGroundData.maxIndexScaleAllProfit / 13) + c + 1));
+                    structItemNew1.price = baseScaleAllProfitsSeed.basePrice *
+                                           Math.Pow(baseScaleAllProfitsSeed.scaleValue,
+                                                    (14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + c + 1));
                 }
                 else
                 {
 
-                    structItemNew1.price = baseItemScaleAllProfit.basePrice *
-                                           Math.Pow(baseItemScaleAllProfit.scaleValue,
-                                                    (14 * (listGroundData.maxIndexScaleAllProfit / 13) + c + 2));
+                    structItemNew1.price = baseScaleAllProfitsSeed.basePrice *
+                                           Math.Pow(baseScaleAllProfitsSeed.scaleValue,
+                                                    (14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + c + 2));
                 }
-                structItemNew1.value = baseItemScaleAllProfit.level[c];
+                structItemNew1.value = baseScaleAllProfitsSeed.level[c];
                 structItemNew1.index = listGroundData.maxIndexScaleAllProfitSeed;
                 listGroundData.maxIndexScaleAllProfitSeed++;
                 listGroundData.itemSeedList.Add(structItemNew1);
@@ -232,7 +232,7 @@ public partial class GameManager : MonoBehaviour
                 listGroundData.data[(int)str.value].saleUpgrade += (a * 20) / 100;
                 break;
             case 14:
-                listGroundData.data[(int)str.value].ScaleProfit *= 3;
+                listGroundData.data[str.index].ScaleProfit *= 3;
                 break;
             default:
                 productControl[str.idItem - 16].UpgradeLEvel((int)str.value);
@@ -895,7 +895,7 @@ public partial class GameManager : MonoBehaviour
                 uIControl.txtAskAir.text = "The fresh air only works well in 2 hours!";
                 dataConfig.timeAir = WriteTimestamp(UnbiasedTime.Instance.Now()
                                                        .Add(new TimeSpan(2, 0, 0)));
-                uIControl.txtAskRain.text = "View a short video ads active Air and 2x get Exp drop by 15m!";
+                uIControl.txtAskAir.text = "View a short video ads active Air and 2x get Exp drop by 15m!";
                  
                 uIControl.airTimeTxt.text = timeCountAir.Hours.ToString("00") + ":" +
                                             timeCountAir.Minutes.ToString("00") + ":" +

@@ -24,7 +24,7 @@ public partial class GameManager : MonoBehaviour
             uIControl.loaTimeOnAskTxt.text = timeCountLoa.Hours.ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
             uIControl.loaTimeTxt.text = timeCountLoa.Hours.ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
             StartCoroutine("CountDownLoa");
-            uIControl.txtBtnPump.text = "View to Extent";
+            uIControl.txtBtnTivi.text = "View to Extent";
             if (PlayerPrefs.GetInt("loadai") != 0)
             {
                 CancelNoti("loadai");

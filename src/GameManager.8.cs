@@ -537,7 +537,7 @@ public partial class GameManager : MonoBehaviour
 					}
 				}
 			}
-			dataConfig.buyAllUncommon = true;
+			dataConfig.buyAllCommon = true;
 
 			LogEventTop(0, 10.0);
 		});

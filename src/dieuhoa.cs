@@ -17,7 +17,7 @@ public class dieuhoa : MonoBehaviour
         {
             anim.SetInteger("type", 1);
         }
-        if(GameManager.Instance.timeCountCloud.TotalSeconds > 0)
+        if(GameManager.Instance.timeCountAir.TotalSeconds > 0)
         {
             active = true;
         }

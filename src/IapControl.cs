@@ -12,8 +12,8 @@ public class IapControl : MonoBehaviour, IStoreListener
 {
     public static IapControl Instance;
 
-    private static IStoreController storeController;
-    private static IExtensionProvider storeExtensionProvider;
+    private IStoreController storeController;
+    private IExtensionProvider storeExtensionProvider;
 
     private Action onBought;
 

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 [Serializable]
 public class ListGroundData
 {
-    public const int countGround = 10;
+    public const int countGround = 9;
 
     public List<GroundData> data = new List<GroundData>();
     public List<StructItemList> structItemList = new List<StructItemList>();

@@ -109,7 +109,7 @@ namespace UnityEngine
         /// <summary>Forgets every object, for a new start in the same process.</summary>
         public static void Reset()
         {
-            foreach (var go in sceneObjects.ToList()) if (go != null) go.destroyed = true;
+            foreach (var go in sceneObjects.ToList()) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             sceneObjects.Clear(); pendingDestroy.Clear(); invokes.Clear(); LeanTween.Clear();
             Time.time = 0; Time.timeScale = 1; sceneToLoad = -1; Loading = false; Camera.main = null;
         }

@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using Farm;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the host does: a new process (fresh statics) on a prefs file of its own.</summary>
+static class Game
+{
+    public static Host Start(string prefs = null, StringWriter output = null)
+    {
+        Engine.Reset();
+        GameManager.isReset = false;
+        Debug.Enabled = false;
+        PlayerPrefs.FilePath = prefs ?? NewPrefs();
+        var host = new Host(output ?? new StringWriter());
+        host.Start();
+        return host;
+    }
+
+    public static string NewPrefs() => Path.Combine(Path.GetTempPath(), "farm-test-" + Guid.NewGuid().ToString("N") + ".json");
+
+    public static GameManager GM => GameManager.Instance;
+
+    public static T Find<T>(string spec = null) where T : Component => (T)Host.Find(spec ?? typeof(T).Name);
+
+    /// <summary>The first tutorial taps: plot 0 bought and planted with its first crop.</summary>
+    public static void PlantFirstCrop(Host host)
+    {
+        host.Run("call ButtonTur ClickButton");
+        host.Run("call ButtonTur ClickButton");
+    }
+}

@@ -26,6 +26,8 @@ namespace Farm
         public void Start(string dataPath = null)
         {
             SceneBuilder.Load(dataPath);
+            // As on a phone, the application is told at start that it is not paused.
+            Engine.Broadcast("OnApplicationPause", false);
             Engine.Step(FrameTime);
             texts = Snapshot();
         }

@@ -1,6 +1,6 @@
 // Stand-ins for the ad networks (UnityEngine.Advertisements and AudienceNetwork): not the SDKs, and no ads.
 // The Audience Network stand-in never loads an ad; the Unity Ads stand-in is always ready and every show
-// finishes at once, so the game's rewards run as after a watched ad.
+// finishes at once (the game going to the background meanwhile), so the game's rewards run as after a watched ad.
 using System;
 using UnityEngine;
 
@@ -24,8 +24,11 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId) => Show(placementId, null);
         public static void Show(string placementId, ShowOptions options)
         {
+            // As on a phone, the game goes to the background while the ad plays.
             Debug.Log("[ads] shown: " + (placementId ?? "default"));
+            Engine.Broadcast("OnApplicationPause", true);
             options?.resultCallback?.Invoke(ShowResult.Finished);
+            Engine.Broadcast("OnApplicationPause", false);
         }
     }
 }

@@ -455,7 +455,7 @@ namespace UnityEngine
                 var top = co.stack.Peek();
                 bool more;
                 try { more = top.MoveNext(); }
-                catch (Exception ex) { Debug.LogException(ex); more = false; co.stack.Clear(); }
+                catch (Exception ex) { Debug.LogException(ex); break; }
                 if (co.done) return;
                 if (!more) { co.stack.Pop(); co.waitFor = null; continue; }
                 var y = top.Current;

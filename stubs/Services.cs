@@ -185,7 +185,7 @@ namespace UnityEngine
                 bytes = response.Content.ReadAsByteArrayAsync().Result;
                 if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
-            catch (Exception e) { error = e.GetBaseException().Message; bytes = null; }
+            catch (Exception e) { error = e.GetBaseException().Message; bytes = new byte[0]; }
         }
 
         /// <summary>The address on this machine that stands for the one the game asks for.</summary>

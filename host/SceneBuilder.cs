@@ -47,7 +47,7 @@ namespace Farm
             {
                 var type = FindType(spec.GetProperty("type").GetString());
                 var name = spec.TryGetProperty("name", out var n) ? n.GetString() : type.Name;
-                if (type == typeof(ReloadControl) && ReloadControl.Instance != null) continue;
+                if (type == typeof(ReloadControl) && ReloadControl.Instance != null) { roots[type] = ReloadControl.Instance; continue; }
                 var go = new GameObject(name);
                 var c = go.AddComponent(type);
                 if (!roots.ContainsKey(type)) roots[type] = c;

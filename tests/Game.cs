@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Starts the game as the host does: a new process (fresh statics) on a prefs file of its own.</summary>
-static class Game
+static partial class Game
 {
     public static Host Start(string prefs = null, StringWriter output = null)
     {
@@ -31,5 +31,22 @@ static class Game
     {
         host.Run("call ButtonTur ClickButton");
         host.Run("call ButtonTur ClickButton");
+    }
+}
+
+static class Played
+{
+    /// <summary>A saved game past the tutorial with plot 0 planted, started again with profit and total profit set.</summary>
+    public static Host Start(double profit, string prefs = null)
+    {
+        prefs = prefs ?? Game.NewPrefs();
+        var host = Game.Start(prefs);
+        Game.PlantFirstCrop(host);
+        Game.GM.dataConfig.indexTur = 12;
+        host.Run("quit");
+        host = Game.Start(prefs);
+        Game.GM.ProfitTotal = profit;
+        Game.GM.Profit = profit;
+        return host;
     }
 }

@@ -50,3 +50,18 @@ static class Played
         return host;
     }
 }
+
+/// <summary>A billing service that the tests hold: every purchase is paid.</summary>
+sealed class PaidBilling : UnityEngine.Purchasing.IBillingService
+{
+    public bool Pay(string productId) => true;
+
+    /// <summary>Runs the action with a paid store, then puts the stand-in's own store back.</summary>
+    public static void During(Action action)
+    {
+        var store = UnityEngine.Purchasing.UnityPurchasing.Billing;
+        UnityEngine.Purchasing.UnityPurchasing.Billing = new PaidBilling();
+        try { action(); }
+        finally { UnityEngine.Purchasing.UnityPurchasing.Billing = store; }
+    }
+}

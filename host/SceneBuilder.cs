@@ -21,6 +21,8 @@ namespace Farm
         readonly Dictionary<string, List<ScriptableObject>> assets = new Dictionary<string, List<ScriptableObject>>();
         readonly Dictionary<Type, Component> roots = new Dictionary<Type, Component>();
 
+        static readonly Dictionary<string, JsonElement> parsed = new Dictionary<string, JsonElement>();
+
         public static string DefaultDataPath => Path.Combine(AppContext.BaseDirectory, "data", "farm.json");
 
         SceneBuilder(JsonElement data) { this.data = data; }
@@ -28,7 +30,8 @@ namespace Farm
         /// <summary>Builds the scene from the data file and brings it to life (Awake, OnEnable); a scene load builds it again.</summary>
         public static void Load(string dataPath = null)
         {
-            var json = JsonDocument.Parse(File.ReadAllText(dataPath ?? DefaultDataPath)).RootElement;
+            dataPath = dataPath ?? DefaultDataPath;
+            if (!parsed.TryGetValue(dataPath, out var json)) parsed[dataPath] = json = JsonDocument.Parse(File.ReadAllText(dataPath)).RootElement;
             Engine.SceneBuilder = () => new SceneBuilder(json).Build();
             Engine.Loading = true;
             new SceneBuilder(json).Build();
@@ -152,7 +155,7 @@ namespace Farm
             return MakeObject(t, owner, name, default, depth);
         }
 
-        /// <summary>A scene object for a field: under a holder of its own, with one child that carries a Text.</summary>
+        /// <summary>A scene object for a field, under a holder of its own; a blank GameObject has one child that carries a Text.</summary>
         object MakeObject(Type t, GameObject owner, string name, JsonElement spec, int depth)
         {
             bool ui = typeof(Graphic).IsAssignableFrom(t) || typeof(Selectable).IsAssignableFrom(t) || t == typeof(RectTransform);
@@ -161,9 +164,12 @@ namespace Farm
             var go = new GameObject(name);
             go.transform.SetParent(holder.transform, false);
             if (ui) go.MakeRect();
-            var label = new GameObject(name + ".label");
-            label.transform.SetParent(go.transform, false);
-            label.AddComponent<Text>();
+            if (t == typeof(GameObject))
+            {
+                var label = new GameObject(name + ".label");
+                label.transform.SetParent(go.transform, false);
+                label.AddComponent<Text>();
+            }
             if (spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty("position", out var p)) go.transform.position = Vec(p);
             if (t == typeof(GameObject)) { FillChildren(go, spec, depth); return go; }
             if (t == typeof(Transform) || t == typeof(RectTransform)) return go.transform;

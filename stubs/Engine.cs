@@ -42,7 +42,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += dt;
             Clock = Clock.AddSeconds(dt);
-            var live = Behaviours().ToList();
+            var live = Behaviours();
             foreach (var b in live) if (b.Alive) b.EnsureStarted();
             foreach (var b in live) if (b.Alive) b.Message("Update");
             foreach (var b in live) if (b.gameObject != null) b.RunCoroutines();
@@ -54,12 +54,15 @@ namespace UnityEngine
             if (sceneToLoad >= 0) ReloadScene();
         }
 
+        /// <summary>The live, enabled scripts of the scene (the engine's own components get no messages).</summary>
         internal static IEnumerable<MonoBehaviour> Behaviours()
         {
-            foreach (var go in sceneObjects.ToList())
-                if (go != null && go.activeInHierarchy)
-                    foreach (var c in go.components.ToList())
-                        if (c is MonoBehaviour m && m.enabled) yield return m;
+            var list = new List<MonoBehaviour>();
+            foreach (var go in sceneObjects)
+                if (!go.destroyed && go.activeInHierarchy)
+                    foreach (var c in go.components)
+                        if (c is MonoBehaviour m && m.enabled && c.GetType().Assembly != typeof(Engine).Assembly) list.Add(m);
+            return list;
         }
 
         static void RunInvokes()
@@ -356,7 +359,7 @@ namespace UnityEngine
     {
         internal bool awoken, started, isEnabled;
         readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         public bool useGUILayout { get; set; }
 
@@ -375,11 +378,11 @@ namespace UnityEngine
         {
             lock (methods)
             {
-                if (methods.TryGetValue((t, name + argCount), out var m)) return m;
+                if (methods.TryGetValue((t, name, argCount), out var m)) return m;
                 for (var ty = t; ty != null && m == null; ty = ty.BaseType)
                     m = ty.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                         .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == argCount);
-                methods[(t, name + argCount)] = m;
+                methods[(t, name, argCount)] = m;
                 return m;
             }
         }
@@ -427,6 +430,7 @@ namespace UnityEngine
 
         internal void RunCoroutines()
         {
+            if (coroutines.Count == 0) return;
             foreach (var co in coroutines.ToList())
             {
                 if (co.done) continue;

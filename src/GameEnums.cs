@@ -1,5 +1,6 @@
 /*
- * The game's enums and constants: sale offers (their values select sale0 ... sale10), mission ids,
+ * The game's enums and constants: sale offers (their values select sale0 ... sale10; AirDrone, offered
+ * once the ninth plot drops boxes, is the gold box pack of Sale9), mission ids,
  * the unlock steps of a crop and the crop qualities.
  */
 public enum SaleType
@@ -11,9 +12,9 @@ public enum SaleType
     Underlight = 4,
     Fupa = 5,
     MonthPack = 6,
-    AirDrone = 7,
-    Wall = 8,
-    RemoveAds = 9,
+    Wall = 7,
+    RemoveAds = 8,
+    AirDrone = 9,
     Haul = 10
 }
 

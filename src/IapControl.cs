@@ -22,7 +22,7 @@ public class IapControl : MonoBehaviour, IStoreListener
         "cattray", "dogbowl", "fishtank", "foxtank", "pony", "planet", "goldenboxpack", "salepump", "salelight",
         "salespeaker", "farmlvup", "buyvipmission", "unlockvipplant", "unlockgoldenplantnew",
         "goldbox6", "goldbox9", "goldbox14", "goldbox18", "goldbox23", "goldbox28", "goldbox30", "goldbox35", "goldbox40",
-        "salefireplace", "saleunderlight", "salefupa", "salemonthpack", "saleairdrone", "salewall", "saleremoveads"
+        "salefireplace", "saleunderlight", "salefupa", "salemonthpack", "salewall", "saleremoveads"
     };
 
     private static readonly string[] nonConsumables =

@@ -1,5 +1,5 @@
 /*
- * The timed sale of SaleType.Fireplace: the pump and the party light at x4 for good, bought as "salefireplace".
+ * The timed sale of SaleType.Fireplace: every pump and party light boost also drops a box, bought as "salefireplace".
  */
 public class Sale3 : SaleOffer
 {
@@ -9,7 +9,5 @@ public class Sale3 : SaleOffer
     protected override void Grant()
     {
         GameManager.Instance.dataConfig.SunRain100 = true;
-        GameManager.Instance.dataConfig.scaleCloud = 4;
-        GameManager.Instance.dataConfig.scaleSun = 4;
     }
 }

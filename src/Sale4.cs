@@ -1,5 +1,5 @@
 /*
- * The timed sale of SaleType.Underlight: the speaker at x4 for good, bought as "saleunderlight".
+ * The timed sale of SaleType.Underlight: every speaker boost also drops a box, bought as "saleunderlight".
  */
 public class Sale4 : SaleOffer
 {
@@ -9,6 +9,5 @@ public class Sale4 : SaleOffer
     protected override void Grant()
     {
         GameManager.Instance.dataConfig.loa100 = true;
-        GameManager.Instance.dataConfig.scaleLoa = 4;
     }
 }

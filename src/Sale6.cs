@@ -1,5 +1,5 @@
 /*
- * The timed sale of SaleType.MonthPack: the month pack: 1000 gems, bought as "salemonthpack".
+ * The timed sale of SaleType.MonthPack: the month pack, 1000 gems, bought as "salemonthpack".
  */
 public class Sale6 : SaleOffer
 {

@@ -1,16 +1,14 @@
 /*
- * The timed sale of SaleType.AirDrone: the drone: x3 offline profit, bought as "saleairdrone".
+ * The timed sale of SaleType.Wall: x5 offline profit, bought as "salewall".
  */
 public class Sale7 : SaleOffer
 {
-    protected override string productId { get { return "saleairdrone"; } }
-    protected override double dollar { get { return 4; } }
+    protected override string productId { get { return "salewall"; } }
+    protected override double dollar { get { return 5; } }
 
     protected override void Grant()
     {
-        if (GameManager.Instance.dataConfig.xOfflineProfit < 3)
-        {
-            GameManager.Instance.dataConfig.xOfflineProfit = 3;
-        }
+        GameManager.Instance.dataConfig.xOfflineProfit = 5;
+        GameManager.Instance.dataConfig.x5Offline = true;
     }
 }

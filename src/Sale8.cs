@@ -1,14 +1,13 @@
 /*
- * The timed sale of SaleType.Wall: x5 offline profit, bought as "salewall".
+ * The timed sale of SaleType.RemoveAds: no more ads between taps, bought as "saleremoveads".
  */
 public class Sale8 : SaleOffer
 {
-    protected override string productId { get { return "salewall"; } }
-    protected override double dollar { get { return 5; } }
+    protected override string productId { get { return "saleremoveads"; } }
+    protected override double dollar { get { return 3; } }
 
     protected override void Grant()
     {
-        GameManager.Instance.dataConfig.xOfflineProfit = 5;
-        GameManager.Instance.dataConfig.x5Offline = true;
+        GameManager.Instance.dataConfig.buyFullAds = true;
     }
 }

@@ -83,7 +83,7 @@ namespace Farm
         class HostError : Exception { public HostError(string m) : base(m) { } }
 
         void Help() => output.WriteLine(string.Join(Environment.NewLine,
-            "call <Component>[#n|@object] <method> [args...]   call a public method (a button, an animation event)",
+            "call <Component>[#n|@object] <method> [args...]   call a method (a button, an animation event), or its object's (SetActive)",
             "wait <seconds>            let game time pass, frame by frame",
             "away <seconds>            move the clock on with no frames (a time away between pause and resume)",
             "press|release <Component>[#n|@object]   press or release a touchButton",
@@ -128,13 +128,17 @@ namespace Farm
             if (words.Count < 3) throw new HostError("call needs a component and a method");
             var target = Find(words[1]);
             var args = words.Skip(3).ToArray();
-            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            MethodInfo Method(Type t) => t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .Where(m => m.Name == words[2] && m.GetParameters().Length == args.Length)
                 .OrderByDescending(m => m.GetParameters().All(p => p.ParameterType == typeof(string))).FirstOrDefault();
+            object callee = target;
+            var method = Method(target.GetType());
+            // A button may call a method of the object itself, such as SetActive to close a panel.
+            if (method == null && (method = Method(typeof(GameObject))) != null) callee = target.gameObject;
             if (method == null) throw new HostError(target.GetType().Name + " has no method " + words[2] + " taking " + args.Length + " arguments");
             var values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
             output.WriteLine("called " + target.GetType().Name + "@" + target.gameObject.name + "." + method.Name + "(" + string.Join(", ", args) + ")");
-            var result = method.Invoke(target, values);
+            var result = method.Invoke(callee, values);
             if (result is System.Collections.IEnumerator e) ((MonoBehaviour)target).StartCoroutine(e);
             else if (method.ReturnType != typeof(void)) output.WriteLine("  returned " + result);
         }

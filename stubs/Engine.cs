@@ -20,6 +20,10 @@ namespace UnityEngine
         public static int Frame;
         public static Action SceneBuilder;
         internal static int sceneToLoad = -1;
+        static readonly List<(float at, Action action)> later = new List<(float, Action)>();
+
+        /// <summary>Runs an action after some seconds of game time, as an SDK delivers an answer that comes later.</summary>
+        public static void Later(float seconds, Action action) => later.Add((Time.time + seconds, action));
 
         public static IEnumerable<GameObject> Objects => sceneObjects.Where(g => g != null);
 
@@ -42,6 +46,9 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += dt;
             Clock = Clock.AddSeconds(dt);
+            var answers = later.Where(l => l.at <= Time.time).ToList();
+            later.RemoveAll(l => l.at <= Time.time);
+            foreach (var a in answers) a.action();
             var live = Behaviours();
             foreach (var b in live) if (b.Alive) b.EnsureStarted();
             foreach (var b in live) if (b.Alive) b.Message("Update");
@@ -113,7 +120,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in sceneObjects.ToList()) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
-            sceneObjects.Clear(); pendingDestroy.Clear(); invokes.Clear(); LeanTween.Clear();
+            sceneObjects.Clear(); pendingDestroy.Clear(); invokes.Clear(); later.Clear(); LeanTween.Clear();
             Time.time = 0; Time.timeScale = 1; sceneToLoad = -1; Loading = false; Camera.main = null;
         }
     }

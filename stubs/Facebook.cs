@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK (Facebook.Unity), a sign-in service: not the SDK. Logging in makes the local
 // player whose id and name come from the settings FARM_PLAYER_ID and FARM_PLAYER_NAME the signed-in user;
-// "/me?fields=name" answers that name; sharing only prints what it would share.
+// "/me?fields=name" answers that name half a second later, as the SDK answers over the network; sharing only
+// prints what it would share.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -63,7 +64,7 @@ namespace Facebook.Unity
             if (!IsLoggedIn) r.Error = "not logged in";
             else if (query.StartsWith("/me")) { r.ResultDictionary["id"] = PlayerId; r.ResultDictionary["name"] = PlayerName; }
             else r.Error = "unknown query " + query;
-            callback?.Invoke(r);
+            Engine.Later(0.5f, () => callback?.Invoke(r));
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)

@@ -147,7 +147,12 @@ namespace Farm
         {
             if (t == typeof(string)) return s;
             if (t.IsEnum) return Enum.Parse(t, s);
-            if (typeof(Object).IsAssignableFrom(t)) { var c = Find(s); return t == typeof(GameObject) ? c.gameObject : t == typeof(Transform) ? c.transform : (object)c; }
+            if (typeof(Object).IsAssignableFrom(t))
+            {
+                var named = t == typeof(GameObject) || t == typeof(Transform) ? Engine.Objects.FirstOrDefault(g => g.name == s) : null;
+                var c = named != null ? named.transform : Find(s);
+                return t == typeof(GameObject) ? c.gameObject : t == typeof(Transform) ? c.transform : (object)c;
+            }
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
 

@@ -1,6 +1,7 @@
 /*
  * The game's enums and constants: sale offers (their values select sale0 ... sale10; AirDrone, offered
- * once the ninth plot drops boxes, is the gold box pack of Sale9), mission ids,
+ * once the ninth plot drops boxes, is the gold box pack of Sale9), mission ids beside the literal ids
+ * 0-7, 9 and 10 that the code passes to CheckMission,
  * the unlock steps of a crop and the crop qualities.
  */
 public enum SaleType
@@ -20,10 +21,10 @@ public enum SaleType
 
 public enum MissionType
 {
-    purchase_Fence = 7,
-    purchasestories = 8,
-    Purchase_cat_dog = 9,
-    Upgrade_car = 11
+    purchase_Fence = 8,
+    purchasestories = 11,
+    Purchase_cat_dog = 12,
+    Upgrade_car = 13
 }
 
 public enum IndexProduct

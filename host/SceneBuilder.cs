@@ -106,12 +106,24 @@ namespace Farm
             if (spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty("inactive", out var ina) && ina.ValueKind == JsonValueKind.Array)
                 foreach (var x in ina.EnumerateArray()) inactive.Add(x.GetString());
             var owner = (target as Component)?.gameObject;
+            // "container": the child that the fields' objects go under, but for the "panels", which stand
+            // directly under the owner, as a panel of a canvas does.
+            var panels = new HashSet<string>();
+            GameObject container = owner;
+            if (spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty("container", out var cn))
+            {
+                container = new GameObject(cn.GetString());
+                container.transform.SetParent(owner.transform, false);
+                foreach (var x in spec.GetProperty("panels").EnumerateArray()) panels.Add(x.GetString());
+            }
             foreach (var f in InspectorFields(target.GetType()))
             {
                 if (f.Name == "inactive") continue;
+                owner = container;
                 JsonElement value = default;
                 bool given = spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty(f.Name, out value);
-                var v = given ? FromData(f.FieldType, value, owner, f.Name, depth) : Blank(f.FieldType, f.GetValue(target), owner, f.Name, depth);
+                var v = panels.Contains(f.Name) ? MakeObject(f.FieldType, (target as Component).gameObject, f.Name, default, depth, true)
+                    : given ? FromData(f.FieldType, value, owner, f.Name, depth) : Blank(f.FieldType, f.GetValue(target), owner, f.Name, depth);
                 f.SetValue(target, v);
                 if (inactive.Contains(f.Name))
                     foreach (var go in GameObjects(v)) go.SetActive(false);
@@ -155,14 +167,18 @@ namespace Farm
             return MakeObject(t, owner, name, default, depth);
         }
 
-        /// <summary>A scene object for a field, under a holder of its own; a blank GameObject has one child that carries a Text.</summary>
-        object MakeObject(Type t, GameObject owner, string name, JsonElement spec, int depth)
+        /// <summary>A scene object for a field, under a holder of its own unless direct; a blank GameObject has one child that carries a Text.</summary>
+        object MakeObject(Type t, GameObject owner, string name, JsonElement spec, int depth, bool direct = false)
         {
             bool ui = typeof(Graphic).IsAssignableFrom(t) || typeof(Selectable).IsAssignableFrom(t) || t == typeof(RectTransform);
-            var holder = new GameObject(name + ".holder");
-            holder.transform.SetParent(owner.transform, false);
             var go = new GameObject(name);
-            go.transform.SetParent(holder.transform, false);
+            if (!direct)
+            {
+                var holder = new GameObject(name + ".holder");
+                holder.transform.SetParent(owner.transform, false);
+                go.transform.SetParent(holder.transform, false);
+            }
+            else go.transform.SetParent(owner.transform, false);
             if (ui) go.MakeRect();
             if (t == typeof(GameObject))
             {

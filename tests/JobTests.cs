@@ -212,6 +212,13 @@ public class JobTests
     {
         var host = Played.Start(0);
         var item = Game.GM.listGroundData.itemSeedList[0];
+        Game.GM.Seed = item.price - 1;
+        host.Run("call GameManager OpenShop 0");
+        host.Run("call GameManager OpenShopSeed");
+        host.Run("call ItemShopItem#0 Buy");
+        Assert.False(Game.GM.uIControl.confirmSeedObj.activeSelf);
+        Assert.Contains(item, Game.GM.listGroundData.itemSeedList);
+        host.Run("call GameManager OpenShop 0");
         Game.GM.Seed = item.price * 1.5;
         host.Run("call GameManager OpenShop 0");
         host.Run("call GameManager OpenShopSeed");

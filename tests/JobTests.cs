@@ -273,6 +273,7 @@ public class JobTests
     public void BoxesDropOnlyOnceTheNinthPlotIsOpen()
     {
         var host = Played.Start(0);
+        UnityEngine.Random.InitState(3);
         for (int i = 0; i < 2000; i++) Game.GM.CreateBox(Game.GM.productControl[0].transform);
         Assert.Equal(0, Game.GM.CountFreeBox);
         Game.GM.dataConfig.indexOpenLastGround = 9;

@@ -1,8 +1,8 @@
 /*
- * The game's enums and constants: sale offers (their values select sale0 ... sale10; AirDrone, offered
- * once the ninth plot drops boxes, is the gold box pack of Sale9), mission ids beside the literal ids
- * 0-7, 9 and 10 that the code passes to CheckMission,
- * the unlock steps of a crop and the crop qualities.
+ * The game's enums and constants: the sale offers, whose values select sale0 ... sale10 (AirDrone,
+ * offered once the ninth plot drops boxes, is the gold box pack of Sale9); the mission ids beside
+ * the literal ids 0-7, 9 and 10 that the code passes to CheckMission; the unlock steps of a crop; the
+ * crop qualities.
  */
 public enum SaleType
 {

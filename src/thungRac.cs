@@ -1,6 +1,6 @@
 /*
  * A trash bin of the farm. OnClick, after the bin was held for four seconds, pays the bin's reward:
- * rewardSeconds of the farm's profit, then the bin is empty for cooldownHours. While it is empty,
+ * rewardSeconds of what the planted crops earn, then the bin is empty for cooldownHours. While it is empty,
  * OnClick only says how long is left.
  */
 using System;
@@ -25,7 +25,7 @@ public class thungRac : MonoBehaviour
         {
             if (gm.productControl[i].baseProduct != null)
             {
-                coin += gm.productControl[i].GetProfitPerSeconds() * rewardSeconds;
+                coin += gm.productControl[i].GetProfit() / gm.productControl[i].GetCoolDown() * rewardSeconds;
             }
         }
         gm.Profit += coin;

@@ -163,7 +163,8 @@ public class FarmTests
     {
         var host = Played.Start(0);
         var bin = Game.GM.ThungRac[0];
-        double expected = Game.GM.productControl[0].GetProfitPerSeconds() * bin.rewardSeconds;
+        double expected = Game.GM.productControl[0].GetProfit() / Game.GM.productControl[0].GetCoolDown() * bin.rewardSeconds;
+        Assert.True(expected > 0);
         host.Run("press touchButton");
         host.Run("wait 4.2");
         Assert.Equal(expected, Game.GM.Profit);
@@ -198,5 +199,21 @@ public class FarmTests
         host.Run("call GameManager OpenShop 0");
         Game.GM.Profit += 1;
         Assert.False(Game.GM.uIControl.redCheckUpgrade.activeSelf);
+    }
+
+    [Fact]
+    public void TheBinInUsePaysItsOwnReward()
+    {
+        var host = Played.Start(0);
+        host.Run("call GameManager clickUpThungRac");
+        PaidBilling.During(() => host.Run("call ShopThungRac buy trash3"));
+        host.Run("call GameManager CloseThankGem");
+        var bin = Game.GM.ThungRac[2];
+        Assert.True(bin.gameObject.activeSelf);
+        double expected = Game.GM.productControl[0].GetProfit() / Game.GM.productControl[0].GetCoolDown() * bin.rewardSeconds;
+        host.Run("press touchButton");
+        host.Run("wait 4.2");
+        Assert.Equal(expected, Game.GM.Profit);
+        Assert.Equal(2, Game.GM.timeCountThungRac.Hours);
     }
 }

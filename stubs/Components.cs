@@ -31,23 +31,16 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material;
-        public int sortingOrder;
-        public string sortingLayerName;
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
-        public Vector2 size;
     }
 
     public class TrailRenderer : Renderer
     {
-        public float time = 1;
-        public bool emitting = true;
         public void Clear() { }
     }
 
@@ -62,12 +55,8 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
         public void SetInteger(string n, int v) => parameters[n] = v;
         public int GetInteger(string n) => parameters.TryGetValue(n, out var v) && v is int i ? i : 0;
-        public void SetBool(string n, bool v) => parameters[n] = v;
         public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
         public void SetFloat(string n, float v) => parameters[n] = v;
-        public float GetFloat(string n) => parameters.TryGetValue(n, out var v) && v is float f ? f : 0;
-        public void SetTrigger(string n) => parameters[n] = true;
-        public void ResetTrigger(string n) => parameters.Remove(n);
     }
 
     /// <summary>The legacy Animation component: remembers the clip played.</summary>
@@ -78,23 +67,15 @@ namespace UnityEngine
         public bool Play() { playing = "default"; return true; }
         public bool Play(string clip) { playing = clip; return true; }
         public void Stop() => playing = "";
-        public void Stop(string clip) => playing = "";
-        public void Rewind() { }
-        public void Sample() { }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1, pitch = 1;
-        public bool mute, loop, playOnAwake;
+        public float volume = 1;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = true;
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float v) { }
     }
 
     /// <summary>Emits no particles; keeps whether it plays, and the particles that a script sets.</summary>
@@ -105,13 +86,9 @@ namespace UnityEngine
         Particle[] particles = new Particle[0];
         internal int maxParticles = 100;
         public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
         public MainModule main => new MainModule { ps = this };
-        public int particleCount => particles.Length;
         public void Play() => isPlaying = true;
-        public void Play(bool withChildren) => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Stop(bool withChildren) => isPlaying = false;
         public void Clear() => particles = new Particle[0];
         public void Emit(int count) { }
         public int GetParticles(Particle[] into)
@@ -132,19 +109,12 @@ namespace UnityEngine
         static Camera mainCamera;
         public static Camera main { get => mainCamera ? mainCamera : (mainCamera = FindObjectOfType<Camera>()); set => mainCamera = value; }
         public float orthographicSize = 5;
-        public bool orthographic = true;
         /// <summary>Screen pixels to world units: a screen of 720 x 1280 seen by an orthographic camera.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
             float unit = orthographicSize * 2 / Screen.height;
             var c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, c.z + p.z);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            float unit = orthographicSize * 2 / Screen.height;
-            var c = transform.position;
-            return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z - c.z);
         }
     }
 }

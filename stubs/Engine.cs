@@ -129,7 +129,6 @@ namespace UnityEngine
     {
         internal bool destroyed;
         public string name;
-        public HideFlags hideFlags;
 
         internal bool Alive => !destroyed;
 
@@ -158,7 +157,6 @@ namespace UnityEngine
             if (runner == null) Destroy(o); else runner.StartCoroutine(Later(t, o));
         }
         static IEnumerator Later(float t, Object o) { yield return new WaitForSeconds(t); Destroy(o); }
-        public static void DestroyImmediate(Object o) { if (o) o.DestroyNow(); }
         public static void DontDestroyOnLoad(Object o)
         {
             var go = o as GameObject ?? (o as Component)?.gameObject;
@@ -176,7 +174,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, position, rotation);
     }
 
-    public enum HideFlags { None = 0 }
 
     public sealed class GameObject : Object
     {
@@ -184,8 +181,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool keep;
         internal bool isPrefab;
-        public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
         public GameObject gameObject => this;
 
@@ -252,7 +247,6 @@ namespace UnityEngine
             foreach (Transform ch in go.transform.Children()) if (ch.gameObject.activeSelfValue) SleepTree(ch.gameObject);
         }
 
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t)
@@ -269,16 +263,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() => transform.GetComponent<T>();
         public Component GetComponent(Type t) => transform.GetComponent(t);
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
         public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponents<T>() => transform.GetComponents<T>();
         public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string method) { foreach (var c in components.OfType<MonoBehaviour>().ToList()) c.Message(method); }
-        public void SendMessage(string method, object value) { foreach (var c in components.OfType<MonoBehaviour>().ToList()) c.Message(method, value); }
 
-        public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
         internal override void DestroyNow()
         {
@@ -297,12 +287,10 @@ namespace UnityEngine
         GameObject owner;
         public GameObject gameObject => owner;
         public Transform transform => owner?.transform;
-        public string tag { get => owner.tag; set => owner.tag = value; }
         internal virtual void Attach(GameObject go) { owner = go; name = go.name; }
 
         public T GetComponent<T>() { foreach (var c in owner.components) if (c is T t && c.Alive) return t; return default; }
         public Component GetComponent(Type type) => owner.components.FirstOrDefault(c => type.IsInstanceOfType(c) && c.Alive);
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() => owner.components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -319,13 +307,6 @@ namespace UnityEngine
             Walk(transform);
             return list.ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent) { var c = t.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
-        public bool CompareTag(string t) => owner.tag == t;
-        public void SendMessage(string method) => owner.SendMessage(method);
 
         internal override void DestroyNow()
         {
@@ -350,7 +331,6 @@ namespace UnityEngine
                 { if (value) { m.Wake(); m.Enable(); } else m.Disable(); }
             }
         }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -368,7 +348,6 @@ namespace UnityEngine
         readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
-        public bool useGUILayout { get; set; }
 
         internal void Wake() { if (awoken) return; awoken = true; Message("Awake"); }
         internal void Enable() { if (isEnabled || !enabled || !awoken || !gameObject.activeInHierarchy) return; isEnabled = true; Message("OnEnable"); }
@@ -451,9 +430,7 @@ namespace UnityEngine
             switch (co.waitFor)
             {
                 case WaitForSeconds _: return Time.time >= co.resumeAt;
-                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= co.resumeAt;
                 case Coroutine other: return other.done;
-                case CustomYieldInstruction cy: return !cy.keepWaiting;
                 case WWW w: return w.isDone;
                 default: return true;
             }
@@ -473,7 +450,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.waitFor = y;
                 if (y is WaitForSeconds ws) co.resumeAt = Time.time + ws.seconds;
-                if (y is WaitForSecondsRealtime wr) co.resumeAt = Time.realtimeSinceStartup + wr.seconds;
                 return;
             }
             co.done = true;
@@ -481,35 +457,11 @@ namespace UnityEngine
         }
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add((Time.time + time, this, methodName, 0));
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add((Time.time + time, this, methodName, Math.Max(repeatRate, 0.0001f)));
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this));
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => ReferenceEquals(i.target, this) && i.method == methodName);
     }
 
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        internal float seconds;
-        public WaitForSecondsRealtime(float time) { seconds = time; }
-        public override bool keepWaiting => false;
-    }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute { public readonly Type type; public RequireComponent(Type type) { this.type = type; } }
@@ -517,16 +469,6 @@ namespace UnityEngine
     public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
 
     /// <summary>Data assets: plain objects that the host fills from the game's data file.</summary>
     public class ScriptableObject : Object

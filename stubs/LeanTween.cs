@@ -16,7 +16,6 @@ public class LTDescr
 
     public LTDescr setEase(LeanTweenType type) { ease = type; return this; }
     public LTDescr setOnComplete(Action action) { onComplete = action; return this; }
-    public LTDescr setDelay(float delay) { elapsed = -delay; return this; }
 
     internal float Eased(float t)
     {
@@ -56,7 +55,6 @@ public static class LeanTween
     public static LTDescr value(GameObject go, Action<float> callOnUpdate, float from, float to, float time) =>
         Add(go, time, t => callOnUpdate(from + (to - from) * t));
 
-    public static void cancel(GameObject go) => tweens.RemoveAll(d => d.target == go);
 
     /// <summary>Advances every tween by dt seconds; called by the engine's frame loop.</summary>
     public static void Tick(float dt)

@@ -13,7 +13,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime = 0.02f, unscaledDeltaTime = 0.02f, time, realtimeSinceStartup, timeScale = 1, fixedDeltaTime = 0.02f;
-        public static float unscaledTime => realtimeSinceStartup;
     }
 
     public static class Debug
@@ -26,7 +25,6 @@ namespace UnityEngine
         public static void LogWarning(object m) => Write("[warning] ", m);
         public static void LogError(object m) => Write("[error] ", m);
         public static void LogException(Exception e) => Write("[exception] ", e);
-        public static void LogFormat(string f, params object[] a) => Log(string.Format(f, a));
     }
 
     public enum KeyCode { None, Escape, Space, Return, Mouse0 }
@@ -38,12 +36,8 @@ namespace UnityEngine
         static readonly bool[] mouseDown = new bool[3], mouseHeld = new bool[3], mouseUp = new bool[3];
         public static Vector3 mousePosition;
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-        public static bool GetKey(KeyCode k) => held.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => up.Contains(k);
         public static bool GetMouseButtonDown(int b) => mouseDown[b];
-        public static bool GetMouseButton(int b) => mouseHeld[b];
         public static bool GetMouseButtonUp(int b) => mouseUp[b];
-        public static int touchCount => 0;
         public static void PressKey(KeyCode k) { down.Add(k); held.Add(k); }
         public static void ReleaseKey(KeyCode k) { held.Remove(k); up.Add(k); }
         public static void PressMouse(int b) { mouseDown[b] = true; mouseHeld[b] = true; }
@@ -82,8 +76,6 @@ namespace UnityEngine
         public static float GetFloat(string k, float d = 0) => Values.TryGetValue(k, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : d;
         public static string GetString(string k, string d = "") => Values.TryGetValue(k, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : d;
         public static bool HasKey(string k) => Values.ContainsKey(k);
-        public static void DeleteKey(string k) => Values.Remove(k);
-        public static void DeleteAll() => Values.Clear();
         public static void Save()
         {
             if (values == null) return;
@@ -93,15 +85,10 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
 
     public static class Application
     {
         public static int targetFrameRate = -1;
-        public static bool isPlaying = true;
-        public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static string version = "1.0";
-        public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath));
         /// <summary>Set by Application.Quit; the host ends its loop.</summary>
         public static bool QuitRequested;
         public static void OpenURL(string url) => Console.WriteLine("[open url] " + url);
@@ -147,9 +134,7 @@ namespace UnityEngine
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string name, string value) => fields.Add(new KeyValuePair<string, string>(name, value ?? ""));
-        public void AddField(string name, int value) => AddField(name, value.ToString());
         public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value))));
-        public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
     }
 
     /// <summary>
@@ -201,13 +186,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name; public int buildIndex; }
 
     public static class SceneManager
     {
         /// <summary>Asks the engine to build the scene again (through Engine.SceneBuilder) at the end of this frame.</summary>
         public static void LoadScene(int index) => Engine.sceneToLoad = index;
         public static void LoadScene(string name) => Engine.sceneToLoad = 0;
-        public static Scene GetActiveScene() => new Scene { name = "Main", buildIndex = 0 };
     }
 }

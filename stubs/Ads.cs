@@ -15,12 +15,9 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool isInitialized { get; private set; }
-        public static void Initialize(string gameId) => isInitialized = true;
-        public static void Initialize(string gameId, bool testMode) => isInitialized = true;
+        public static void Initialize(string gameId) { }
         public static bool IsReady() => true;
         public static bool IsReady(string placementId) => true;
-        public static void Show() => Show(null, null);
         public static void Show(string placementId) => Show(placementId, null);
         public static void Show(string placementId, ShowOptions options)
         {
@@ -49,7 +46,7 @@ namespace AudienceNetwork
     /// <summary>Never loads: LoadAd reports that no ad is to be had.</summary>
     public class InterstitialAd : AdBase
     {
-        public FBAdDelegate InterstitialAdDidLoad, InterstitialAdDidClose;
+        public FBAdDelegate InterstitialAdDidLoad;
         public FBAdErrorDelegate InterstitialAdDidFailWithError;
         public InterstitialAd(string placementId) : base(placementId) { }
         public bool LoadAd() { InterstitialAdDidFailWithError?.Invoke("no fill"); return true; }
@@ -59,7 +56,7 @@ namespace AudienceNetwork
     /// <summary>Never loads: LoadAd reports that no ad is to be had.</summary>
     public class RewardedVideoAd : AdBase
     {
-        public FBAdDelegate RewardedVideoAdDidLoad, rewardedVideoAdComplete, RewardedVideoAdDidClose;
+        public FBAdDelegate RewardedVideoAdDidLoad, rewardedVideoAdComplete;
         public FBAdErrorDelegate RewardedVideoAdDidFailWithError;
         public RewardedVideoAd(string placementId) : base(placementId) { }
         public bool LoadAd() { RewardedVideoAdDidFailWithError?.Invoke("no fill"); return true; }

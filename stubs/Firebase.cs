@@ -21,8 +21,6 @@ namespace Firebase.Analytics
     {
         public readonly string Name, Value;
         public Parameter(string name, string value) { Name = name; Value = value; }
-        public Parameter(string name, long value) : this(name, value.ToString()) { }
-        public Parameter(string name, double value) : this(name, value.ToString()) { }
         public override string ToString() => Name + "=" + Value;
     }
 
@@ -31,8 +29,6 @@ namespace Firebase.Analytics
         /// <summary>The events logged so far, newest last.</summary>
         public static readonly List<string> Events = new List<string>();
         public static readonly Dictionary<string, string> UserProperties = new Dictionary<string, string>();
-        public static void LogEvent(string name) => LogEvent(name, new Parameter[0]);
-        public static void LogEvent(string name, string parameterName, string parameterValue) => LogEvent(name, new Parameter(parameterName, parameterValue));
         public static void LogEvent(string name, params Parameter[] parameters)
         {
             var line = name + "(" + string.Join(", ", (IEnumerable<Parameter>)parameters) + ")";

@@ -52,7 +52,6 @@ namespace UnityEngine.Purchasing
         readonly List<Product> list;
         internal ProductCollection(IEnumerable<Product> products) { list = products.ToList(); }
         public Product WithID(string id) => list.FirstOrDefault(p => p.definition.id == id);
-        public Product[] all => list.ToArray();
     }
 
     public class PurchaseEventArgs

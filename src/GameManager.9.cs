@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public partial class GameManager : MonoBehaviour
@@ -27,7 +28,7 @@ public partial class GameManager : MonoBehaviour
     int NewMission(int slot)
     {
         int current = dataConfig.listMission[slot].baseMission;
-        System.Collections.Generic.List<int> free = new System.Collections.Generic.List<int>();
+        List<int> free = new List<int>();
         for (int i = 0; i < baseMission.Length; i++)
         {
             bool held = i == current;

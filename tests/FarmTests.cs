@@ -216,4 +216,17 @@ public class FarmTests
         Assert.Equal(expected, Game.GM.Profit);
         Assert.Equal(2, Game.GM.timeCountThungRac.Hours);
     }
+
+    [Fact]
+    public void AHarvestForGemsNeedsFiftyGems()
+    {
+        var host = Played.Start(1e9);
+        Game.GM.Gem = 49;
+        host.Run("call GameManager HarvestNow50");
+        Assert.Equal(GameManager.StateGame.normal, Game.GM.stateGame);
+        Game.GM.Gem = 50;
+        host.Run("call GameManager HarvestNow50");
+        Assert.Equal(GameManager.StateGame.reset, Game.GM.stateGame);
+        Assert.Equal(0, Game.GM.Gem);
+    }
 }

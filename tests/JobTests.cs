@@ -38,6 +38,7 @@ public class JobTests
         Assert.InRange(earned, perSecond * 590, perSecond * 610);
         host.Run("call GameManager ShowAdsx2Start");
         Assert.True(offline.collect.activeSelf);
+        Assert.Equal(Game.GM.GetTextUnit(earned * 2), offline.txtProfit.text);
         host.Run("call GetOffline Close");
         Assert.False(offline.gameObject.activeSelf);
     }

@@ -32,6 +32,7 @@ public class MissionTests
         Assert.Equal(Game.GM.baseMission[Slot(0).baseMission].TxtDes, Game.GM.uIControl.missionUI[0].txtDes.text);
 
         Hold(0, 5);
+        Hold(1, 6);
         for (int i = 0; i < 3; i++)
         {
             host.Run("call GameManager OpenShop 0");

@@ -71,6 +71,14 @@ public class MoreJobTests
         PaidBilling.During(() => host.Run("call ShopDrone buy dronex2"));
         Assert.Equal(2, Game.GM.dataConfig.xOfflineProfit);
         Assert.Equal(2, Game.GM.GetBaseDecoration("dronex2").unlockDecoration);
+        Game.GM.listGroundData.data[0].isAuto = true;
+        double perSecond = Game.GM.productControl[0].GetProfit() / Game.GM.productControl[0].GetCoolDown();
+        host.Run("pause");
+        host.Run("away 600");
+        host.Run("resume");
+        Assert.Equal(Game.GM.GetTextUnit(perSecond * 600 * 2), Game.GM.getOffline.txtProfit.text);
+        host.Run("call GetOffline Close");
+        Assert.True(Game.GM.listGameObjectDecoration[27].activeSelf);
     }
 
     // Job 30: scenery and pets.

@@ -39,7 +39,7 @@ namespace Farm
         }
 
         public static Type FindType(string name) =>
-            game.GetType(name) ?? engine.GetTypes().FirstOrDefault(t => t.Name == name) ?? throw new ArgumentException("no type " + name);
+            game.GetType(name) ?? game.GetTypes().Concat(engine.GetTypes()).FirstOrDefault(t => t.Name == name) ?? throw new ArgumentException("no type " + name);
 
         void Build()
         {

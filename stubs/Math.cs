@@ -41,7 +41,19 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
-        public static Vector3 SlerpUnclamped(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, t);
+        /// <summary>Turns a towards b by the fraction t of the angle between them, its length going from a's to b's.</summary>
+        public static Vector3 SlerpUnclamped(Vector3 a, Vector3 b, float t)
+        {
+            float ma = a.magnitude, mb = b.magnitude;
+            if (ma < 1e-6f || mb < 1e-6f) return LerpUnclamped(a, b, t);
+            Vector3 na = a / ma, nb = b / mb;
+            double dot = Math.Max(-1, Math.Min(1, na.x * nb.x + na.y * nb.y + na.z * nb.z));
+            var side = nb - na * (float)dot;
+            if (side.magnitude < 1e-6f) return LerpUnclamped(a, b, t);
+            double angle = Math.Acos(dot) * t;
+            var dir = na * (float)Math.Cos(angle) + side / side.magnitude * (float)Math.Sin(angle);
+            return dir * (ma + (mb - ma) * t);
+        }
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
             var d = target - current; var m = d.magnitude;

@@ -97,6 +97,24 @@ public class MoreJobTests
         Assert.Equal(1, Game.Find<AnimControl>().anim.GetInteger("change"));
     }
 
+    [Fact]
+    public void SceneryEffectsRunEveryFrame()
+    {
+        var host = Played.Start(0);
+        var attractor = Game.Find<particleAttractorMove>();
+        attractor.target.position = Vector3.zero;
+        var ps = attractor.GetComponent<ParticleSystem>();
+        ps.SetParticles(new[] { new ParticleSystem.Particle { position = new Vector3(1, 0, 0) } }, 1);
+        host.Run("wait 0.1");
+        var now = new ParticleSystem.Particle[1];
+        ps.GetParticles(now);
+        Assert.Equal(0.5f, now[0].position.x, 3);
+        var hide = Game.Find<Autoctive>();
+        Assert.True(hide.gameObject.activeSelf);
+        host.Run("wait 3");
+        Assert.False(hide.gameObject.activeSelf);
+    }
+
     // Job 31: gold membership and the unlock-all packs, purchases.
     [Fact]
     public void PaidPacksUnlockTheirCropsAndMembershipItsDecorations()

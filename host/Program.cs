@@ -77,7 +77,7 @@ namespace Farm
             }
             catch (HostError e) { output.WriteLine(e.Message); }
             catch (TargetInvocationException e) { output.WriteLine("the game threw " + e.InnerException); }
-            catch (Exception e) when (e is FormatException || e is ArgumentOutOfRangeException) { output.WriteLine("bad command: " + line + " (type help)"); }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException) { output.WriteLine("bad command: " + line + " (type help)"); }
         }
 
         class HostError : Exception { public HostError(string m) : base(m) { } }
@@ -189,15 +189,17 @@ namespace Farm
                 var v = f.GetValue(c);
                 if (v is Text t && t) output.WriteLine("  " + f.Name + ": \"" + t.text + "\"" + (t.gameObject.activeInHierarchy ? "" : " (hidden)"));
                 else if (v is GameObject g && g) output.WriteLine("  " + f.Name + ": " + (g.activeSelf ? "shown" : "hidden"));
-                else if (v is IConvertible && !(v is Enum) || v is Enum) output.WriteLine("  " + f.Name + " = " + v);
+                else if (v is IConvertible) output.WriteLine("  " + f.Name + " = " + v);
             }
         }
 
         void List(List<string> words)
         {
-            var type = words.Count > 1 ? SceneBuilder.FindType(words[1]) : typeof(MonoBehaviour);
+            Type type = typeof(MonoBehaviour);
+            if (words.Count > 1)
+                try { type = SceneBuilder.FindType(words[1]); } catch (ArgumentException) { throw new HostError("unknown component: " + words[1]); }
             foreach (var g in Engine.Objects.Where(o => o.activeInHierarchy))
-                foreach (var c in g.GetComponents<Component>().Where(x => type.IsInstanceOfType(x) && x.GetType().Assembly == typeof(GameManager).Assembly || type.IsInstanceOfType(x) && words.Count > 1))
+                foreach (var c in g.GetComponents<Component>().Where(x => type.IsInstanceOfType(x) && (words.Count > 1 || x.GetType().Assembly == typeof(GameManager).Assembly)))
                     output.WriteLine(c.GetType().Name + "@" + g.name);
         }
 

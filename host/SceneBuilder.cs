@@ -105,24 +105,23 @@ namespace Farm
             var inactive = new HashSet<string>();
             if (spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty("inactive", out var ina) && ina.ValueKind == JsonValueKind.Array)
                 foreach (var x in ina.EnumerateArray()) inactive.Add(x.GetString());
-            var owner = (target as Component)?.gameObject;
+            var self = (target as Component)?.gameObject;
             // "container": the child that the fields' objects go under, but for the "panels", which stand
             // directly under the owner, as a panel of a canvas does.
             var panels = new HashSet<string>();
-            GameObject container = owner;
+            GameObject owner = self;
             if (spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty("container", out var cn))
             {
-                container = new GameObject(cn.GetString());
-                container.transform.SetParent(owner.transform, false);
+                owner = new GameObject(cn.GetString());
+                owner.transform.SetParent(self.transform, false);
                 foreach (var x in spec.GetProperty("panels").EnumerateArray()) panels.Add(x.GetString());
             }
             foreach (var f in InspectorFields(target.GetType()))
             {
                 if (f.Name == "inactive") continue;
-                owner = container;
                 JsonElement value = default;
                 bool given = spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty(f.Name, out value);
-                var v = panels.Contains(f.Name) ? MakeObject(f.FieldType, (target as Component).gameObject, f.Name, default, depth, true)
+                var v = panels.Contains(f.Name) ? MakeObject(f.FieldType, self, f.Name, default, depth, true)
                     : given ? FromData(f.FieldType, value, owner, f.Name, depth) : Blank(f.FieldType, f.GetValue(target), owner, f.Name, depth);
                 f.SetValue(target, v);
                 if (inactive.Contains(f.Name))
@@ -280,5 +279,4 @@ namespace Farm
             return v.Deserialize(t, new JsonSerializerOptions { IncludeFields = true });
         }
     }
-
 }

@@ -148,15 +148,6 @@ namespace UnityEngine
         internal virtual void DestroyNow() { destroyed = true; }
 
         public static void Destroy(Object o) { if (o) Engine.pendingDestroy.Add(o); }
-        public static void Destroy(Object o, float t)
-        {
-            if (!o) return;
-            if (t <= 0) { Destroy(o); return; }
-            var go = o as GameObject ?? (o as Component)?.gameObject;
-            var runner = go?.GetComponent<MonoBehaviour>();
-            if (runner == null) Destroy(o); else runner.StartCoroutine(Later(t, o));
-        }
-        static IEnumerator Later(float t, Object o) { yield return new WaitForSeconds(t); Destroy(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             var go = o as GameObject ?? (o as Component)?.gameObject;

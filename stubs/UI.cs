@@ -9,7 +9,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public RectTransform rectTransform => (RectTransform)gameObject.MakeRect();
         public virtual void SetNativeSize() { }
     }
 

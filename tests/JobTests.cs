@@ -55,9 +55,8 @@ public class JobTests
         host.Run("pause");
         host.Run("away 36000");
         host.Run("resume");
-        double eight = double.Parse(Game.GM.getOffline.txtProfit.text.TrimEnd('K')) * (Game.GM.getOffline.txtProfit.text.EndsWith("K") ? 1000 : 1);
         double perSecond = Game.GM.productControl[0].GetProfit() / Game.GM.productControl[0].GetCoolDown();
-        Assert.InRange(eight, perSecond * 28800 * 0.99, perSecond * 28800 * 1.01);
+        Assert.Equal(Game.GM.GetTextUnit(perSecond * 28800), Game.GM.getOffline.txtProfit.text);
     }
 
     [Fact]

@@ -23,7 +23,6 @@ public class MoreJobTests
         Assert.Equal(2, Game.GM.GetBaseDecoration("hangrao2").unlockDecoration);
         Assert.True(Game.GM.listGameObjectDecoration.First(g => g.name == "hangrao2").activeSelf);
         Assert.Equal("Selected", Game.Find<shopDecoration>("shopDecoration@ShopHangRao").txtBtBuy[1].text);
-        Assert.Equal(1, Game.GM.dataConfig.listMission.Count == 0 ? 1 : 1);
     }
 
     [Fact]

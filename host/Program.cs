@@ -63,6 +63,7 @@ namespace Farm
                     case "away": Away(double.Parse(words[1], CultureInfo.InvariantCulture)); break;
                     case "press": Pointer(words, true); break;
                     case "release": Pointer(words, false); break;
+                    case "drag": Drag(words); break;
                     case "escape": Input.PressKey(KeyCode.Escape); output.WriteLine("pressed Escape"); Engine.Step(FrameTime); Input.ReleaseKey(KeyCode.Escape); break;
                     case "show": Show(words); return;
                     case "list": List(words); return;
@@ -87,6 +88,7 @@ namespace Farm
             "wait <seconds>            let game time pass, frame by frame",
             "away <seconds>            move the clock on with no frames (a time away between pause and resume)",
             "press|release <Component>[#n|@object]   press or release a touchButton",
+            "drag <Component>[#n|@object] <x> <y>   drag the object: the mouse held and moved in steps to that screen point",
             "escape                    press the Escape key",
             "show <Component>[#n|@object]   show a component's texts and objects",
             "list [Component]          list the scene's components of a type (the active ones)",
@@ -177,6 +179,24 @@ namespace Farm
             if (!(Find(words[1]) is touchButton b)) throw new HostError(words[1] + " is not a touchButton");
             if (down) b.OnPointerDown(new PointerEventData()); else b.OnPointerUp(new PointerEventData());
             output.WriteLine((down ? "pressed " : "released ") + words[1]);
+        }
+
+        /// <summary>Drags as the engine does: the mouse held and moved frame by frame to a screen point, OnMouseDrag sent to the object each frame.</summary>
+        void Drag(List<string> words)
+        {
+            if (words.Count < 4) throw new HostError("drag needs a component and a screen point");
+            var target = Find(words[1]).gameObject;
+            Vector3 from = Input.mousePosition, to = new Vector3(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture), 0);
+            const int steps = 10;
+            Input.PressMouse(0);
+            for (int i = 1; i <= steps; i++)
+            {
+                Input.mousePosition = from + (to - from) * ((float)i / steps);
+                Engine.Step(FrameTime);
+                target.SendMessage("OnMouseDrag");
+            }
+            Input.ReleaseMouse(0);
+            output.WriteLine("dragged " + words[1] + " to " + words[2] + " " + words[3] + "; the object is at " + target.transform.position);
         }
 
         void Show(List<string> words)

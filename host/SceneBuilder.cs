@@ -20,6 +20,7 @@ namespace Farm
         readonly JsonElement data;
         readonly Dictionary<string, List<ScriptableObject>> assets = new Dictionary<string, List<ScriptableObject>>();
         readonly Dictionary<Type, Component> roots = new Dictionary<Type, Component>();
+        readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
 
         static readonly Dictionary<string, JsonElement> parsed = new Dictionary<string, JsonElement>();
 
@@ -166,16 +167,23 @@ namespace Farm
             return MakeObject(t, owner, name, default, depth);
         }
 
-        /// <summary>A scene object for a field, under a holder of its own unless direct; a blank GameObject has one child that carries a Text.</summary>
+        /// <summary>
+        /// A scene object for a field, under a holder of its own unless direct; a blank GameObject has one child that carries a Text.
+        /// "name" names the object, so that a later field may name it too; "beside": the holder's further children, after the object.
+        /// </summary>
         object MakeObject(Type t, GameObject owner, string name, JsonElement spec, int depth, bool direct = false)
         {
             bool ui = typeof(Graphic).IsAssignableFrom(t) || typeof(Selectable).IsAssignableFrom(t) || t == typeof(RectTransform);
+            bool given = spec.ValueKind == JsonValueKind.Object;
             var go = new GameObject(name);
+            if (given && spec.TryGetProperty("name", out var n)) named[go.name = n.GetString()] = go;
             if (!direct)
             {
                 var holder = new GameObject(name + ".holder");
                 holder.transform.SetParent(owner.transform, false);
                 go.transform.SetParent(holder.transform, false);
+                if (given && spec.TryGetProperty("beside", out var beside))
+                    foreach (var x in beside.EnumerateArray()) new GameObject(x.GetString()).transform.SetParent(holder.transform, false);
             }
             else go.transform.SetParent(owner.transform, false);
             if (ui) go.MakeRect();
@@ -245,6 +253,7 @@ namespace Farm
             }
             if (t == typeof(GameObject) && v.ValueKind == JsonValueKind.String)
             {
+                if (this.named.TryGetValue(v.GetString(), out var same)) return same;
                 var named = new GameObject(v.GetString());
                 named.transform.SetParent(owner.transform, false);
                 return named;
@@ -274,6 +283,13 @@ namespace Farm
                 var made = MakeObject(t, owner, name, v, depth);
                 if (v.TryGetProperty("active", out var act) && !act.GetBoolean()) foreach (var go in GameObjects(made)) go.SetActive(false);
                 return made;
+            }
+            // A place of the scene: an object of its own at that point, under no other.
+            if (t == typeof(Transform) && v.ValueKind == JsonValueKind.Array)
+            {
+                var place = new GameObject(name);
+                place.transform.position = Vec(v);
+                return place.transform;
             }
             if (typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject)) return Blank(t, null, owner, name, depth);
             return v.Deserialize(t, new JsonSerializerOptions { IncludeFields = true });

@@ -260,6 +260,11 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.GetComponentsInChildren<T>(includeInactive);
 
+        /// <summary>Calls the method of that name on every live script of the object, as the engine sends OnMouseDrag.</summary>
+        public void SendMessage(string methodName)
+        {
+            foreach (var c in components.ToList()) if (c is MonoBehaviour m && m.Alive) m.Message(methodName);
+        }
 
         internal override void DestroyNow()
         {

@@ -35,6 +35,10 @@ namespace Firebase.Analytics
             Events.Add(line);
             Debug.Log("[analytics] " + line);
         }
-        public static void SetUserProperty(string name, string value) => UserProperties[name] = value;
+        public static void SetUserProperty(string name, string value)
+        {
+            UserProperties[name] = value;
+            Debug.Log("[analytics] user property " + name + "=" + value);
+        }
     }
 }

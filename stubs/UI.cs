@@ -35,7 +35,7 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable { public bool isOn; }
 
-    public class Slider : Selectable { public float value; }
+    public class Slider : Selectable { public float value { get; set; } }
 
     public class LayoutGroup : UIBehaviour { }
 

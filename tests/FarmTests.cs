@@ -117,6 +117,9 @@ public class FarmTests
         host.Run("call AnimLoadControl OnLoad");
         host.Run("call AnimLoadControl OutLoad");
         Assert.False(ReloadControl.Instance.loadObj.activeSelf);
+        host.Run("wait 2.5");
+        Assert.Equal(Game.GM.GetTextUnit(Game.GM.Seed * 2) + "%", Game.GM.uIControl.txtScaleHarvest.text);
+        Assert.Equal("popuoout", Game.GM.uIControl.endHarvest.playing);
         Assert.Equal(Math.Floor(Math.Pow(1e9, 1.0 / 3) * 0.1f), Game.GM.Seed);
         Assert.Equal("100", Game.GM.uIControl.seedTxt.text);
         Assert.Equal(1, Game.GM.dataConfig.countReset);

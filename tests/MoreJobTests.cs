@@ -97,6 +97,20 @@ public class MoreJobTests
     }
 
     [Fact]
+    public void ADragMovesTheDraggableByTheMousesMoveInTheWorld()
+    {
+        var host = Played.Start(0);
+        var draggable = Game.Find<Spine.Unity.Examples.DraggableTransform>();
+        host.Run("drag DraggableTransform 0 0");
+        var start = draggable.transform.position;
+        var from = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 10));
+        host.Run("drag DraggableTransform 460 740");
+        var moved = Camera.main.ScreenToWorldPoint(new Vector3(460, 740, 10)) - from;
+        Assert.Equal(start.x + moved.x, draggable.transform.position.x, 4);
+        Assert.Equal(start.y + moved.y, draggable.transform.position.y, 4);
+    }
+
+    [Fact]
     public void SceneryEffectsRunEveryFrame()
     {
         var host = Played.Start(0);
@@ -197,9 +211,9 @@ public class MoreJobTests
         var host = Played.Start(0, prefs);
         host.Run("call GameManager OpenFeedBack");
         Assert.True(Game.GM.uIControl.panelFeedBack.activeSelf);
-        Game.GM.uIControl.soundSlider.value = 0.25f;
-        Game.GM.uIControl.musicSlider.value = 0.5f;
+        host.Run("call Slider@soundSlider set_value 0.25");
         host.Run("call GameManager ChangeSound");
+        host.Run("call Slider@musicSlider set_value 0.5");
         host.Run("call GameManager ChangeMusic");
         Assert.Equal(0.25f, Game.GM.audioControl.buttonSource.volume);
         Assert.Equal(0.5f, Game.GM.audioControl.bgSource.volume);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -57,6 +58,9 @@ public class PurchaseTests
         Assert.Equal(1, Game.GM.GetBaseDecoration("trash1").unlockDecoration);
         Assert.Equal(1, PlayerPrefs.GetInt("trash"));
         Assert.True(Game.GM.uIControl.thankIap.activeSelf);
+        host.Run("quit");
+        Game.Start(PlayerPrefs.FilePath);
+        Assert.Equal(new[] { false, true, false }, Game.GM.ThungRac.Select(b => b.gameObject.activeSelf));
     }
 
     [Fact]

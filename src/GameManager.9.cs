@@ -157,6 +157,49 @@ public partial class GameManager : MonoBehaviour
         uIControl.redCheckUpgrade.SetActive((gold || seed) && !shop.activeSelf);
     }
 
+    #region Box
+    /// <summary>
+    /// The box button: the box panel, with the count of free boxes or the price of the next box.
+    /// </summary>
+    public void OpenBoxPanel()
+    {
+        uIControl.openBoxObj.SetActive(true);
+        uIControl.itemOpenBox.Init();
+    }
+
+    /// <summary>
+    /// The panel's open button: a free box is used, a gold box first; where none is free, a box
+    /// is bought for the price that the button shows, where Profit pays it; else nothing opens.
+    /// </summary>
+    public void OpenBox()
+    {
+        if (CountFreeBox > 0)
+        {
+            CountFreeBox--;
+            if (CountGoldBox > 0)
+            {
+                CountGoldBox--;
+                OpenBoxNormal(1);
+            }
+            else
+            {
+                OpenBoxNormal(0);
+            }
+        }
+        else
+        {
+            double price = Math.Pow(10, 19) * Math.Pow(3, dataConfig.countOpenBox);
+            if (price <= Profit)
+            {
+                Profit -= price;
+                dataConfig.countOpenBox++;
+                OpenBoxNormal(0);
+            }
+        }
+        uIControl.itemOpenBox.Init();
+    }
+    #endregion
+
     /// <summary>
     /// The boxes of a gold box pack: boxes to open, counted as gold boxes too.
     /// </summary>

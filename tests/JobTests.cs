@@ -256,17 +256,46 @@ public class JobTests
     }
 
     // Job 22: boxes.
+    static int Pieces() => Game.GM.dataConfig.dataZiggProducts.Sum(d => d.normal.Sum() + d.Cu.Sum() + d.silver.Sum() + d.gold.Sum() + d.blue.Sum() + d.blue1.Sum());
+
     [Fact]
-    public void OpeningABoxGivesAPieceOfACrop()
+    public void FreeBoxesOpenAGoldBoxFirstEachRevealingAPiece()
     {
         var host = Played.Start(0);
         UnityEngine.Random.InitState(7);
-        int pieces = Game.GM.dataConfig.dataZiggProducts.Sum(d => d.normal.Sum());
-        host.Run("call GameManager OpenBoxNormal 0");
-        int after = Game.GM.dataConfig.dataZiggProducts.Sum(d => d.normal.Sum());
-        Assert.True(after == pieces + 1 || Game.GM.Gem == 3);
-        Assert.True(Game.GM.uIControl.uiRewardedOpenBox.gameObject.activeSelf);
+        Game.GM.CountFreeBox = 2;
+        Game.GM.CountGoldBox = 1;
+        host.Run("call GameManager OpenBoxPanel");
+        Assert.True(Game.GM.uIControl.openBoxObj.activeSelf);
+        Assert.Equal("2", Game.GM.uIControl.itemOpenBox.txtFreeCount.text);
+        int pieces = Pieces();
+        host.Run("call GameManager OpenBox");
+        Assert.Equal(Game.GM.uIControl.boxSpr[1], Game.GM.uIControl.uiRewardedOpenBox.imgBox.sprite);
+        Assert.Equal(pieces + 1, Pieces());
+        Assert.Equal((1, 0), (Game.GM.CountFreeBox, Game.GM.CountGoldBox));
+        Assert.Equal("1", Game.GM.uIControl.itemOpenBox.txtFreeCount.text);
         host.Run("call UIRewardOpenBox Close");
+        host.Run("call GameManager OpenBox");
+        Assert.Equal(Game.GM.uIControl.boxSpr[0], Game.GM.uIControl.uiRewardedOpenBox.imgBox.sprite);
+        Assert.True(Game.GM.uIControl.uiRewardedOpenBox.gameObject.activeSelf);
+        Assert.Equal(0, Game.GM.CountFreeBox);
+    }
+
+    [Fact]
+    public void WithNoFreeBoxABoxIsBoughtOnlyWhenProfitPaysItsPrice()
+    {
+        var host = Played.Start(0);
+        Game.GM.Profit = 9e18;
+        host.Run("call GameManager OpenBoxPanel");
+        Assert.Equal(Game.GM.GetTextUnit(1e19), Game.GM.uIControl.itemOpenBox.txtPrice.text);
+        host.Run("call GameManager OpenBox");
+        Assert.Equal(9e18, Game.GM.Profit);
+        Assert.False(Game.GM.uIControl.uiRewardedOpenBox.gameObject.activeSelf);
+        Game.GM.Profit = 1.5e19;
+        host.Run("call GameManager OpenBox");
+        Assert.Equal(0.5e19, Game.GM.Profit);
+        Assert.True(Game.GM.uIControl.uiRewardedOpenBox.gameObject.activeSelf);
+        Assert.Equal(Game.GM.GetTextUnit(3e19), Game.GM.uIControl.itemOpenBox.txtPrice.text);
     }
 
     [Fact]

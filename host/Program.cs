@@ -90,7 +90,7 @@ namespace Farm
             "press|release <Component>[#n|@object]   press or release a touchButton",
             "drag <Component>[#n|@object] <x> <y>   drag the object: the mouse held and moved in steps to that screen point",
             "escape                    press the Escape key",
-            "show <Component>[#n|@object]   show a component's texts and objects",
+            "show <Component>[#n|@object]   show a component's texts, objects, buttons, images and numbers",
             "list [Component]          list the scene's components of a type (the active ones)",
             "pause | resume            the application goes to the background or comes back",
             "quit                      quit the game (it saves)"));
@@ -209,6 +209,9 @@ namespace Farm
                 var v = f.GetValue(c);
                 if (v is Text t && t) output.WriteLine("  " + f.Name + ": \"" + t.text + "\"" + (t.gameObject.activeInHierarchy ? "" : " (hidden)"));
                 else if (v is GameObject g && g) output.WriteLine("  " + f.Name + ": " + (g.activeSelf ? "shown" : "hidden"));
+                else if (v is Selectable s && s) output.WriteLine("  " + f.Name + ": " + (s.interactable ? "usable" : "not usable"));
+                else if (v is Image i && i) output.WriteLine("  " + f.Name + ": image " + (i.sprite ? i.sprite.name : "none"));
+                else if (v is Image[] images) output.WriteLine("  " + f.Name + ": images " + string.Join(", ", images.Select(x => x && x.sprite ? x.sprite.name : "none")));
                 else if (v is IConvertible) output.WriteLine("  " + f.Name + " = " + v);
             }
         }

@@ -323,6 +323,7 @@ public partial class GameManager : MonoBehaviour
             uIControl.btnMissionObj.SetActive(false);
         }
         CheckDailyMission();
+        CheckRainbow();
         if (PlayerPrefs.GetInt("dailyBonus") != 0)
         {
             CancelNoti("dailyBonus");

@@ -90,6 +90,7 @@ public partial class GameManager : MonoBehaviour
         CollectExp(uIControl.missionUI[slot].txtRxp.transform, done.exp * scale);
         audioControl.GoldReach(2);
         dataConfig.countMission++;
+        CheckRainbow();
 
         mission.baseMission = 100;
         mission.currentValue = 0;
@@ -143,6 +144,21 @@ public partial class GameManager : MonoBehaviour
             }
         }
         uIControl.redDailyMission.SetActive(claim);
+    }
+
+    /// <summary>
+    /// The rainbow's marks, one lit for each mission claimed since the rainbow was last used; with
+    /// all of them lit, the rainbow's button can be used (ShowRainBow puts them out again).
+    /// </summary>
+    public void CheckRainbow()
+    {
+        for (int i = 0; i < uIControl.imgRainbow.Length; i++)
+        {
+            uIControl.imgRainbow[i].sprite = uIControl.checkRainbowSpr[i < dataConfig.countMission ? 0 : 1];
+        }
+        bool full = dataConfig.countMission >= uIControl.imgRainbow.Length;
+        uIControl.rainBowBt.interactable = full;
+        uIControl.rainbowImg.sprite = uIControl.rainbowSpr[full ? 1 : 0];
     }
     #endregion
 

@@ -101,6 +101,33 @@ public class MissionTests
         Assert.Equal(0, Slot(0).currentValue);
     }
 
+    // Job 16 with 24: claimed missions light the rainbow's marks, then its button.
+    [Fact]
+    public void ClaimedMissionsUnlockTheRainbowWhichUsesThemUp()
+    {
+        var prefs = Game.NewPrefs();
+        var host = StartWithMissions(prefs);
+        var ui = Game.GM.uIControl;
+        Assert.False(ui.rainBowBt.interactable);
+        for (int i = 0; i < ui.imgRainbow.Length; i++)
+        {
+            Assert.False(ui.rainBowBt.interactable);
+            Hold(0, 5);
+            Game.GM.CheckMission(5, 3);
+            host.Run("call MissionUIControl#0 Claim");
+            Assert.Equal(ui.checkRainbowSpr[0], ui.imgRainbow[i].sprite);
+        }
+        Assert.True(ui.rainBowBt.interactable);
+        host.Run("quit");
+        host = Game.Start(prefs);
+        ui = Game.GM.uIControl;
+        Assert.True(ui.rainBowBt.interactable);
+        Assert.Equal(ui.rainbowSpr[1], ui.rainbowImg.sprite);
+        host.Run("call GameManager ShowRainBow");
+        Assert.False(ui.rainBowBt.interactable);
+        Assert.All(ui.imgRainbow, m => Assert.Equal(ui.checkRainbowSpr[1], m.sprite));
+    }
+
     [Fact]
     public void ASlotWhoseCoolDownEndedWhileAwayGetsAMissionAtStart()
     {

@@ -197,7 +197,6 @@ namespace Farm
             if (t == typeof(GameObject)) { FillChildren(go, spec, depth); return go; }
             if (t == typeof(Transform) || t == typeof(RectTransform)) return go.transform;
             var c = go.AddComponent(t);
-            if (c is Button b) b.targetGraphic = go.AddComponent<Image>();
             if (t.Assembly == game) Fill(c, spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty("fields", out var f) ? f : default, depth + 1);
             FillChildren(go, spec, depth);
             return c;

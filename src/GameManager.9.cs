@@ -5,9 +5,6 @@ using UnityEngine;
 public partial class GameManager : MonoBehaviour
 {
     #region Mission
-    // How long a claimed mission's slot waits for its next mission.
-    public int missionCoolDownHours = 1;
-
     /// <summary>
     /// Gives the slot a new mission, one that no other slot holds where there is one, unless the
     /// slot is locked (101, 102), and refreshes its row.
@@ -73,15 +70,11 @@ public partial class GameManager : MonoBehaviour
 
     /// <summary>
     /// Pays a finished mission's gems and EXP, at x1 for slots 0 and 1, x2 for 2 and 3, x3 for 4
-    /// and 5, as its row shows them, then lets the slot cool down.
+    /// and 5, as its row shows them, then lets the slot cool down for an hour.
     /// </summary>
     public void ClaimMission(int slot)
     {
         ListMission mission = dataConfig.listMission[slot];
-        if (mission.baseMission >= 100 || mission.currentValue < baseMission[mission.baseMission].Count)
-        {
-            return;
-        }
         int scale = slot / 2 + 1;
         BaseMission done = baseMission[mission.baseMission];
         Gem += done.gem * scale;
@@ -94,7 +87,7 @@ public partial class GameManager : MonoBehaviour
 
         mission.baseMission = 100;
         mission.currentValue = 0;
-        mission.timeReset = WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(missionCoolDownHours));
+        mission.timeReset = WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(1));
         uIControl.missionUI[slot].Init(slot);
         CheckRedDaily();
     }

@@ -26,7 +26,7 @@ namespace UnityEngine
         public void SetTextureOffset(string name, Vector2 v) => offsets[name] = v;
         public void SetTextureScale(string name, Vector2 v) => scales[name] = v;
     }
-    public class AudioClip : Object { public float length; }
+    public class AudioClip : Object { }
 
     public class Renderer : Component
     {
@@ -81,8 +81,8 @@ namespace UnityEngine
     /// <summary>Emits no particles; keeps whether it plays, and the particles that a script sets.</summary>
     public class ParticleSystem : Component
     {
-        public struct Particle { public Vector3 position, velocity; public float remainingLifetime, startLifetime; }
-        public struct MainModule { internal ParticleSystem ps; public int maxParticles { get => ps.maxParticles; set => ps.maxParticles = value; } public bool loop; public float duration; }
+        public struct Particle { public Vector3 position, velocity; }
+        public struct MainModule { internal ParticleSystem ps; public int maxParticles { get => ps.maxParticles; set => ps.maxParticles = value; } }
         Particle[] particles = new Particle[0];
         internal int maxParticles = 100;
         public bool isPlaying { get; private set; }

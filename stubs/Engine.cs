@@ -17,7 +17,6 @@ namespace UnityEngine
         /// <summary>While true (the host builds a scene), components wait for <see cref="Activate"/> to come to life.</summary>
         public static bool Loading;
         public static DateTime Clock = DateTime.UtcNow;
-        public static int Frame;
         public static Action SceneBuilder;
         internal static int sceneToLoad = -1;
         static readonly List<(float at, Action action)> later = new List<(float, Action)>();
@@ -40,11 +39,8 @@ namespace UnityEngine
         /// <summary>Runs one frame of dt seconds of game time: Start, Update, coroutines, Invoke, LateUpdate, destruction.</summary>
         public static void Step(float dt)
         {
-            Frame++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.realtimeSinceStartup += dt;
             Clock = Clock.AddSeconds(dt);
             var answers = later.Where(l => l.at <= Time.time).ToList();
             later.RemoveAll(l => l.at <= Time.time);
@@ -160,9 +156,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, position, rotation);
     }
 
 
@@ -175,12 +169,7 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] types) : this(name, false)
-        {
-            foreach (var t in types) AddComponent(t);
-        }
         internal GameObject(string name, bool rect)
         {
             this.name = name;
@@ -257,8 +246,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponents<T>() => transform.GetComponents<T>();
-        public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => transform.GetComponentsInChildren<T>(includeInactive);
 
         /// <summary>Calls the method of that name on every live script of the object, as the engine sends OnMouseDrag.</summary>
         public void SendMessage(string methodName)

@@ -12,15 +12,14 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime = 0.02f, unscaledDeltaTime = 0.02f, time, realtimeSinceStartup, timeScale = 1, fixedDeltaTime = 0.02f;
+        public static float deltaTime = 0.02f, time, timeScale = 1;
     }
 
     public static class Debug
     {
-        /// <summary>Where the engine's log goes; the host may silence it.</summary>
-        public static TextWriter Output = Console.Error;
+        /// <summary>Whether the engine's log goes to standard error; the host may silence it.</summary>
         public static bool Enabled = true;
-        static void Write(string kind, object m) { if (Enabled) Output.WriteLine(kind + m); }
+        static void Write(string kind, object m) { if (Enabled) Console.Error.WriteLine(kind + m); }
         public static void Log(object m) => Write("[log] ", m);
         public static void LogWarning(object m) => Write("[warning] ", m);
         public static void LogError(object m) => Write("[error] ", m);
@@ -32,16 +31,16 @@ namespace UnityEngine
     /// <summary>Mouse and keys as the host's commands set them for the next frame.</summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static readonly bool[] mouseDown = new bool[3], mouseHeld = new bool[3], mouseUp = new bool[3];
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly bool[] mouseDown = new bool[3], mouseUp = new bool[3];
         public static Vector3 mousePosition;
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetMouseButtonDown(int b) => mouseDown[b];
         public static bool GetMouseButtonUp(int b) => mouseUp[b];
-        public static void PressKey(KeyCode k) { down.Add(k); held.Add(k); }
-        public static void ReleaseKey(KeyCode k) { held.Remove(k); up.Add(k); }
-        public static void PressMouse(int b) { mouseDown[b] = true; mouseHeld[b] = true; }
-        public static void ReleaseMouse(int b) { mouseHeld[b] = false; mouseUp[b] = true; }
+        public static void PressKey(KeyCode k) => down.Add(k);
+        public static void ReleaseKey(KeyCode k) => up.Add(k);
+        public static void PressMouse(int b) => mouseDown[b] = true;
+        public static void ReleaseMouse(int b) => mouseUp[b] = true;
         internal static void EndFrame()
         {
             down.Clear(); up.Clear();
@@ -191,6 +190,5 @@ namespace UnityEngine.SceneManagement
     {
         /// <summary>Asks the engine to build the scene again (through Engine.SceneBuilder) at the end of this frame.</summary>
         public static void LoadScene(int index) => Engine.sceneToLoad = index;
-        public static void LoadScene(string name) => Engine.sceneToLoad = 0;
     }
 }

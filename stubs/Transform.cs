@@ -44,13 +44,6 @@ namespace UnityEngine
                 if (gameObject.activeInHierarchy) GameObject.WakeTree(gameObject); else GameObject.SleepTree(gameObject);
             }
         }
-        public Transform Find(string n)
-        {
-            var parts = n.Split('/');
-            Transform t = this;
-            foreach (var part in parts) { t = t.children.FirstOrDefault(c => c.gameObject.name == part); if (t == null) return null; }
-            return t;
-        }
 
         public Vector3 position
         {

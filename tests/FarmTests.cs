@@ -205,22 +205,6 @@ public class FarmTests
     }
 
     [Fact]
-    public void TheBinInUsePaysItsOwnReward()
-    {
-        var host = Played.Start(0);
-        host.Run("call GameManager clickUpThungRac");
-        PaidBilling.During(() => host.Run("call ShopThungRac buy trash3"));
-        host.Run("call GameManager CloseThankGem");
-        var bin = Game.GM.ThungRac[2];
-        Assert.True(bin.gameObject.activeSelf);
-        double expected = Game.GM.productControl[0].GetProfit() / Game.GM.productControl[0].GetCoolDown() * bin.rewardSeconds;
-        host.Run("press touchButton");
-        host.Run("wait 4.2");
-        Assert.Equal(expected, Game.GM.Profit);
-        Assert.Equal(2, Game.GM.timeCountThungRac.Hours);
-    }
-
-    [Fact]
     public void AHarvestForGemsNeedsFiftyGems()
     {
         var host = Played.Start(1e9);

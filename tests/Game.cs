@@ -9,13 +9,13 @@ using Xunit;
 /// <summary>Starts the game as the host does: a new process (fresh statics) on a prefs file of its own.</summary>
 static partial class Game
 {
-    public static Host Start(string prefs = null, StringWriter output = null)
+    public static Host Start(string prefs = null)
     {
         Engine.Reset();
         GameManager.isReset = false;
         Debug.Enabled = false;
         PlayerPrefs.FilePath = prefs ?? NewPrefs();
-        var host = new Host(output ?? new StringWriter());
+        var host = new Host(new StringWriter());
         host.Start();
         return host;
     }

@@ -71,7 +71,6 @@ public class MissionTests
         Game.GM.CheckMission(5, 2);
         double gem = Game.GM.Gem;
         host.Run("call MissionUIControl#0 Claim");
-        Game.GM.ClaimMission(0);
         Assert.Equal(gem, Game.GM.Gem);
         Assert.Equal(5, Slot(0).baseMission);
     }

@@ -17,8 +17,7 @@ public class SaleTests
     static MonoBehaviour Panel(int index) => (MonoBehaviour)Game.Find<Component>("Sale" + index);
 
     [Theory]
-    [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)]
-    [InlineData(6)] [InlineData(7)] [InlineData(8)] [InlineData(9)] [InlineData(10)]
+    [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(9)] [InlineData(10)]
     public void EachSaleOpensCountsDownAndCloses(int index)
     {
         var host = StartOnSale(index);

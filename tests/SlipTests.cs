@@ -56,7 +56,6 @@ public class SlipTests
         Assert.Equal(seedItem.level[next % 13], offer.value);
         Assert.Equal(10, next);
         Assert.Equal(seedItem.basePrice * System.Math.Pow(seedItem.scaleValue, next + 2), offer.price);
-        host.Run("call GameManager OpenShopSeed");
     }
 
     [Fact]

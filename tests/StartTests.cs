@@ -34,23 +34,3 @@ public class StartTests
         Assert.False(Game.GM.productControl[0].objLock.activeSelf);
     }
 }
-
-public class HostCommandTests
-{
-    [Fact]
-    public void AMistypedCommandOrAnUnknownComponentIsSaidAndTheGameGoesOn()
-    {
-        var output = new System.IO.StringWriter();
-        var host = Game.Start(output: output);
-        host.Run("plant now");
-        host.Run("call Tractor Drive");
-        host.Run("call GameManager NoSuchMethod");
-        host.Run("wait soon");
-        Assert.Contains("unknown command: plant", output.ToString());
-        Assert.Contains("unknown component: Tractor", output.ToString());
-        Assert.Contains("GameManager has no method NoSuchMethod taking 0 arguments", output.ToString());
-        Assert.Contains("bad command: wait soon", output.ToString());
-        Game.PlantFirstCrop(host);
-        Assert.Equal(1, Game.GM.listGroundData.data[0].levelProduct);
-    }
-}

@@ -20,7 +20,7 @@ namespace Farm
         readonly JsonElement data;
         readonly Dictionary<string, List<ScriptableObject>> assets = new Dictionary<string, List<ScriptableObject>>();
         readonly Dictionary<Type, Component> roots = new Dictionary<Type, Component>();
-        readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
+        readonly Dictionary<string, GameObject> byName = new Dictionary<string, GameObject>();
 
         static readonly Dictionary<string, JsonElement> parsed = new Dictionary<string, JsonElement>();
 
@@ -176,7 +176,7 @@ namespace Farm
             bool ui = typeof(Graphic).IsAssignableFrom(t) || typeof(Selectable).IsAssignableFrom(t) || t == typeof(RectTransform);
             bool given = spec.ValueKind == JsonValueKind.Object;
             var go = new GameObject(name);
-            if (given && spec.TryGetProperty("name", out var n)) named[go.name = n.GetString()] = go;
+            if (given && spec.TryGetProperty("name", out var n)) byName[go.name = n.GetString()] = go;
             if (!direct)
             {
                 var holder = new GameObject(name + ".holder");
@@ -193,11 +193,11 @@ namespace Farm
                 label.transform.SetParent(go.transform, false);
                 label.AddComponent<Text>();
             }
-            if (spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty("position", out var p)) go.transform.position = Vec(p);
+            if (given && spec.TryGetProperty("position", out var p)) go.transform.position = Vec(p);
             if (t == typeof(GameObject)) { FillChildren(go, spec, depth); return go; }
             if (t == typeof(Transform) || t == typeof(RectTransform)) return go.transform;
             var c = go.AddComponent(t);
-            if (t.Assembly == game) Fill(c, spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty("fields", out var f) ? f : default, depth + 1);
+            if (t.Assembly == game) Fill(c, given && spec.TryGetProperty("fields", out var f) ? f : default, depth + 1);
             FillChildren(go, spec, depth);
             return c;
         }
@@ -252,7 +252,7 @@ namespace Farm
             }
             if (t == typeof(GameObject) && v.ValueKind == JsonValueKind.String)
             {
-                if (this.named.TryGetValue(v.GetString(), out var same)) return same;
+                if (byName.TryGetValue(v.GetString(), out var same)) return same;
                 var named = new GameObject(v.GetString());
                 named.transform.SetParent(owner.transform, false);
                 return named;

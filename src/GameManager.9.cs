@@ -6,6 +6,18 @@ public partial class GameManager : MonoBehaviour
 {
     #region Mission
     /// <summary>
+    /// The mission button: the mission panel, each row showing its own slot.
+    /// </summary>
+    public void OpenMissionPanel()
+    {
+        uIControl.missionObj.SetActive(true);
+        for (int i = 0; i < uIControl.missionUI.Length; i++)
+        {
+            uIControl.missionUI[i].Init(i);
+        }
+    }
+
+    /// <summary>
     /// Gives the slot a new mission, one that no other slot holds where there is one, unless the
     /// slot is locked (101, 102), and refreshes its row.
     /// </summary>

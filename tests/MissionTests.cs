@@ -52,6 +52,35 @@ public class MissionTests
     }
 
     [Fact]
+    public void AfterARestartThePanelShowsEachSlotAndARowClaimsItsOwn()
+    {
+        var prefs = Game.NewPrefs();
+        var host = StartWithMissions(prefs);
+        host.Run("call MissionUIControl#2 viewAds");
+        host.Run("call MissionUIControl#3 viewAds");
+        Hold(0, 5);
+        Hold(3, 5);
+        Game.GM.CheckMission(5, 3);
+        host.Run("call MissionUIControl#0 Claim");
+        var before = Game.GM.dataConfig.listMission.Select(m => m.baseMission + " " + m.timeReset).ToArray();
+        host.Run("quit");
+        host = Game.Start(prefs);
+
+        host.Run("call GameManager OpenMissionPanel");
+        var ui = Game.GM.uIControl;
+        Assert.True(ui.missionObj.activeSelf);
+        Assert.True(ui.missionUI[0].lockObj.activeSelf);
+        Assert.Equal(Game.GM.baseMission[Slot(1).baseMission].TxtDes, ui.missionUI[1].txtDes.text);
+        Assert.Equal(Game.GM.baseMission[5].TxtDes, ui.missionUI[3].txtDes.text);
+        double gem = Game.GM.Gem;
+        host.Run("call MissionUIControl#3 Claim");
+        Assert.Equal(gem + 2 * Game.GM.baseMission[5].gem, Game.GM.Gem);
+        Assert.Equal(100, Slot(3).baseMission);
+        var after = Game.GM.dataConfig.listMission.Select(m => m.baseMission + " " + m.timeReset).ToArray();
+        Assert.Equal(before.Where((m, i) => i != 3), after.Where((m, i) => i != 3));
+    }
+
+    [Fact]
     public void ProgressCountsOnlyForTheSlotsHoldingThatMission()
     {
         var host = StartWithMissions();

@@ -125,7 +125,6 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     }
 
-
     /// <summary>The engine's random numbers; a host or a test may seed them.</summary>
     public static class Random
     {

@@ -601,13 +601,15 @@ public partial class GameManager:MonoBehaviour
             uIControl.loadingThungRac.transform.parent.gameObject.SetActive(false);
             if (timeholdRac > 4f)
             {
-                timeholdRac = 0;
+                // A finished hold: its release opens no shop.
+                timeholdRac = -1;
                 ThungRac[PlayerPrefs.GetInt("trash")].OnClick();
             }
             else
             {
+                if (timeholdRac >= 0)
+                    panelShopTrash.SetActive(true);
                 timeholdRac = 0;
-                panelShopTrash.SetActive(true);
             }
         }
     }

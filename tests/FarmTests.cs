@@ -174,6 +174,8 @@ public class FarmTests
         Assert.True(Game.GM.uIControl.timeThungRactxt.gameObject.activeSelf);
         Assert.Equal(bin.cooldownHours, Game.GM.timeCountThungRac.Hours);
         host.Run("release touchButton");
+        host.Run("wait 0.1");
+        Assert.False(Game.GM.panelShopTrash.activeSelf);
         host.Run("press touchButton");
         host.Run("wait 4.2");
         Assert.Equal(expected, Game.GM.Profit);

@@ -57,6 +57,7 @@ public class GetOffline : MonoBehaviour{
 
     public void Close(){
         gameObject.SetActive(false);
+        isdouble = false;
 
         if (GameManager.Instance.dataConfig.x5Offline)
             GameManager.Instance.Drone.gameObject.SetActive(true);

@@ -41,6 +41,10 @@ public class JobTests
         Assert.Equal(Game.GM.GetTextUnit(earned * 2), offline.txtProfit.text);
         host.Run("call GetOffline Close");
         Assert.False(offline.gameObject.activeSelf);
+        host.Run("pause");
+        host.Run("away 600");
+        host.Run("resume");
+        Assert.True(offline.doubleAds.activeSelf);
     }
 
     [Fact]

@@ -1429,7 +1429,7 @@ public class ProductControl : MonoBehaviour
             if (lvCr < baseProduct.levelDecreaseCoolDown[i]) {
                 if (baseProduct.levelDecreaseCoolDown[i] - lvCr <= lv) {
                     currentLevel = baseProduct.levelDecreaseCoolDown[i];
-                    lv = baseProduct.levelDecreaseCoolDown[i] - lvCr;
+                    lv -= baseProduct.levelDecreaseCoolDown[i] - lvCr;
                     if (lv > 0) {
                         UpgradeLEvel(lv);
                     }
@@ -1488,9 +1488,9 @@ public class ProductControl : MonoBehaviour
             }
         }
         else {
-            if(lvCr % 100 <= lv) {
-                currentLevel += lvCr % 100;
-                lv -= lvCr % 100;
+            if(100 - lvCr % 100 <= lv) {
+                currentLevel += 100 - lvCr % 100;
+                lv -= 100 - lvCr % 100;
                 if (lv > 0) {
                     UpgradeLEvel(lv);
                 }

@@ -236,6 +236,22 @@ public class JobTests
         Assert.DoesNotContain(item, Game.GM.listGroundData.itemSeedList);
     }
 
+    [Fact]
+    public void ASeedLevelItemAddsItsLevelsAcrossMilestones()
+    {
+        var host = Played.Start(0);
+        var plot = Game.GM.listGroundData.data[0];
+        plot.levelProduct = 24;
+        Game.GM.productControl[0].UpgradeLEvel(10);
+        Assert.Equal(34, plot.levelProduct);
+        plot.levelProduct = 490;
+        double scale = plot.ScaleProfit;
+        var milestone = Game.GM.listDataUpgradeGround[0].baseLevels[6];
+        Game.GM.productControl[0].UpgradeLEvel(25);
+        Assert.Equal(515, plot.levelProduct);
+        Assert.Equal(milestone.type == 1 ? scale : scale * milestone.value, plot.ScaleProfit);
+    }
+
     // Job 20: gem items, and too few gems.
     [Fact]
     public void AGemItemIsConfirmedAndPaidInGems()

@@ -63,6 +63,7 @@ public class SalePlant : MonoBehaviour
             }
             else
                 dot[i].gameObject.SetActive(true);
+            dot[i].color = i == 0 ? new Color32(0, 255, 107, 255) : new Color32(255, 255, 255, 255);
 
         }
 
@@ -115,7 +116,7 @@ public class SalePlant : MonoBehaviour
         {
             case 0:
 
-                if (panelShow.Count >= 1)
+                if (panelShow.Count >= 2)
                 {
                     btnNext.SetActive(true);
                     btnPreview.SetActive(false);
@@ -140,7 +141,7 @@ public class SalePlant : MonoBehaviour
                 break;
             case 1:
 
-                if (panelShow.Count >= 2)
+                if (panelShow.Count >= 3)
                 {
                     btnNext.SetActive(true);
                     btnPreview.SetActive(true);
@@ -167,7 +168,7 @@ public class SalePlant : MonoBehaviour
             case 2:
 
 
-                if (panelShow.Count >= 3)
+                if (panelShow.Count >= 4)
                 {
                     btnNext.SetActive(true);
                     btnPreview.SetActive(true);
@@ -194,7 +195,7 @@ public class SalePlant : MonoBehaviour
                 break;
             case 3:
 
-                if (panelShow.Count >= 4)
+                if (panelShow.Count >= 5)
                 {
                     btnNext.SetActive(true);
                     btnPreview.SetActive(true);

@@ -151,7 +151,10 @@ public class ShopCar : MonoBehaviour
                 btnPreview.SetActive(true);
             }
             else
+            {
                 btnNext.SetActive(true);
+                btnPreview.SetActive(true);
+            }
         }
     }
 
@@ -170,6 +173,9 @@ public class ShopCar : MonoBehaviour
             btnNext.SetActive(true);
         }
         else
+        {
             btnPreview.SetActive(true);
+            btnNext.SetActive(true);
+        }
     }
 }

@@ -122,6 +122,14 @@ public class MoreJobTests
         var now = new ParticleSystem.Particle[1];
         ps.GetParticles(now);
         Assert.Equal(0.5f, now[0].position.x, 3);
+        var chain = Game.Find<particleAttractorSelf>().GetComponent<ParticleSystem>();
+        var full = new ParticleSystem.Particle[chain.main.maxParticles];
+        for (int i = 0; i < full.Length; i++) full[i].position = new Vector3(i + 1, 0, 0);
+        chain.SetParticles(full, full.Length);
+        host.Run("wait 0.02");
+        chain.GetParticles(full);
+        Assert.NotEqual(1f, full[0].position.x);
+        Assert.Equal(full.Length, full[full.Length - 1].position.x);
         var hide = Game.Find<Autoctive>();
         Assert.True(hide.gameObject.activeSelf);
         host.Run("wait 3");

@@ -142,6 +142,7 @@ public partial class GameManager : MonoBehaviour
                             uIControl.AirCountObjOnAsk.SetActive(false);
                             dataConfig.scaleExp = 1;
                             scaleAir = 1;
+                            dieuhoa.active = false;
                         }
                     }
 
@@ -152,7 +153,7 @@ public partial class GameManager : MonoBehaviour
                         {
                             timeCountRainBow = tempTimeCountRainBow;
 
-                            uIControl.txtTimeRainBow.text = timeCountRainBow.Hours.ToString("00") + ":" + timeCountRainBow.Minutes.ToString("00") + ":" + timeCountRainBow.Seconds.ToString("00");
+                            uIControl.txtTimeRainBow.text = ((int)timeCountRainBow.TotalHours).ToString("00") + ":" + timeCountRainBow.Minutes.ToString("00") + ":" + timeCountRainBow.Seconds.ToString("00");
                             StartCoroutine("CountDownRainBow");
 
                             if (!uIControl.txtTimeRainBow.gameObject.activeInHierarchy)

@@ -95,6 +95,7 @@ public partial class GameManager:MonoBehaviour
             scaleCloud = 1;
             
             voiPhunNuoc.active = false;
+            maybom.active = false;
             for (int i = 0; i < productControl.Length; i++)
             {
                 productControl[i].GetProfit();
@@ -125,6 +126,7 @@ public partial class GameManager:MonoBehaviour
             uIControl.AirCountObjOnAsk.SetActive(false);
             dataConfig.scaleExp = 1;
             scaleAir = 1;
+            dieuhoa.active = false;
 
             
         }
@@ -183,7 +185,7 @@ public partial class GameManager:MonoBehaviour
         }
         else
         {
-            uIControl.txtTimeRainBow.text = timeCountRainBow.Hours.ToString("00") + ":" + timeCountRainBow.Minutes.ToString("00") + ":" + timeCountRainBow.Seconds.ToString("00");
+            uIControl.txtTimeRainBow.text = ((int)timeCountRainBow.TotalHours).ToString("00") + ":" + timeCountRainBow.Minutes.ToString("00") + ":" + timeCountRainBow.Seconds.ToString("00");
             StartCoroutine("CountDownRainBow");
         }
 

@@ -816,10 +816,10 @@ public partial class GameManager : MonoBehaviour
                         uIControl.txtAskRain.text = "View a short video ads active Pump and 4x Profit by 4h!";
                     }
 
-                    uIControl.rainTimeTxt.text = timeCountCloud.Hours.ToString("00") + ":" +
+                    uIControl.rainTimeTxt.text = ((int)timeCountCloud.TotalHours).ToString("00") + ":" +
                                                  timeCountCloud.Minutes.ToString("00") + ":" +
                                                  timeCountCloud.Seconds.ToString("00");
-                    uIControl.rainTimeOnAskTxt.text = timeCountCloud.Hours.ToString("00") + ":" +
+                    uIControl.rainTimeOnAskTxt.text = ((int)timeCountCloud.TotalHours).ToString("00") + ":" +
                                                       timeCountCloud.Minutes.ToString("00") + ":" +
                                                       timeCountCloud.Seconds.ToString("00");
                     StartCoroutine("CountDownCloud");

@@ -56,8 +56,8 @@ public partial class GameManager : MonoBehaviour
                     {
                         uIControl.loaCountObj.transform.GetChild(0).gameObject.GetComponent<Text>().text = "x4";
                     }
-                    uIControl.loaTimeTxt.text = timeCountLoa.Hours.ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
-                    uIControl.loaTimeOnAskTxt.text = timeCountLoa.Hours.ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
+                    uIControl.loaTimeTxt.text = ((int)timeCountLoa.TotalHours).ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
+                    uIControl.loaTimeOnAskTxt.text = ((int)timeCountLoa.TotalHours).ToString("00") + ":" + timeCountLoa.Minutes.ToString("00") + ":" + timeCountLoa.Seconds.ToString("00");
                     StartCoroutine("CountDownLoa");
                 }
                 else
@@ -136,7 +136,7 @@ public partial class GameManager : MonoBehaviour
             dataConfig.timeRainBow = WriteTimestamp(ReadTimestamp(dataConfig.timeRainBow).Add(new TimeSpan(24, 0, 0)));
         }
         uIControl.txtTimeRainBow.gameObject.SetActive(true);
-        uIControl.txtTimeRainBow.text = timeCountRainBow.Hours.ToString("00") + ":" + timeCountRainBow.Minutes.ToString("00") + ":" + timeCountRainBow.Seconds.ToString("00");
+        uIControl.txtTimeRainBow.text = ((int)timeCountRainBow.TotalHours).ToString("00") + ":" + timeCountRainBow.Minutes.ToString("00") + ":" + timeCountRainBow.Seconds.ToString("00");
         if (!uIControl.txtTimeRainBow.gameObject.activeInHierarchy)
         {
             uIControl.txtTimeRainBow.gameObject.SetActive(true);

@@ -82,7 +82,7 @@ public class ItemChoseProduct : MonoBehaviour
         // overlay on, the text hidden, and the frame reset to frameSpr[0] and hidden.
         if (dataZiggProduct == null)
         {
-            if (gridLayout.gameObject.activeSelf == false)
+            if (gridLayout.gameObject.activeSelf == true)
                 gridLayout.gameObject.SetActive(false);
 
             // lọc khung lock
@@ -109,7 +109,7 @@ public class ItemChoseProduct : MonoBehaviour
         
         d = dataZiggProduct;
 
-        if (gridLayout.gameObject.activeSelf == true)
+        if (gridLayout.gameObject.activeSelf == false)
             gridLayout.gameObject.SetActive(true);
 
         #region lvl mặc định
@@ -378,7 +378,7 @@ public class ItemChoseProduct : MonoBehaviour
         {
             // Same locked placeholder as the other overload; again d and indexProduct are left
             // untouched.
-            if (gridLayout.gameObject.activeSelf == false)
+            if (gridLayout.gameObject.activeSelf == true)
                 gridLayout.gameObject.SetActive(false);
 
             // lọc khung lock
@@ -403,7 +403,7 @@ public class ItemChoseProduct : MonoBehaviour
 
         d = dataZiggProduct;
 
-        if (gridLayout.gameObject.activeSelf == true)
+        if (gridLayout.gameObject.activeSelf == false)
             gridLayout.gameObject.SetActive(true);
 
         #region lvl động

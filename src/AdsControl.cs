@@ -211,7 +211,7 @@ public class AdsControl : MonoBehaviour
         }
         else
         {
-            if (Advertisement.IsReady())
+            if (Advertisement.IsReady("rewardedVideo"))
             {
                 Advertisement.Show("rewardedVideo", new ShowOptions()
                 {
@@ -302,12 +302,12 @@ public class AdsControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true when either the Unity Ads default placement or a loaded Audience Network
+    /// Returns true when either the Unity Ads rewarded placement or a loaded Audience Network
     /// rewarded ad is ready.
     /// </summary>
     public bool IsReady()
     {
-        if (Advertisement.IsReady() || isLoadedRewarded)
+        if (Advertisement.IsReady("rewardedVideo") || isLoadedRewarded)
         {
             return true;
         }

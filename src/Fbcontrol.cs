@@ -115,7 +115,8 @@ public class Fbcontrol : MonoBehaviour
     }
     void GetFacebookData(IGraphResult result)
     {
-        DisplayUserName = result.ResultDictionary["name"].ToString();
+        if (result.ResultDictionary != null && result.ResultDictionary.ContainsKey("name"))
+            DisplayUserName = result.ResultDictionary["name"].ToString();
 
         if(GameManager.Instance.panelRank.activeInHierarchy)
             ControlPanelRank.Instance.LoadingDone();

@@ -313,8 +313,10 @@ public partial class GameManager : MonoBehaviour
         formData.AddField("country", PlayerPrefs.GetString("country"));
 
         byte[] rawData = formData.data;
-        WWW www = new WWW(idLink + "putdatauser", rawData);
-        yield return www;
+        using (WWW www = new WWW(idLink + "putdatauser", rawData))
+        {
+            yield return www;
+        }
     }
 
     #endregion
@@ -370,8 +372,15 @@ public partial class GameManager : MonoBehaviour
         using (WWW www = new WWW(Fbcontrol.Instance.GetId + "topdolar"))
         {
             yield return www;
-            string data = Encoding.UTF8.GetString(www.bytes, 3, www.bytes.Length - 3);
-            dataConfig.listTopIAP = JsonHelper.getJsonArray<ListTopIAP>(data);
+            if (www.error != null || www.bytes == null || www.bytes.Length < 3)
+            {
+                ControlPanelRank.Instance.networkError();
+            }
+            else
+            {
+                string data = Encoding.UTF8.GetString(www.bytes, 3, www.bytes.Length - 3);
+                dataConfig.listTopIAP = JsonHelper.getJsonArray<ListTopIAP>(data);
+            }
         }
     }
 

@@ -470,7 +470,7 @@ public partial class GameManager : MonoBehaviour
 			CashEarn += 50;
 			for (int i = 0; i <= 6; i++)
 			{
-				InitGem(btnShareFB.transform);
+				InitGem(like.transform);
 			}
 			like.SetActive(false);
 		}

@@ -14,7 +14,14 @@ public class ThanhUserTop : MonoBehaviour
     void OnEnable()
     {
         Debug.Log(PlayerPrefs.GetString("country").ToLower());
-        flag.sprite = sprAtlas.GetSprite(PlayerPrefs.GetString("country").ToLower());
+        if (PlayerPrefs.GetString("country").ToLower() == string.Empty)
+        {
+            flag.sprite = sprAtlas.GetSprite("no-flag");
+        }
+        else
+        {
+            flag.sprite = sprAtlas.GetSprite(PlayerPrefs.GetString("country").ToLower());
+        }
         txtNamePlayer.text = GameManager.Instance.dataConfig.listTopIAP[GameManager.Instance.dataConfig.listTopIAP.Length - 1].user_name;
         txtcash.text = GameManager.Instance.dataConfig.listTopIAP[GameManager.Instance.dataConfig.listTopIAP.Length - 1].cash;
         if (int.Parse(GameManager.Instance.dataConfig.listTopIAP[GameManager.Instance.dataConfig.listTopIAP.Length - 1].index) > 3)

@@ -71,9 +71,19 @@ public class LeaderboardTests
     public void TheRankPanelShowsTheNetworkErrorWhenTheServiceIsDown()
     {
         WWW.BaseAddress = "http://127.0.0.1:" + FreePort();
-        StartAs("ann", "Ann");
+        var host = StartAs("ann", "Ann");
         var panel = Game.Find<ControlPanelRank>();
         Assert.True(panel.PanelNetWorkError.activeSelf);
         Assert.False(panel.PanelNetWork.activeSelf);
+
+        // The top spenders' request fails as plainly, with nothing thrown.
+        var log = new System.IO.StringWriter();
+        var stderr = Console.Error;
+        Console.SetError(log);
+        Debug.Enabled = true;
+        try { host.Run("call GameManager GetDataTopIAP"); host.Run("wait 1"); }
+        finally { Console.SetError(stderr); Debug.Enabled = false; }
+        Assert.DoesNotContain("[exception]", log.ToString());
+        Assert.True(panel.PanelNetWorkError.activeSelf);
     }
 }

@@ -461,8 +461,8 @@ public partial class GameManager : MonoBehaviour
                                 choseProductControl.itemChoseProducts[0].ClickMe();
                                 audioControl.misionSource.Play();
                                 listGroundData.profit += 500;
-                                uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit + 500);
-                                uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit + 500);
+                                uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                                uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                             });
                         });
                     }
@@ -525,8 +525,8 @@ public partial class GameManager : MonoBehaviour
                             choseProductControl.itemChoseProducts[0].ClickMe();
                             audioControl.misionSource.Play();
                             listGroundData.profit += 500;
-                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit + 500);
-                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit + 500);
+                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                             dataConfig.indexTur = 5;
                         });
                     });
@@ -557,8 +557,8 @@ public partial class GameManager : MonoBehaviour
                             uIControl.btnRainObj.SetActive(true);
                             uIControl.btnLoaObj.SetActive(true);
                             listGroundData.profit += 40000;
-                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit + 40000);
-                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit + 40000);
+                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                         });
                     });
                 }
@@ -574,8 +574,8 @@ public partial class GameManager : MonoBehaviour
                             choseProductControl.itemChoseProducts[0].ClickMe();
                             audioControl.misionSource.Play();
                             listGroundData.profit += 500000;
-                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit + 500000);
-                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit + 500000);
+                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                             dataConfig.indexTur = 7;
                         });
                     });
@@ -596,8 +596,8 @@ public partial class GameManager : MonoBehaviour
                             EndShowAdsRain();
                             dataConfig.indexTur = 8;
                             listGroundData.profit += 20000000;
-                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit + 20000000);
-                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit + 20000000);
+                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                             StartCoroutine(runInitCoin());
                             uIControl.txtTut2.text = "There you have it, this will help get 100k, gold much easier.";
                             RainClick();
@@ -616,8 +616,8 @@ public partial class GameManager : MonoBehaviour
                             choseProductControl.itemChoseProducts[0].ClickMe();
                             audioControl.misionSource.Play();
                             listGroundData.profit += 50000000;
-                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit + 50000000);
-                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit + 50000000);
+                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                             StartCoroutine(runInitCoin());
                             dataConfig.indexTur = 9;
                         });
@@ -640,8 +640,8 @@ public partial class GameManager : MonoBehaviour
                             EndShowAdsLoa();
                             dataConfig.indexTur = 10;
                             listGroundData.profit += 1500000000;
-                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit + 1500000000);
-                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit + 1500000000);
+                            uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                            uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                             StartCoroutine(runInitCoin());
                             LoaClick();
                             uIControl.animNV1.Play("in");
@@ -701,8 +701,8 @@ public partial class GameManager : MonoBehaviour
                     uIControl.animNV2.Play("out");
                     audioControl.misionSource.Play();
                     listGroundData.profit += 20000000;
-                    uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit + 20000000);
-                    uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit + 20000000);
+                    uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                    uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                     dataConfig.indexTur = 13;
                     CallToHigh();
 

@@ -200,9 +200,9 @@ public partial class GameManager : MonoBehaviour
                                 uIControl.buttonTur.transform.GetChild(0).transform.localScale = new Vector3(1, 1, 1);
                                 uIControl.animNV1.Play("out");
                                 UpGradeButton();
-                                listGroundData.profit = value + 50;
-                                uIControl.ProfitTxt.text = GetTextUnit(value + 50);
-                                uIControl.ProfitinShopTxt.text = GetTextUnit(value + 50);
+                                listGroundData.profit = listGroundData.profit + 50;
+                                uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                                uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                                 StartCoroutine(runInitCoin());
                                 audioControl.misionSource.Play();
                                 dataConfig.indexTur = 2;
@@ -223,9 +223,9 @@ public partial class GameManager : MonoBehaviour
                                     choseProductControl.itemChoseProducts[0].ClickMe();
                                     uIControl.animNV1.Play("out");
                                     audioControl.misionSource.Play();
-                                    listGroundData.profit = value + 500;
-                                    uIControl.ProfitTxt.text = GetTextUnit(value + 500);
-                                    uIControl.ProfitinShopTxt.text = GetTextUnit(value + 500);
+                                    listGroundData.profit = listGroundData.profit + 500;
+                                    uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                                    uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                                     uIControl.animNV1.Play("in");
                                     uIControl.txtTut.text = "Oh! You have just compieted your quest and received 500 gold should be easy to get 1000 gold now!";
                                     StartCoroutine(runInitCoin());
@@ -273,9 +273,9 @@ public partial class GameManager : MonoBehaviour
                                 {
                                     choseProductControl.itemChoseProducts[0].ClickMe();
                                     audioControl.misionSource.Play();
-                                    listGroundData.profit = value + 500;
-                                    uIControl.ProfitTxt.text = GetTextUnit(value + 500);
-                                    uIControl.ProfitinShopTxt.text = GetTextUnit(value + 500);
+                                    listGroundData.profit = listGroundData.profit + 500;
+                                    uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                                    uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                                     dataConfig.indexTur = 5;
                                 });
                             });
@@ -316,9 +316,9 @@ public partial class GameManager : MonoBehaviour
                                     itemShopNormal[0].Buy();
                                     dataConfig.indexTur = 6;
                                     audioControl.misionSource.Play();
-                                    listGroundData.profit = value + 40000;
-                                    uIControl.ProfitTxt.text = GetTextUnit(value + 40000);
-                                    uIControl.ProfitinShopTxt.text = GetTextUnit(value + 40000);
+                                    listGroundData.profit = listGroundData.profit + 40000;
+                                    uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                                    uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                                     StartCoroutine(runInitCoin());
                                     uIControl.animNV2.Play("out");
                                     OpenShop(0);
@@ -336,9 +336,9 @@ public partial class GameManager : MonoBehaviour
                                 {
                                     choseProductControl.itemChoseProducts[0].ClickMe();
                                     audioControl.misionSource.Play();
-                                    listGroundData.profit = value + 500000;
-                                    uIControl.ProfitTxt.text = GetTextUnit(value + 500000);
-                                    uIControl.ProfitinShopTxt.text = GetTextUnit(value + 500000);
+                                    listGroundData.profit = listGroundData.profit + 500000;
+                                    uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                                    uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                                     StartCoroutine(runInitCoin());
                                     dataConfig.indexTur = 7;
                                 });
@@ -382,9 +382,9 @@ public partial class GameManager : MonoBehaviour
                                 {
                                     choseProductControl.itemChoseProducts[0].ClickMe();
                                     audioControl.misionSource.Play();
-                                    listGroundData.profit = value + 50000000;
-                                    uIControl.ProfitTxt.text = GetTextUnit(value + 50000000);
-                                    uIControl.ProfitinShopTxt.text = GetTextUnit(value + 50000000);
+                                    listGroundData.profit = listGroundData.profit + 50000000;
+                                    uIControl.ProfitTxt.text = GetTextUnit(listGroundData.profit);
+                                    uIControl.ProfitinShopTxt.text = GetTextUnit(listGroundData.profit);
                                     StartCoroutine(runInitCoin());
                                     dataConfig.indexTur = 9;
                                 });

@@ -346,4 +346,23 @@ public class JobTests
         host.Run("wait 2.1");
         Assert.False(Game.GM.uIControl.handMoveObj.activeSelf);
     }
+
+    [Fact]
+    public void TheTutorialsRewardsComeOnTopOfWhatItsStepsCost()
+    {
+        var host = Game.Start();
+        Game.PlantFirstCrop(host);
+        Game.GM.dataConfig.indexTur = 2;
+        Game.GM.Profit = 200;
+        host.Run("call ButtonTur ClickButton");
+        host.Run("call ButtonTur ClickButton");
+        Assert.Equal(200 - Game.GM.priceUnlock[1] + 500, Game.GM.Profit);
+
+        Game.GM.dataConfig.indexTur = 5;
+        Game.GM.Profit = 2000;
+        double auto = Game.GM.listGroundData.structItemList[0].price;
+        host.Run("call ButtonTur ClickButton");
+        host.Run("call ButtonTur ClickButton");
+        Assert.Equal(2000 - auto + 40000, Game.GM.Profit);
+    }
 }

@@ -241,13 +241,15 @@ public class JobTests
     {
         var host = Played.Start(0);
         var plot = Game.GM.listGroundData.data[0];
+        var items = Game.GM.listGroundData.itemSeedList.Where(s => s.idItem == 16).ToList();
+        Game.GM.Seed = 1e6;
         plot.levelProduct = 24;
-        Game.GM.productControl[0].UpgradeLEvel(10);
+        Game.GM.buyItemSeed(items.First(s => s.value == 10));
         Assert.Equal(34, plot.levelProduct);
         plot.levelProduct = 490;
         double scale = plot.ScaleProfit;
         var milestone = Game.GM.listDataUpgradeGround[0].baseLevels[6];
-        Game.GM.productControl[0].UpgradeLEvel(25);
+        Game.GM.buyItemSeed(items.First(s => s.value == 25));
         Assert.Equal(515, plot.levelProduct);
         Assert.Equal(milestone.type == 1 ? scale : scale * milestone.value, plot.ScaleProfit);
     }

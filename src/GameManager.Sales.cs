@@ -28,11 +28,11 @@ public partial class GameManager : MonoBehaviour
 
 				if(rand <3){
 					dataConfig.indexSale = rand;
-					if(dataConfig.indexSale == 2){
+					if(dataConfig.indexSale == (int)SaleType.NewPlant){
 						dataConfig.idProfitsSale = listLock[UnityEngine.Random.Range(0,listLock.Count)].idProduct;
 					}
 				}else{
-					dataConfig.indexSale = 10;
+					dataConfig.indexSale = (int)SaleType.Haul;
 				}
 			}
 			else if ((UnbiasedTime.Instance.Now().Subtract(ReadTimestamp(dataConfig.timeShowSale)).TotalHours >= 2)){
@@ -42,47 +42,36 @@ public partial class GameManager : MonoBehaviour
 				{
 					List<int> listSale = new List<int>();
 					if(dataConfig.scaleSun == 2){
-						int a = (int)SaleType.Sun;
-						listSale.Add(a);
+						listSale.Add((int)SaleType.Sun);
 					}
 					if(dataConfig.scaleCloud == 2){
-						int b = (int)SaleType.Cloud;
-						listSale.Add(b);
+						listSale.Add((int)SaleType.Cloud);
 					}
 					if(dataConfig.scaleLoa == 2){
-						int c = (int)SaleType.Haul;
-						listSale.Add(c);
+						listSale.Add((int)SaleType.Haul);
 					}
 					if(listLock.Count >0){
-						int d = (int)SaleType.NewPlant;
-						listSale.Add(d);
+						listSale.Add((int)SaleType.NewPlant);
 					}
 					if(dataConfig.indexOpenLastGround >= 5){
 						if(!dataConfig.SunRain100){
-							int e = (int)SaleType.Fireplace;
-							listSale.Add(e);
+							listSale.Add((int)SaleType.Fireplace);
 						}
-						int f = (int)SaleType.Underlight;
-						listSale.Add(f);
-						int g = (int)SaleType.Fupa;
-						listSale.Add(g);
+						listSale.Add((int)SaleType.Underlight);
+						listSale.Add((int)SaleType.Fupa);
 					}
 					if(dataConfig.indexOpenLastGround >= 9){
-						int h = (int)SaleType.AirDrone;
-						listSale.Add(h);
+						listSale.Add((int)SaleType.AirDrone);
 					}
 					if(!dataConfig.buyMonthPack){
-						int i = (int)SaleType.MonthPack;
-						listSale.Add(i);
+						listSale.Add((int)SaleType.MonthPack);
 					}
 					if(dataConfig.xOfflineProfit!= 5){
-						int a = (int)SaleType.Wall;
-						listSale.Add(a);
+						listSale.Add((int)SaleType.Wall);
 					}
 
 					if(!dataConfig.buyFullAds){
-						int a = (int)SaleType.RemoveAds;
-						listSale.Add(a);
+						listSale.Add((int)SaleType.RemoveAds);
 					}
 	
 					if (listSale.Count == 0)
@@ -101,7 +90,7 @@ public partial class GameManager : MonoBehaviour
 						if(rand < 3){
 							dataConfig.indexSale = rand;
 						}else{
-							dataConfig.indexSale = 10;
+							dataConfig.indexSale = (int)SaleType.Haul;
 						}
 					}else if(dataConfig.scaleCloud == 4){
 						if(dataConfig.scaleLoa == 4 || dataConfig.scaleSun == 4){
@@ -109,19 +98,19 @@ public partial class GameManager : MonoBehaviour
 								int rand1 = UnityEngine.Random.Range(0,100) % 2;
 								if(rand1 == 0){
 									if(listLock.Count>0){
-									dataConfig.indexSale = 2;
+									dataConfig.indexSale = (int)SaleType.NewPlant;
 									}
 								}else{
-									dataConfig.indexSale = 1;
+									dataConfig.indexSale = (int)SaleType.Sun;
 								}
 							}else{
 								int rand1 = UnityEngine.Random.Range(0,100) % 2;
 								if(rand1 == 0){
 									if(listLock.Count >0){
-									dataConfig.indexSale = 2;
+									dataConfig.indexSale = (int)SaleType.NewPlant;
 									}
 								}else{
-									dataConfig.indexSale = 10;
+									dataConfig.indexSale = (int)SaleType.Haul;
 								}
 							}
 						}else{
@@ -129,7 +118,7 @@ public partial class GameManager : MonoBehaviour
 							if(rand1 < 2){
 								dataConfig.indexSale = rand1 +1;
 							}else{
-								dataConfig.indexSale = 10;
+								dataConfig.indexSale = (int)SaleType.Haul;
 							}
 						}
 					}else if(dataConfig.scaleLoa == 4){
@@ -138,13 +127,13 @@ public partial class GameManager : MonoBehaviour
 							dataConfig.indexSale = rand2;
 						}else{
 							if(listLock.Count>0){
-							dataConfig.indexSale = 2;
+							dataConfig.indexSale = (int)SaleType.NewPlant;
 							}
 						}
 					}else{
 						int rand = UnityEngine.Random.Range(0,100) % 3;
 						if(rand== 1){
-							dataConfig.indexSale = 10;
+							dataConfig.indexSale = (int)SaleType.Haul;
 						}else{
 							dataConfig.indexSale = rand;
 						}
@@ -153,10 +142,10 @@ public partial class GameManager : MonoBehaviour
 
 				switch (dataConfig.indexSale)
 				{
-				case 2:
+				case (int)SaleType.NewPlant:
 					dataConfig.idProfitsSale = listLock[UnityEngine.Random.Range(0, listLock.Count)].idProduct;
 					break;
-				case 5:
+				case (int)SaleType.Fupa:
 					if (UnityEngine.Random.Range(0, 4) == 0)
 					{
 						dataConfig.idProfitsSale = listLegendary[UnityEngine.Random.Range(0, listLegendary.Count)].idProduct;
@@ -294,47 +283,36 @@ public partial class GameManager : MonoBehaviour
         {
 			List<int> listSale = new List<int>();
 			if(dataConfig.scaleSun == 2){
-				int a = (int)SaleType.Sun;
-				listSale.Add(a);
+				listSale.Add((int)SaleType.Sun);
 			}
 			if(dataConfig.scaleCloud == 2){
-				int b = (int)SaleType.Cloud;
-				listSale.Add(b);
+				listSale.Add((int)SaleType.Cloud);
 			}
 			if(dataConfig.scaleLoa == 2){
-				int c = (int)SaleType.Haul;
-				listSale.Add(c);
+				listSale.Add((int)SaleType.Haul);
 			}
 			if(listLock.Count >0){
-				int d = (int)SaleType.NewPlant;
-				listSale.Add(d);
+				listSale.Add((int)SaleType.NewPlant);
 			}
 			if(dataConfig.indexOpenLastGround >= 5){
 				if(!dataConfig.SunRain100){
-					int e = (int)SaleType.Fireplace;
-					listSale.Add(e);
+					listSale.Add((int)SaleType.Fireplace);
 				}
-				int f = (int)SaleType.Underlight;
-				listSale.Add(f);
-				int g = (int)SaleType.Fupa;
-				listSale.Add(g);
+				listSale.Add((int)SaleType.Underlight);
+				listSale.Add((int)SaleType.Fupa);
 			}
 			if(dataConfig.indexOpenLastGround >= 9){
-				int h = (int)SaleType.AirDrone;
-				listSale.Add(h);
+				listSale.Add((int)SaleType.AirDrone);
 			}
 			if(!dataConfig.buyMonthPack){
-				int i = (int)SaleType.MonthPack;
-				listSale.Add(i);
+				listSale.Add((int)SaleType.MonthPack);
 			}
 			if(dataConfig.xOfflineProfit!= 5){
-				int a = (int)SaleType.Wall;
-				listSale.Add(a);
+				listSale.Add((int)SaleType.Wall);
 			}
 
 			if(!dataConfig.buyFullAds){
-				int a = (int)SaleType.RemoveAds;
-				listSale.Add(a);
+				listSale.Add((int)SaleType.RemoveAds);
 			}
 	
 			if (listSale.Count == 0)
@@ -352,7 +330,7 @@ public partial class GameManager : MonoBehaviour
 						if(rand < 3){
 							dataConfig.indexSale = rand;
 						}else{
-							dataConfig.indexSale = 10;
+							dataConfig.indexSale = (int)SaleType.Haul;
 						}
 					}else if(dataConfig.scaleCloud == 4){
 						if(dataConfig.scaleLoa == 4 || dataConfig.scaleSun == 4){
@@ -360,19 +338,19 @@ public partial class GameManager : MonoBehaviour
 								int rand1 = UnityEngine.Random.Range(0,100) % 2;
 								if(rand1 == 0){
 									if(listLock.Count>0){
-									dataConfig.indexSale = 2;
+									dataConfig.indexSale = (int)SaleType.NewPlant;
 									}
 								}else{
-									dataConfig.indexSale = 1;
+									dataConfig.indexSale = (int)SaleType.Sun;
 								}
 							}else{
 								int rand1 = UnityEngine.Random.Range(0,100) % 2;
 								if(rand1 == 0){
 									if(listLock.Count >0){
-									dataConfig.indexSale = 2;
+									dataConfig.indexSale = (int)SaleType.NewPlant;
 									}
 								}else{
-									dataConfig.indexSale = 10;
+									dataConfig.indexSale = (int)SaleType.Haul;
 								}
 							}
 						}else{
@@ -380,7 +358,7 @@ public partial class GameManager : MonoBehaviour
 							if(rand1 < 2){
 								dataConfig.indexSale = rand1 +1;
 							}else{
-								dataConfig.indexSale = 10;
+								dataConfig.indexSale = (int)SaleType.Haul;
 							}
 						}
 					}else if(dataConfig.scaleLoa == 4){
@@ -389,13 +367,13 @@ public partial class GameManager : MonoBehaviour
 							dataConfig.indexSale = rand2;
 						}else{
 							if(listLock.Count>0){
-							dataConfig.indexSale = 2;
+							dataConfig.indexSale = (int)SaleType.NewPlant;
 							}
 						}
 					}else{
 						int rand = UnityEngine.Random.Range(0,100) % 3;
 						if(rand== 1){
-							dataConfig.indexSale = 10;
+							dataConfig.indexSale = (int)SaleType.Haul;
 						}else{
 							dataConfig.indexSale = rand;
 						}
@@ -404,10 +382,10 @@ public partial class GameManager : MonoBehaviour
 
 		switch (dataConfig.indexSale)
 		{
-		case 2:
+		case (int)SaleType.NewPlant:
 			dataConfig.idProfitsSale = listLock[UnityEngine.Random.Range(0, listLock.Count)].idProduct;
 			break;
-		case 5:
+		case (int)SaleType.Fupa:
 			if (UnityEngine.Random.Range(0, 4) == 0)
 			{
 				dataConfig.idProfitsSale = listLegendary[UnityEngine.Random.Range(0, listLegendary.Count)].idProduct;

@@ -438,7 +438,7 @@ public partial class GameManager : MonoBehaviour
             dataConfig.firstTime = WriteTimestamp(UnbiasedTime.Instance.Now());
             dataConfig.timeShowSale = WriteTimestamp(UnbiasedTime.Instance.Now());
             dataConfig.indexSale = UnityEngine.Random.Range(0, 3);
-            if (dataConfig.indexSale == 2)
+            if (dataConfig.indexSale == (int)SaleType.NewPlant)
             {
                 dataConfig.idProfitsSale = listLock[UnityEngine.Random.Range(0, listLock.Count)].idProduct;
             }
@@ -453,47 +453,39 @@ public partial class GameManager : MonoBehaviour
                 List<int> listTypeSale = new List<int>();
                 if (dataConfig.scaleSun == 2)
                 {
-                    var index = 1;
-                    listTypeSale.Add(index);
+                    listTypeSale.Add((int)SaleType.Sun);
                 }
 
                 if (dataConfig.scaleCloud == 2)
                 {
-                    var index = 0;
-                    listTypeSale.Add(index);
+                    listTypeSale.Add((int)SaleType.Cloud);
                 }
 
                 if (dataConfig.scaleLoa == 2)
                 {
-                    var index = 0;
-                    listTypeSale.Add(index);
+                    listTypeSale.Add((int)SaleType.Cloud);
                 }
 
                 if (listLock.Count > 0)
                 {
-                    var index = 2;
-                    listTypeSale.Add(index);
+                    listTypeSale.Add((int)SaleType.NewPlant);
                 }
 
                 if (dataConfig.indexOpenLastGround >= 5)
                 {
                     if (!dataConfig.SunRain100)
                     {
-                        var index = 3;
-                        listTypeSale.Add(index);
+                        listTypeSale.Add((int)SaleType.Fireplace);
                     }
 
 
-                    var index2 = 4;
-                    listTypeSale.Add(index2);
+                    listTypeSale.Add((int)SaleType.Underlight);
 
-                    var index3 = 5;
-                    listTypeSale.Add(index3);
+                    listTypeSale.Add((int)SaleType.Fupa);
                 }
 
                 if(!dataConfig.buyMonthPack){
-                    var index4 = 6;
-                    listTypeSale.Add(index4);
+                    listTypeSale.Add((int)SaleType.MonthPack);
                 }
                 if(listTypeSale.Count == 0){
                     uIControl.saleBt.SetActive(false);
@@ -519,32 +511,32 @@ public partial class GameManager : MonoBehaviour
                         if (dataConfig.scaleCloud == 2)
                         {
                             dataConfig.indexSale = UnityEngine.Random.Range(0, 3);
-                            if (dataConfig.indexSale == 1)
+                            if (dataConfig.indexSale == (int)SaleType.Sun)
                             {
-                                dataConfig.indexSale = 0;
+                                dataConfig.indexSale = (int)SaleType.Cloud;
                             }
                         }
                         else
                         {
                             if (listLock.Count > 0)
                             {
-                                dataConfig.indexSale = 2;
+                                dataConfig.indexSale = (int)SaleType.NewPlant;
                             }
                         }
 
                         if (dataConfig.scaleLoa == 2)
                         {
                             dataConfig.indexSale = UnityEngine.Random.Range(0, 3);
-                            if (dataConfig.indexSale == 1)
+                            if (dataConfig.indexSale == (int)SaleType.Sun)
                             {
-                                dataConfig.indexSale = 0;
+                                dataConfig.indexSale = (int)SaleType.Cloud;
                             }
                         }
                         else
                         {
                             if (listLock.Count > 0)
                             {
-                                dataConfig.indexSale = 2;
+                                dataConfig.indexSale = (int)SaleType.NewPlant;
                             }
                         }
                     }
@@ -553,12 +545,12 @@ public partial class GameManager : MonoBehaviour
 
             switch (dataConfig.indexSale)
             {
-                case 2:
+                case (int)SaleType.NewPlant:
                     dataConfig.idProfitsSale = listLock[UnityEngine.Random.Range(0, listLock.Count)].idProduct;
 
                     break;
 
-                case 5:
+                case (int)SaleType.Fupa:
                     if (UnityEngine.Random.Range(0, 4) == 0)
                     {
                         dataConfig.idProfitsSale =

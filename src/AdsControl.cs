@@ -178,28 +178,28 @@ public class AdsControl : MonoBehaviour
                 switch (tindex)
                 {
                     case 0:
-                        GameManager.Instance.LogEvenAds("ads_show", "rain");
+                        GameManager.Instance.LogEventAds("ads_show", "rain");
                         break;
                     case 1:
-                        GameManager.Instance.LogEvenAds("ads_show", "high");
+                        GameManager.Instance.LogEventAds("ads_show", "high");
                         break;
                     case 2:
-                        GameManager.Instance.LogEvenAds("ads_show", "harvest");
+                        GameManager.Instance.LogEventAds("ads_show", "harvest");
                         break;
                     case 3:
-                        GameManager.Instance.LogEvenAds("ads_show", "x2Open");
+                        GameManager.Instance.LogEventAds("ads_show", "x2Open");
                         break;
                     case 4:
-                        GameManager.Instance.LogEvenAds("ads_show", "loadai");
+                        GameManager.Instance.LogEventAds("ads_show", "loadai");
                         break;
                     case 5:
-                        GameManager.Instance.LogEvenAds("ads_show", "reloadMission");
+                        GameManager.Instance.LogEventAds("ads_show", "reloadMission");
                         break;
                     case 6:
-                        GameManager.Instance.LogEvenAds("ads_show", "buyAdsMission");
+                        GameManager.Instance.LogEventAds("ads_show", "buyAdsMission");
                         break;
                     case 7:
-                        GameManager.Instance.LogEvenAds("ads_show", "x2DropExp");
+                        GameManager.Instance.LogEventAds("ads_show", "x2DropExp");
 
                         break;
                 }
@@ -229,28 +229,28 @@ public class AdsControl : MonoBehaviour
                             switch (tindex)
                             {
                                 case 0:
-                                    GameManager.Instance.LogEvenAds("ads_show", "rain");
+                                    GameManager.Instance.LogEventAds("ads_show", "rain");
                                     break;
                                 case 1:
-                                    GameManager.Instance.LogEvenAds("ads_show", "high");
+                                    GameManager.Instance.LogEventAds("ads_show", "high");
                                     break;
                                 case 2:
-                                    GameManager.Instance.LogEvenAds("ads_show", "harvest");
+                                    GameManager.Instance.LogEventAds("ads_show", "harvest");
                                     break;
                                 case 3:
-                                    GameManager.Instance.LogEvenAds("ads_show", "x2Open");
+                                    GameManager.Instance.LogEventAds("ads_show", "x2Open");
                                     break;
                                 case 4:
-                                    GameManager.Instance.LogEvenAds("ads_show", "loadai");
+                                    GameManager.Instance.LogEventAds("ads_show", "loadai");
                                     break;
                                 case 5:
-                                    GameManager.Instance.LogEvenAds("ads_show", "reloadMission");
+                                    GameManager.Instance.LogEventAds("ads_show", "reloadMission");
                                     break;
                                 case 6:
-                                    GameManager.Instance.LogEvenAds("ads_show", "buyAdsMission");
+                                    GameManager.Instance.LogEventAds("ads_show", "buyAdsMission");
                                     break;
                                 case 7:
-                                    GameManager.Instance.LogEvenAds("ads_show", "x2DropExp");
+                                    GameManager.Instance.LogEventAds("ads_show", "x2DropExp");
 
                                     break;
                             }
@@ -268,28 +268,28 @@ public class AdsControl : MonoBehaviour
                 switch (tindex)
                 {
                     case 0:
-                        GameManager.Instance.LogEvenAds("ads_fail", "rain");
+                        GameManager.Instance.LogEventAds("ads_fail", "rain");
                         break;
                     case 1:
-                        GameManager.Instance.LogEvenAds("ads_fail", "high");
+                        GameManager.Instance.LogEventAds("ads_fail", "high");
                         break;
                     case 2:
-                        GameManager.Instance.LogEvenAds("ads_fail", "harvest");
+                        GameManager.Instance.LogEventAds("ads_fail", "harvest");
                         break;
                     case 3:
-                        GameManager.Instance.LogEvenAds("ads_fail", "x2Open");
+                        GameManager.Instance.LogEventAds("ads_fail", "x2Open");
                         break;
                     case 4:
-                        GameManager.Instance.LogEvenAds("ads_fail", "loadai");
+                        GameManager.Instance.LogEventAds("ads_fail", "loadai");
                         break;
                     case 5:
-                        GameManager.Instance.LogEvenAds("ads_fail", "reloadMission");
+                        GameManager.Instance.LogEventAds("ads_fail", "reloadMission");
                         break;
                     case 6:
-                        GameManager.Instance.LogEvenAds("ads_fail", "buyAdsMission");
+                        GameManager.Instance.LogEventAds("ads_fail", "buyAdsMission");
                         break;
                     case 7:
-                        GameManager.Instance.LogEvenAds("ads_fail", "x2DropExp");
+                        GameManager.Instance.LogEventAds("ads_fail", "x2DropExp");
                         break;
                 }
             }

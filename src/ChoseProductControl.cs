@@ -17,7 +17,7 @@ public class ChoseProductControl : MonoBehaviour
         {
             if (GameManager.Instance.baseProducts[i].indexGround == index)
             {
-                itemChoseProducts[count].Init(GameManager.Instance.GetDatazigg(GameManager.Instance.baseProducts[i].idProduct));
+                itemChoseProducts[count].Init(GameManager.Instance.GetDataZigg(GameManager.Instance.baseProducts[i].idProduct));
                 count++;
                 if (count >= itemChoseProducts.Length)
                     break;

@@ -296,11 +296,11 @@ public partial class GameManager : MonoBehaviour
         {
             if (prob <= 45)
             {
-                indexZigg = GetIndexDataZigg(listComon[UnityEngine.Random.Range(0, listComon.Count)].idProduct);
+                indexZigg = GetIndexDataZigg(listCommon[UnityEngine.Random.Range(0, listCommon.Count)].idProduct);
             }
             else if (prob <= 80)
             {
-                indexZigg = GetIndexDataZigg(listUnComon[UnityEngine.Random.Range(0, listUnComon.Count)].idProduct);
+                indexZigg = GetIndexDataZigg(listUncommon[UnityEngine.Random.Range(0, listUncommon.Count)].idProduct);
             }
             else if (prob <= 96)
             {
@@ -315,11 +315,11 @@ public partial class GameManager : MonoBehaviour
         {
             if (prob <= 3)
             {
-                indexZigg = GetIndexDataZigg(listComon[UnityEngine.Random.Range(0, listComon.Count)].idProduct);
+                indexZigg = GetIndexDataZigg(listCommon[UnityEngine.Random.Range(0, listCommon.Count)].idProduct);
             }
             else if (prob <= 16)
             {
-                indexZigg = GetIndexDataZigg(listUnComon[UnityEngine.Random.Range(0, listUnComon.Count)].idProduct);
+                indexZigg = GetIndexDataZigg(listUncommon[UnityEngine.Random.Range(0, listUncommon.Count)].idProduct);
             }
             else if (prob <= 48)
             {

@@ -156,11 +156,11 @@ public partial class GameManager : MonoBehaviour
 					}
 					else if (UnityEngine.Random.Range(0, 2) == 0)
 					{
-						dataConfig.idProfitsSale = listComon[UnityEngine.Random.Range(0, listComon.Count)].idProduct;
+						dataConfig.idProfitsSale = listCommon[UnityEngine.Random.Range(0, listCommon.Count)].idProduct;
 					}
 					else
 					{
-						dataConfig.idProfitsSale = listUnComon[UnityEngine.Random.Range(0, listUnComon.Count)].idProduct;
+						dataConfig.idProfitsSale = listUncommon[UnityEngine.Random.Range(0, listUncommon.Count)].idProduct;
 					}
 					break;
 				}
@@ -396,11 +396,11 @@ public partial class GameManager : MonoBehaviour
 			}
 			else if (UnityEngine.Random.Range(0, 2) == 0)
 			{
-				dataConfig.idProfitsSale = listComon[UnityEngine.Random.Range(0, listComon.Count)].idProduct;
+				dataConfig.idProfitsSale = listCommon[UnityEngine.Random.Range(0, listCommon.Count)].idProduct;
 			}
 			else
 			{
-				dataConfig.idProfitsSale = listUnComon[UnityEngine.Random.Range(0, listUnComon.Count)].idProduct;
+				dataConfig.idProfitsSale = listUncommon[UnityEngine.Random.Range(0, listUncommon.Count)].idProduct;
 			}
 			break;
 		}

@@ -43,10 +43,10 @@ public partial class GameManager : MonoBehaviour
                     if (dataConfig.timeClound != string.Empty && timeCountCloud != TimeSpan.Zero)
                     {
                         StopCoroutine("CountDownCloud");
-                        TimeSpan tempTimeCountClound = ReadTimestamp(dataConfig.timeClound).Subtract(UnbiasedTime.Instance.Now());
-                        if (tempTimeCountClound.TotalSeconds > 1)
+                        TimeSpan tempTimeCountCloud = ReadTimestamp(dataConfig.timeClound).Subtract(UnbiasedTime.Instance.Now());
+                        if (tempTimeCountCloud.TotalSeconds > 1)
                         {
-                            timeCountCloud = tempTimeCountClound;
+                            timeCountCloud = tempTimeCountCloud;
                             uIControl.rainCountObj.SetActive(true);
                             uIControl.rainCountObjOnAsk.SetActive(true);
                             if (dataConfig.scaleCloud == 0)
@@ -292,7 +292,7 @@ public partial class GameManager : MonoBehaviour
     }
 
 
-    public void CheckactiveReset()
+    public void CheckActiveReset()
     {
         for (int i = 5; i < productControl.Length; i++)
         {
@@ -564,9 +564,9 @@ public partial class GameManager : MonoBehaviour
                 List<DataZiggProduct> tempList = new List<DataZiggProduct>();
                 for (int i = 0; i < baseProducts.Length; i++)
                 {
-                    if (GetDatazigg(baseProducts[i].idProduct) != null)
+                    if (GetDataZigg(baseProducts[i].idProduct) != null)
                     {
-                        tempList.Add(GetDatazigg(baseProducts[i].idProduct));
+                        tempList.Add(GetDataZigg(baseProducts[i].idProduct));
                     }
                     else
                     {
@@ -608,20 +608,20 @@ public partial class GameManager : MonoBehaviour
         }
 
 
-        listComon = new List<BaseProduct>();
-        listUnComon = new List<BaseProduct>();
+        listCommon = new List<BaseProduct>();
+        listUncommon = new List<BaseProduct>();
         listRare = new List<BaseProduct>();
         listLegendary = new List<BaseProduct>();
         listVip = new List<BaseProduct>();
         listLock = new List<BaseProduct>();
-        int GoldenCount = 0;
+        int goldenCount = 0;
         int vipCount = 0;
         for (int i = 0; i < baseProducts.Length; i++)
         {
             switch (baseProducts[i].qualityItem)
             {
-                case 0:
-                    listComon.Add(baseProducts[i]);
+                case Quality.common:
+                    listCommon.Add(baseProducts[i]);
                     if (dataConfig.dataZiggProducts.Count != 0)
                     {
                         if (dataConfig.dataZiggProducts[i].index == 0)
@@ -634,8 +634,8 @@ public partial class GameManager : MonoBehaviour
                         listLock.Add(baseProducts[i]);
                     }
                     break;
-                case 1:
-                    listUnComon.Add(baseProducts[i]);
+                case Quality.uncommon:
+                    listUncommon.Add(baseProducts[i]);
                     if (dataConfig.dataZiggProducts.Count != 0)
                     {
                         if (dataConfig.dataZiggProducts[i].index == 0)
@@ -648,7 +648,7 @@ public partial class GameManager : MonoBehaviour
                         listLock.Add(baseProducts[i]);
                     }
                     break;
-                case 2:
+                case Quality.rare:
                     listRare.Add(baseProducts[i]);
                     if (dataConfig.dataZiggProducts.Count != 0)
                     {
@@ -679,7 +679,7 @@ public partial class GameManager : MonoBehaviour
                         {
                             if (dataConfig.dataZiggProducts[i].idProduct.Contains("golden") && dataConfig.dataZiggProducts[i].index >= 2)
                             {
-                                GoldenCount++;
+                                goldenCount++;
                             }
                         }
                     }
@@ -688,7 +688,7 @@ public partial class GameManager : MonoBehaviour
                         listLock.Add(baseProducts[i]);
                     }
                     break;
-                case 3:
+                case Quality.legendary:
                     listLegendary.Add(baseProducts[i]);
                     if (dataConfig.dataZiggProducts.Count != 0)
                     {
@@ -702,7 +702,7 @@ public partial class GameManager : MonoBehaviour
                         listLock.Add(baseProducts[i]);
                     }
                     break;
-                case 4:
+                case Quality.vip:
                     listVip.Add(baseProducts[i]);
                     if (dataConfig.dataZiggProducts.Count != 0)
                     {
@@ -736,7 +736,7 @@ public partial class GameManager : MonoBehaviour
                     break;
             }
         }
-        if (GoldenCount >= 9)
+        if (goldenCount >= 9)
         {
             dataConfig.buyGolden = true;
         }

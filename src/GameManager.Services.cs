@@ -105,7 +105,7 @@ public partial class GameManager : MonoBehaviour
         );
     }
 
-    public void LogEvenCash(String type)
+    public void LogEventCash(String type)
     {
         LogUserProPerties();
         Parameter[] lstPara =
@@ -118,7 +118,7 @@ public partial class GameManager : MonoBehaviour
         );
     }
 
-    public void LogEvenAds(String status, String type)
+    public void LogEventAds(String status, String type)
     {
         LogUserProPerties();
         Parameter[] lstPara =
@@ -241,7 +241,7 @@ public partial class GameManager : MonoBehaviour
         dataConfig.plant_unlock = 0;
         for (var i = 0; i < dataConfig.dataZiggProducts.Count; i++)
         {
-            if (GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct).qualityItem >= 4)
+            if (GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct).qualityItem >= Quality.vip)
             {
                 if (dataConfig.dataZiggProducts[i].index > 1)
                 {
@@ -562,12 +562,12 @@ public partial class GameManager : MonoBehaviour
                     }
                     else if (UnityEngine.Random.Range(0, 2) == 0)
                     {
-                        dataConfig.idProfitsSale = listComon[UnityEngine.Random.Range(0, listComon.Count)].idProduct;
+                        dataConfig.idProfitsSale = listCommon[UnityEngine.Random.Range(0, listCommon.Count)].idProduct;
                     }
                     else
                     {
                         dataConfig.idProfitsSale =
-                            listUnComon[UnityEngine.Random.Range(0, listUnComon.Count)].idProduct;
+                            listUncommon[UnityEngine.Random.Range(0, listUncommon.Count)].idProduct;
                     }
 
                     break;

@@ -145,7 +145,7 @@ public partial class GameManager : MonoBehaviour
                 ScaleAllProfit *= (float)str.value;
 
                 StructItemList structItemNew = new StructItemList();
-                int c = (int)(listGroundData.maxIndexScaleAllProfit % 25);
+                int c = listGroundData.maxIndexScaleAllProfit % 25;
                 structItemNew.idItem = baseItemScaleAllProfit.idTypeItem;
                 structItemNew.state = BaseItem.State.gold;
                 structItemNew.price = baseItemScaleAllProfit.basePrice *
@@ -191,7 +191,7 @@ public partial class GameManager : MonoBehaviour
                 ScaleAllProfit *= (float)str.value;
 
                 StructItemList structItemNew1 = new StructItemList();
-                int c = (int)(listGroundData.maxIndexScaleAllProfitSeed % 13);
+                int c = listGroundData.maxIndexScaleAllProfitSeed % 13;
                 structItemNew1.idItem = baseScaleAllProfitsSeed.idTypeItem;
                 structItemNew1.state = BaseItem.State.seed;
                 if (c < 6)

@@ -271,7 +271,7 @@ public partial class GameManager : MonoBehaviour
         {
             if (dataConfig.dataZiggProducts[i].index >= 1)
             {
-                if (dataConfig.dataZiggProducts[i].idProduct.Contains("golden") || GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct).qualityItem == 4)
+                if (dataConfig.dataZiggProducts[i].idProduct.Contains("golden") || GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct).qualityItem == Quality.vip)
                 {
                     if (dataConfig.dataZiggProducts[i].index > 1)
                     {
@@ -313,7 +313,7 @@ public partial class GameManager : MonoBehaviour
         CheckRedDaily();
 
         uIControl.expControl.Change(dataConfig.level, (float)(dataConfig.exp / (40 * (2 * dataConfig.level - 1))));
-        CheckactiveReset();
+        CheckActiveReset();
         if (dataConfig.indexOpenLastGround >= 6)
         {
             uIControl.btnMissionObj.SetActive(true);

@@ -253,7 +253,7 @@ public partial class GameManager:MonoBehaviour
         }
         return null;
     }
-    public DataZiggProduct GetDatazigg(string productid)
+    public DataZiggProduct GetDataZigg(string productid)
     {
         for (int i = 0; i < dataConfig.dataZiggProducts.Count; i++)
         {
@@ -450,12 +450,12 @@ public partial class GameManager:MonoBehaviour
     }
     IEnumerator OutHigh()
     {
-        int cou = 20;
+        int secondsLeft = 20;
         for (int i = 0; i < 20; i++)
         {
             yield return new WaitForSeconds(1f);
-            cou--;
-            uIControl.txtTimeHigh.text = cou + " s";
+            secondsLeft--;
+            uIControl.txtTimeHigh.text = secondsLeft + " s";
 
         }
         phaogiay.Play();

@@ -675,8 +675,8 @@ public partial class GameManager : MonoBehaviour
     public double scaleRainbow = 1;
     public double scaleLoa = 1;
     public double scaleAir = 1;
-    List<BaseProduct> listComon;
-    List<BaseProduct> listUnComon;
+    List<BaseProduct> listCommon;
+    List<BaseProduct> listUncommon;
     List<BaseProduct> listRare;
     List<BaseProduct> listLegendary;
     List<BaseProduct> listVip;
@@ -693,7 +693,7 @@ public partial class GameManager : MonoBehaviour
     #region Action
     Action ConfirmSeed;
     #endregion
-    #region SSGame
+    #region StateGame
     public StateGame stateGame;
     public StateUpgrade stateUpgrade;
     #endregion

@@ -1045,7 +1045,7 @@ public class ItemChoseProduct : MonoBehaviour
         {
             // Writing level 2 into the stored data makes later ClickMe calls take the owned path.
             // It also makes Init draw the card at level 2 with silver tiles.
-            GameManager.Instance.GetDatazigg(d.idProduct).index = 2;
+            GameManager.Instance.GetDataZigg(d.idProduct).index = 2;
             // A bought crop is still charged its priceUnlock from Profit, then planted the same
             // way as an owned one.
             GameManager.Instance.Profit -= GameManager.Instance.priceUnlock[GameManager.Instance.baseProducts[indexProduct].indexGround];
@@ -1068,7 +1068,7 @@ public class ItemChoseProduct : MonoBehaviour
     {
         IapControl.Instance.BuyProductID("unlockgoldenplantnew", () =>
         {
-            GameManager.Instance.GetDatazigg(d.idProduct).index = 2;
+            GameManager.Instance.GetDataZigg(d.idProduct).index = 2;
             GameManager.Instance.Profit -= GameManager.Instance.priceUnlock[GameManager.Instance.baseProducts[indexProduct].indexGround];
             GameManager.Instance.productControl[GameManager.Instance.baseProducts[indexProduct].indexGround].PlantCallBack(GameManager.Instance.baseProducts[indexProduct]);
             GameManager.Instance.uIControl.obj.SetActive(true);
@@ -1101,7 +1101,7 @@ public class ItemChoseProduct : MonoBehaviour
                 GameManager.Instance.khungava.SetActive(false);
                 // Uses the one-argument Init, so the preview card reflects the stored level and
                 // tile flags rather than a fixed level.
-                GameManager.Instance.item.Init(GameManager.Instance.GetDatazigg(d.idProduct));
+                GameManager.Instance.item.Init(GameManager.Instance.GetDataZigg(d.idProduct));
             }
             else
             {

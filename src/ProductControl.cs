@@ -110,7 +110,7 @@ public class ProductControl : MonoBehaviour
 
         groundSpr.Init(tmp2);
 
-        DataZiggProduct dataZigg = GameManager.Instance.GetDatazigg(baseProduct.idProduct);
+        DataZiggProduct dataZigg = GameManager.Instance.GetDataZigg(baseProduct.idProduct);
 
         if(dataZigg.index < 5)
         {
@@ -433,7 +433,7 @@ public class ProductControl : MonoBehaviour
         tmp.transform.localPosition = Vector3.zero;
         groundSpr.Init(tmp);
 
-        DataZiggProduct dataZigg = GameManager.Instance.GetDatazigg(baseProduct.idProduct);
+        DataZiggProduct dataZigg = GameManager.Instance.GetDataZigg(baseProduct.idProduct);
 
         if (dataZigg.index < 5) {
             if (dataZigg.index == 1) {
@@ -521,7 +521,7 @@ public class ProductControl : MonoBehaviour
 
         if(indexGround >= 5) {
             if(!GameManager.Instance.uIControl.btnResetObj.activeInHierarchy) {
-                GameManager.Instance.CheckactiveReset();
+                GameManager.Instance.CheckActiveReset();
             }
 
             if(GameManager.Instance.dataConfig.indexTur == 10) {
@@ -549,7 +549,7 @@ public class ProductControl : MonoBehaviour
     public void changeBootsValue() {
         if(baseProduct != null) {
             if(!string.IsNullOrEmpty(baseProduct.idProduct)) {
-                DataZiggProduct dataZigg = GameManager.Instance.GetDatazigg(baseProduct.idProduct);
+                DataZiggProduct dataZigg = GameManager.Instance.GetDataZigg(baseProduct.idProduct);
 
                 if (dataZigg.index < 5) {
                     if (dataZigg.index == 1) {

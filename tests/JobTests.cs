@@ -84,7 +84,7 @@ public class JobTests
         host.Run("call ProductControl#1 OnClickLock");
         PaidBilling.During(() => host.Run("call ItemChoseProduct#6 buyGoldenPlant"));
         Assert.Equal("goldenskywalkerOG", Game.GM.listGroundData.data[1].idProduct);
-        Assert.Equal(2, Game.GM.GetDatazigg("goldenskywalkerOG").index);
+        Assert.Equal(2, Game.GM.GetDataZigg("goldenskywalkerOG").index);
     }
 
     // Job 8: experience and level.

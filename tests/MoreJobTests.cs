@@ -153,8 +153,8 @@ public class MoreJobTests
         Assert.Equal(2, Game.GM.GetBaseDecoration("dieuhoa2").unlockDecoration);
         Assert.Equal(1000, Game.GM.Gem);
         Assert.True(Game.GM.dataConfig.buyAllUncommon && Game.GM.dataConfig.buyAllvip);
-        Assert.All(Game.GM.baseProducts.Where(p => p.qualityItem == Quality.uncommon), p => Assert.Equal(1, Game.GM.GetDatazigg(p.idProduct).index));
-        Assert.All(Game.GM.baseProducts.Where(p => p.qualityItem == Quality.vip), p => Assert.Equal(2, Game.GM.GetDatazigg(p.idProduct).index));
+        Assert.All(Game.GM.baseProducts.Where(p => p.qualityItem == Quality.uncommon), p => Assert.Equal(1, Game.GM.GetDataZigg(p.idProduct).index));
+        Assert.All(Game.GM.baseProducts.Where(p => p.qualityItem == Quality.vip), p => Assert.Equal(2, Game.GM.GetDataZigg(p.idProduct).index));
     }
 
     [Fact]

@@ -17,7 +17,7 @@ public class PurchaseTests
         OpenPlotOneChooser(host);
         host.Run("call ItemChoseProduct#7 buyVipPlant");
         Assert.Equal(0, Game.GM.listGroundData.data[1].levelProduct);
-        Assert.Equal(0, Game.GM.GetDatazigg("vipskywalkerOG").index);
+        Assert.Equal(0, Game.GM.GetDataZigg("vipskywalkerOG").index);
         Assert.Equal(1000, Game.GM.Profit);
         Assert.Equal("Purchase failed!", Game.GM.uIControl.txtNoti.text);
         Assert.Equal(0, Game.GM.dataConfig.countIap);
@@ -30,7 +30,7 @@ public class PurchaseTests
         OpenPlotOneChooser(host);
         PaidBilling.During(() => host.Run("call ItemChoseProduct#7 buyVipPlant"));
         Assert.Equal("vipskywalkerOG", Game.GM.listGroundData.data[1].idProduct);
-        Assert.Equal(2, Game.GM.GetDatazigg("vipskywalkerOG").index);
+        Assert.Equal(2, Game.GM.GetDataZigg("vipskywalkerOG").index);
         Assert.Equal(1, Game.GM.dataConfig.countIap);
     }
 

@@ -48,7 +48,7 @@ public class SaleTests
             case 3: Assert.True(data.SunRain100); break;
             case 4: Assert.True(data.loa100); break;
             case 5:
-                Assert.Equal(1, Game.GM.GetDatazigg(crop).index);
+                Assert.Equal(1, Game.GM.GetDataZigg(crop).index);
                 Assert.DoesNotContain(Game.GM.GetBaseProduct(crop), Game.GM.listLock);
                 Assert.Equal(500, Game.GM.Gem);
                 break;

@@ -688,10 +688,9 @@ public partial class GameManager : MonoBehaviour
         }
 
     }
-    public DateTime ReadTimestamp(string key)
+    public DateTime ReadTimestamp(string timestamp)
     {
-        long rep = Convert.ToInt64(key);
-        return DateTime.FromBinary(rep);
+        return DateTime.FromBinary(Convert.ToInt64(timestamp));
     }
     public string WriteTimestamp(DateTime time)
     {

@@ -4,7 +4,7 @@ public class FlyCam : MonoBehaviour
 {
     public Transform[] PosStart, PosFly;
     int indexStart, indexFly;
-    float rota;
+    float angle;
     float speed = 2;
     private void OnEnable()
     {
@@ -16,18 +16,18 @@ public class FlyCam : MonoBehaviour
     private void Update()
     {
         gameObject.transform.position = Vector3.MoveTowards(transform.position, PosFly[indexFly].position, Time.deltaTime * speed);
-        gameObject.transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(0, 0, rota), Time.deltaTime);
+        gameObject.transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(0, 0, angle), Time.deltaTime);
         if (transform.position == PosFly[indexFly].position)
         {
             indexFly = Random.Range(0, 1000) % PosFly.Length;
             speed = Random.Range(1, 3);
             if (transform.position.x < PosFly[indexFly].position.x)
             {
-                rota = 10;
+                angle = 10;
             }
             else if (transform.position.x > PosFly[indexFly].position.x)
             {
-                rota = -10;
+                angle = -10;
             }
         }
     }

@@ -235,7 +235,7 @@ public partial class GameManager : MonoBehaviour
                 listGroundData.data[str.index].ScaleProfit *= 3;
                 break;
             default:
-                productControl[str.idItem - 16].UpgradeLEvel((int)str.value);
+                productControl[str.idItem - 16].UpgradeLevel((int)str.value);
                 productControl[str.idItem - 16].GetProfit();
                 break;
         }

@@ -5,16 +5,16 @@ public class GetOffline : MonoBehaviour{
     public Text txtProfit, txtProfitx2;
     public GameObject adsLoad, doubleAds, collect;
 
-    bool isdouble;
+    bool isDoubled;
 
-    public void Init(double pr){
+    public void Init(double profit){
         GameManager.Instance.ChangeActiveAnimationProduct(false);
 
         gameObject.SetActive(true);
-        txtProfit.text = GameManager.Instance.GetTextUnit(pr);
-        txtProfitx2.text = GameManager.Instance.GetTextUnit(pr * 2);
+        txtProfit.text = GameManager.Instance.GetTextUnit(profit);
+        txtProfitx2.text = GameManager.Instance.GetTextUnit(profit * 2);
 
-        if (AdsControl.Instance.IsReady() && !isdouble)
+        if (AdsControl.Instance.IsReady() && !isDoubled)
         {
             doubleAds.SetActive(true);
             adsLoad.SetActive(false);
@@ -23,7 +23,7 @@ public class GetOffline : MonoBehaviour{
         else
         {
             doubleAds.SetActive(false);
-            if (isdouble)
+            if (isDoubled)
             {
                 adsLoad.SetActive(false);
                 collect.SetActive(true);
@@ -39,7 +39,7 @@ public class GetOffline : MonoBehaviour{
     }
 
     void Update(){
-        if (adsLoad.activeInHierarchy && !isdouble && AdsControl.Instance.IsReady())
+        if (adsLoad.activeInHierarchy && !isDoubled && AdsControl.Instance.IsReady())
         {
             doubleAds.SetActive(true);
             adsLoad.SetActive(false);
@@ -47,17 +47,17 @@ public class GetOffline : MonoBehaviour{
         }
     }
 
-    public void EndAds(double dble){
-        isdouble = true;
+    public void EndAds(double profit){
+        isDoubled = true;
         doubleAds.SetActive(false);
         adsLoad.SetActive(false);
         collect.SetActive(true);
-        txtProfit.text = GameManager.Instance.GetTextUnit(dble);
+        txtProfit.text = GameManager.Instance.GetTextUnit(profit);
     }
 
     public void Close(){
         gameObject.SetActive(false);
-        isdouble = false;
+        isDoubled = false;
 
         if (GameManager.Instance.dataConfig.x5Offline)
             GameManager.Instance.Drone.gameObject.SetActive(true);

@@ -21,9 +21,9 @@ public class MissionUIControl : MonoBehaviour
     public Animation anim;
     private int index;
 
-    public void Init(int inde)
+    public void Init(int slot)
     {
-        index = inde;
+        index = slot;
         if (gameObject.activeInHierarchy) anim.Play();
         if (GameManager.Instance.dataConfig.listMission[index].baseMission >= 100)
         {

@@ -40,11 +40,11 @@ public class ProductControl : MonoBehaviour
 
     public ReturnGetPriceUpgrade returnPrice;
 
-    float totalColldown;
+    float totalCooldown;
 
     public ParticleSystem parFx;
 
-    private bool isAcpectRun = false;
+    private bool isRunning = false;
 
     public AudioSource audi;
 
@@ -123,17 +123,17 @@ public class ProductControl : MonoBehaviour
             {
                 if(GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4)
                 {
-                    groundSpr.ChangeImageGroudn(dataZigg.index - 1, "vip");
+                    groundSpr.ChangeImageGround(dataZigg.index - 1, "vip");
                 }
                 else
                 {
                     if(dataZigg.idProduct.Contains("golden"))
                     {
-                        groundSpr.ChangeImageGroudn(dataZigg.index - 1, "gold");
+                        groundSpr.ChangeImageGround(dataZigg.index - 1, "gold");
                     }
                     else
                     {
-                        groundSpr.ChangeImageGroudn(dataZigg.index - 1, "normal");
+                        groundSpr.ChangeImageGround(dataZigg.index - 1, "normal");
                     }
                 }
                 
@@ -145,17 +145,17 @@ public class ProductControl : MonoBehaviour
             bootsValue = GameManager.Instance.baseBoots + (dataZigg.index - 5) * GameManager.Instance.speedBoots;
             if(GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4)
             {
-                groundSpr.ChangeImageGroudn(5 - dataZigg.index % 2, "vip");
+                groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "vip");
             }
             else
             {
                 if(dataZigg.idProduct.Contains("golden"))
                 {
-                    groundSpr.ChangeImageGroudn(5 - dataZigg.index % 2, "gold");
+                    groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "gold");
                 }
                 else
                 {
-                    groundSpr.ChangeImageGroudn(5 - dataZigg.index % 2, "normal");
+                    groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "normal");
                 }
             }
         }
@@ -163,8 +163,8 @@ public class ProductControl : MonoBehaviour
         GetCoolDown();
         GetProfit();
 
-        GameObject fizzUpgrade = Instantiate(baseProduct.fxUpgrade, tmp2.transform.position, Quaternion.identity);
-        parFx = fizzUpgrade.GetComponentInChildren<ParticleSystem>();
+        GameObject fx = Instantiate(baseProduct.fxUpgrade, tmp2.transform.position, Quaternion.identity);
+        parFx = fx.GetComponentInChildren<ParticleSystem>();
 
         switch (GameManager.Instance.stateUpgrade) {
             case GameManager.StateUpgrade.one:
@@ -228,13 +228,13 @@ public class ProductControl : MonoBehaviour
     }
 
     private void Update() {
-        if (currentLevel > 0 && totalColldown > 0.25f) {
-            if (GameManager.Instance.listGroundData.data[indexGround].isAuto || isAcpectRun) {
+        if (currentLevel > 0 && totalCooldown > 0.25f) {
+            if (GameManager.Instance.listGroundData.data[indexGround].isAuto || isRunning) {
                 GameManager.Instance.listGroundData.data[indexGround].currentCoolDown += Time.deltaTime;
-                imgBarProfit.fillAmount = GameManager.Instance.listGroundData.data[indexGround].currentCoolDown / totalColldown;
+                imgBarProfit.fillAmount = GameManager.Instance.listGroundData.data[indexGround].currentCoolDown / totalCooldown;
 
-                if (GameManager.Instance.listGroundData.data[indexGround].currentCoolDown >= totalColldown) {
-                    isAcpectRun = false;
+                if (GameManager.Instance.listGroundData.data[indexGround].currentCoolDown >= totalCooldown) {
+                    isRunning = false;
                     GameManager.Instance.listGroundData.data[indexGround].currentCoolDown = 0;
 
                     currentProfit += countProfit;
@@ -363,7 +363,7 @@ public class ProductControl : MonoBehaviour
 
             GameManager.Instance.CreateBox(coinObj.transform);
             currentProfit = 0;
-            isAcpectRun = true;
+            isRunning = true;
             parFx.Emit(1);
 
             if (coinObj.activeSelf) {
@@ -442,14 +442,14 @@ public class ProductControl : MonoBehaviour
             }
             else {
                 if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4) {
-                    groundSpr.ChangeImageGroudn(dataZigg.index - 1, "vip");
+                    groundSpr.ChangeImageGround(dataZigg.index - 1, "vip");
                 }
                 else {
                     if (dataZigg.idProduct.Contains("golden")) {
-                        groundSpr.ChangeImageGroudn(dataZigg.index - 1, "gold");
+                        groundSpr.ChangeImageGround(dataZigg.index - 1, "gold");
                     }
                     else {
-                        groundSpr.ChangeImageGroudn(dataZigg.index - 1, "normal");
+                        groundSpr.ChangeImageGround(dataZigg.index - 1, "normal");
                     }
                 }
             }
@@ -458,24 +458,24 @@ public class ProductControl : MonoBehaviour
         else {
             bootsValue = GameManager.Instance.baseBoots + (dataZigg.index - 5) * GameManager.Instance.speedBoots;
             if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4) {
-                groundSpr.ChangeImageGroudn(5 - dataZigg.index % 2, "vip");
+                groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "vip");
             }
             else {
                 if (dataZigg.idProduct.Contains("golden")) {
-                    groundSpr.ChangeImageGroudn(5 - dataZigg.index % 2, "gold");
+                    groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "gold");
                 }
                 else {
-                    groundSpr.ChangeImageGroudn(5 - dataZigg.index % 2, "normal");
+                    groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "normal");
                 }
             }
         }
 
         imgBarProfit.fillAmount = 0;
         profitTxt.text = GameManager.Instance.GetTextUnit(0);
-        isAcpectRun = true;
+        isRunning = true;
 
-        GameObject fizzUpgrade = Instantiate(baseProduct.fxUpgrade, tmp.transform.position, Quaternion.identity);
-        parFx = fizzUpgrade.GetComponentInChildren<ParticleSystem>();
+        GameObject fx = Instantiate(baseProduct.fxUpgrade, tmp.transform.position, Quaternion.identity);
+        parFx = fx.GetComponentInChildren<ParticleSystem>();
 
         imgBarUpgrade.fillAmount = 0;
         imgAva.sprite = baseProduct.iconGroundSpr;
@@ -558,14 +558,14 @@ public class ProductControl : MonoBehaviour
                     }
                     else {
                         if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4) {
-                            groundSpr.ChangeImageGroudn(dataZigg.index - 1, "vip");
+                            groundSpr.ChangeImageGround(dataZigg.index - 1, "vip");
                         }
                         else {
                             if (dataZigg.idProduct.Contains("golden")) {
-                                groundSpr.ChangeImageGroudn(dataZigg.index - 1, "gold");
+                                groundSpr.ChangeImageGround(dataZigg.index - 1, "gold");
                             }
                             else {
-                                groundSpr.ChangeImageGroudn(dataZigg.index - 1, "normal");
+                                groundSpr.ChangeImageGround(dataZigg.index - 1, "normal");
                             }
                         }
                     }
@@ -574,14 +574,14 @@ public class ProductControl : MonoBehaviour
                 else {
                     bootsValue = GameManager.Instance.baseBoots + (dataZigg.index - 5) * GameManager.Instance.speedBoots;
                     if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4) {
-                        groundSpr.ChangeImageGroudn(5 - dataZigg.index % 2, "vip");
+                        groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "vip");
                     }
                     else {
                         if (dataZigg.idProduct.Contains("golden")) {
-                            groundSpr.ChangeImageGroudn(5 - dataZigg.index % 2, "gold");
+                            groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "gold");
                         }
                         else {
-                            groundSpr.ChangeImageGroudn(5 - dataZigg.index % 2, "normal");
+                            groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "normal");
                         }
                     }
                 }
@@ -591,21 +591,19 @@ public class ProductControl : MonoBehaviour
 
     public ReturnGetPriceUpgrade GetPriceUpgrade1() {
         ReturnGetPriceUpgrade tmp = new ReturnGetPriceUpgrade();
-        int lvCr = currentLevel;
 
         tmp.level = 1;
 
-        tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr + 1) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
+        tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel + 1) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
 
         return tmp;
     }
 
     public ReturnGetPriceUpgrade GetPriceUpgrade10() {
         ReturnGetPriceUpgrade tmp = new ReturnGetPriceUpgrade();
-        int lvCr = currentLevel;
 
         int countLevelRest = 10;
-        int temp = lvCr % 10;
+        int temp = currentLevel % 10;
         temp = 10 - temp;
 
         if(countLevelRest >= temp) {
@@ -613,12 +611,12 @@ public class ProductControl : MonoBehaviour
         }
 
         for(int i = 0; i < baseProduct.levelDecreaseCoolDown.Length; i++) {
-            if(lvCr < baseProduct.levelDecreaseCoolDown[i]) {
-                if(baseProduct.levelDecreaseCoolDown[i] - lvCr <= countLevelRest) {
-                    countLevelRest = baseProduct.levelDecreaseCoolDown[i] - lvCr;
+            if(currentLevel < baseProduct.levelDecreaseCoolDown[i]) {
+                if(baseProduct.levelDecreaseCoolDown[i] - currentLevel <= countLevelRest) {
+                    countLevelRest = baseProduct.levelDecreaseCoolDown[i] - currentLevel;
                 }
                 tmp.level = countLevelRest;
-                tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr + countLevelRest) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
+                tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel + countLevelRest) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
 
                 return tmp;
             }
@@ -626,7 +624,7 @@ public class ProductControl : MonoBehaviour
 
         tmp.level = countLevelRest;
 
-        tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr + countLevelRest) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
+        tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel + countLevelRest) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
         return tmp;
     }
 
@@ -716,35 +714,34 @@ public class ProductControl : MonoBehaviour
 
     public ReturnGetPriceUpgrade GetPriceUpgradeMax() {
         ReturnGetPriceUpgrade tmp = new ReturnGetPriceUpgrade();
-        int lvCr = currentLevel;
 
         double t;
-        t = System.Math.Log(GameManager.Instance.Profit * (1 + (GameManager.Instance.listGroundData.data[indexGround].saleUpgrade / 100)) * (baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * (baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) / baseProduct.baseValue1 + System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr), baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]);
+        t = System.Math.Log(GameManager.Instance.Profit * (1 + (GameManager.Instance.listGroundData.data[indexGround].saleUpgrade / 100)) * (baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * (baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) / baseProduct.baseValue1 + System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel), baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]);
 
-        int countLevelRest = (int)(t - lvCr);
+        int countLevelRest = (int)(t - currentLevel);
 
         if (countLevelRest == 0 || GameManager.Instance.Profit == 0) {
             countLevelRest = 1;
             tmp.level = countLevelRest;
 
-            tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr + countLevelRest) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
+            tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel + countLevelRest) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
 
             return tmp;
         }
 
         for (int i = 0; i < baseProduct.levelDecreaseCoolDown.Length; i++) {
-            if (lvCr < baseProduct.levelDecreaseCoolDown[i]) {
-                if (baseProduct.levelDecreaseCoolDown[i] - lvCr <= countLevelRest) {
-                    countLevelRest = baseProduct.levelDecreaseCoolDown[i] - lvCr;
+            if (currentLevel < baseProduct.levelDecreaseCoolDown[i]) {
+                if (baseProduct.levelDecreaseCoolDown[i] - currentLevel <= countLevelRest) {
+                    countLevelRest = baseProduct.levelDecreaseCoolDown[i] - currentLevel;
                 }
                 tmp.level = countLevelRest;
 
-                tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr + countLevelRest) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
+                tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel + countLevelRest) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
                 return tmp;
             }
         }
 
-        int temp = lvCr % 100;
+        int temp = currentLevel % 100;
         temp = 100 - temp;
 
         if (temp <= countLevelRest) {
@@ -753,7 +750,7 @@ public class ProductControl : MonoBehaviour
 
         tmp.level = countLevelRest;
 
-        tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr + countLevelRest) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], lvCr) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
+        tmp.price = baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel + countLevelRest) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100) - baseProduct.baseValue1 * (System.Math.Pow(baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1], currentLevel) - 1) / ((baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1] - 1) * baseProduct.baseValue2[GameManager.Instance.dataConfig.countReset == 0 ? 0 : 1]) * ((100 - GameManager.Instance.listGroundData.data[indexGround].saleUpgrade) / 100);
 
         return tmp;
     }
@@ -766,9 +763,9 @@ public class ProductControl : MonoBehaviour
         float tmp = 100 - (float)GameManager.Instance.listGroundData.data[indexGround].cutTime;
         tmp *= GameManager.Instance.CutAllTime / 100;
 
-        totalColldown = baseProduct.firstTimeCoolDown * ((float)(1 - ((GameManager.Instance.listGroundData.data[indexGround].cutTime + tmp) / 100))) / (float)GameManager.Instance.scaleRainbow;
+        totalCooldown = baseProduct.firstTimeCoolDown * ((float)(1 - ((GameManager.Instance.listGroundData.data[indexGround].cutTime + tmp) / 100))) / (float)GameManager.Instance.scaleRainbow;
 
-        if (totalColldown <= 0.25f) {
+        if (totalCooldown <= 0.25f) {
             imgBarProfit.gameObject.SetActive(false);
             imgRunProfit.gameObject.SetActive(true);
             if(!isRunCoroutine) {
@@ -781,10 +778,10 @@ public class ProductControl : MonoBehaviour
             imgBarProfit.gameObject.SetActive(true);
             imgRunProfit.gameObject.SetActive(false);
         }
-        if(totalColldown <= 0.08f ) {
-            totalColldown = 0.08f;
+        if(totalCooldown <= 0.08f ) {
+            totalCooldown = 0.08f;
         }
-        return totalColldown;
+        return totalCooldown;
     }
 
     public double GetProfit() {
@@ -925,13 +922,13 @@ public class ProductControl : MonoBehaviour
     }
 
     private IEnumerator ProfitCoroutine() {
-        yield return new WaitForSeconds(totalColldown);
+        yield return new WaitForSeconds(totalCooldown);
 
-        if(!isAcpectRun && GameManager.Instance.listGroundData.data[indexGround].isAuto) {
-            isAcpectRun = true;
+        if(!isRunning && GameManager.Instance.listGroundData.data[indexGround].isAuto) {
+            isRunning = true;
         }
 
-        if (isAcpectRun) {
+        if (isRunning) {
             currentProfit += countProfit;
             if (!coinObj.activeSelf) {
                 coinObj.SetActive(true);
@@ -943,7 +940,7 @@ public class ProductControl : MonoBehaviour
             }
 
             if (!GameManager.Instance.listGroundData.data[indexGround].isAuto) {
-                isAcpectRun = false;
+                isRunning = false;
 
                 if (barObj.activeInHierarchy) {
                     barObj.SetActive(false);
@@ -972,18 +969,18 @@ public class ProductControl : MonoBehaviour
                 if(currentLevel % 100 == 0) {
                     int k = currentLevel / 100;
                     if(k + 1 < 34) {
-                        BaseLevel tmpB = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[k + 1];
-                        if (tmpB.type == 1) {
+                        BaseLevel milestone = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[k + 1];
+                        if (milestone.type == 1) {
                             float tmp = 100 - (float)GameManager.Instance.listGroundData.data[indexGround].cutTime;
-                            tmp *= tmpB.value / 100;
+                            tmp *= milestone.value / 100;
 
                             GameManager.Instance.listGroundData.data[indexGround].cutTime += tmp;
-                            GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, "Cut " + tmpB.value + " % time", 0);
+                            GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, "Cut " + milestone.value + " % time", 0);
                             GameManager.Instance.audioControl.GoldReach(0);
                         }
                         else {
-                            GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= tmpB.value;
-                            GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, tmpB.value + "x Profits", 0);
+                            GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= milestone.value;
+                            GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, milestone.value + "x Profits", 0);
                             GameManager.Instance.audioControl.GoldReach(0);
                         }
                     }
@@ -997,18 +994,18 @@ public class ProductControl : MonoBehaviour
             else {
                 for (int i = 0; i < baseProduct.levelDecreaseCoolDown.Length; i++) {
                     if(currentLevel == baseProduct.levelDecreaseCoolDown[i]) {
-                        BaseLevel tmpB = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[i];
-                        if (tmpB.type == 1) {
+                        BaseLevel milestone = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[i];
+                        if (milestone.type == 1) {
                             float tmp = 100 - (float)GameManager.Instance.listGroundData.data[indexGround].cutTime;
-                            tmp *= tmpB.value / 100;
+                            tmp *= milestone.value / 100;
 
                             GameManager.Instance.listGroundData.data[indexGround].cutTime += tmp;
-                            GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, "Cut " + tmpB.value + " % time", 0);
+                            GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, "Cut " + milestone.value + " % time", 0);
                             GameManager.Instance.audioControl.GoldReach(0);
                         }
                         else {
-                            GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= tmpB.value;
-                            GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, tmpB.value + "x Profits", 0);
+                            GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= milestone.value;
+                            GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, milestone.value + "x Profits", 0);
                             GameManager.Instance.audioControl.GoldReach(0);
                         }
                     }
@@ -1054,18 +1051,18 @@ public class ProductControl : MonoBehaviour
                         if (currentLevel % 100 == 0) {
                             int k = currentLevel / 100;
                             if (k + 1 < 34) {
-                                BaseLevel tmpB = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[k + 1];
-                                if (tmpB.type == 1) {
+                                BaseLevel milestone = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[k + 1];
+                                if (milestone.type == 1) {
                                     float tmp = 100 - (float)GameManager.Instance.listGroundData.data[indexGround].cutTime;
-                                    tmp *= tmpB.value / 100;
+                                    tmp *= milestone.value / 100;
 
                                     GameManager.Instance.listGroundData.data[indexGround].cutTime += tmp;
-                                    GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, "Cut " + tmpB.value + " % time", 0);
+                                    GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, "Cut " + milestone.value + " % time", 0);
                                     GameManager.Instance.audioControl.GoldReach(0);
                                 }
                                 else {
-                                    GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= tmpB.value;
-                                    GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, tmpB.value + "x Profits", 0);
+                                    GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= milestone.value;
+                                    GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, milestone.value + "x Profits", 0);
                                     GameManager.Instance.audioControl.GoldReach(0);
                                 }
                             }
@@ -1079,18 +1076,18 @@ public class ProductControl : MonoBehaviour
                     else {
                         for (int i = 0; i < baseProduct.levelDecreaseCoolDown.Length; i++) {
                             if (currentLevel == baseProduct.levelDecreaseCoolDown[i]) {
-                                BaseLevel tmpB = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[i];
-                                if (tmpB.type == 1) {
+                                BaseLevel milestone = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[i];
+                                if (milestone.type == 1) {
                                     float tmp = 100 - (float)GameManager.Instance.listGroundData.data[indexGround].cutTime;
-                                    tmp *= tmpB.value / 100;
+                                    tmp *= milestone.value / 100;
 
                                     GameManager.Instance.listGroundData.data[indexGround].cutTime += tmp;
-                                    GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, "Cut " + tmpB.value + " % time", 0);
+                                    GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, "Cut " + milestone.value + " % time", 0);
                                     GameManager.Instance.audioControl.GoldReach(0);
                                 }
                                 else {
-                                    GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= tmpB.value;
-                                    GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, tmpB.value + "x Profits", 0);
+                                    GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= milestone.value;
+                                    GameManager.Instance.uIControl.ShowNoti(baseProduct.defaultGroundSpr, milestone.value + "x Profits", 0);
                                     GameManager.Instance.audioControl.GoldReach(0);
                                 }
                             }
@@ -1136,15 +1133,15 @@ public class ProductControl : MonoBehaviour
 
 
     public double GetProfitAfterTime(double timeCount) {
-        return (countProfit * (timeCount / totalColldown));
+        return (countProfit * (timeCount / totalCooldown));
     }
 
     public double SetProfitAfterTime(double timeCount) {
         double tmp = 0;
         
-        if(totalColldown <= 0.25f) {
+        if(totalCooldown <= 0.25f) {
             if(GameManager.Instance.listGroundData.data[indexGround].isAuto) {
-                tmp = (countProfit * (timeCount / totalColldown));
+                tmp = (countProfit * (timeCount / totalCooldown));
 
                 GameManager.Instance.Profit += currentProfit;
                 GameManager.Instance.ProfitTotal += currentProfit;
@@ -1161,7 +1158,7 @@ public class ProductControl : MonoBehaviour
                 if(!txtCoinObj.activeSelf) {
                     txtCoinObj.SetActive(true);
                 }
-                isAcpectRun = true;
+                isRunning = true;
             }
             else {
                 if(currentProfit > 0) {
@@ -1177,10 +1174,10 @@ public class ProductControl : MonoBehaviour
                     if (!txtCoinObj.activeSelf) {
                         txtCoinObj.SetActive(true);
                     }
-                    isAcpectRun = false;
+                    isRunning = false;
                 }
                 else {
-                    if(timeCount >= totalColldown) {
+                    if(timeCount >= totalCooldown) {
                         tmp = (countProfit * (GameManager.Instance.dataConfig.x5Offline ? 5 : 1));
                         if (barObj.activeInHierarchy) {
                             barObj.SetActive(false);
@@ -1193,7 +1190,7 @@ public class ProductControl : MonoBehaviour
                         if (!txtCoinObj.activeSelf) {
                             txtCoinObj.SetActive(true);
                         }
-                        isAcpectRun = false;
+                        isRunning = false;
                     }
                     else {
                         if (!barObj.activeInHierarchy) {
@@ -1207,7 +1204,7 @@ public class ProductControl : MonoBehaviour
                         if (txtCoinObj.activeSelf) {
                             txtCoinObj.SetActive(false);
                         }
-                        isAcpectRun = true;
+                        isRunning = true;
                     }
                 }
             }
@@ -1216,16 +1213,16 @@ public class ProductControl : MonoBehaviour
         else {
             if(GameManager.Instance.listGroundData.data[indexGround].isAuto) {
                 timeCount += GameManager.Instance.listGroundData.data[indexGround].currentCoolDown;
-                double tmp2 = timeCount % totalColldown;
+                double tmp2 = timeCount % totalCooldown;
                 GameManager.Instance.listGroundData.data[indexGround].currentCoolDown = (float)tmp2;
-                tmp = (countProfit * ((timeCount - tmp2) / totalColldown));
+                tmp = (countProfit * ((timeCount - tmp2) / totalCooldown));
 
                 GameManager.Instance.Profit += currentProfit;
                 GameManager.Instance.ProfitTotal += currentProfit;
                 GameManager.Instance.dataConfig.profitEarn += currentProfit;
 
-                isAcpectRun = true;
-                imgBarProfit.fillAmount = GameManager.Instance.listGroundData.data[indexGround].currentCoolDown / totalColldown;
+                isRunning = true;
+                imgBarProfit.fillAmount = GameManager.Instance.listGroundData.data[indexGround].currentCoolDown / totalCooldown;
                 if (!barObj.activeInHierarchy) {
                     barObj.SetActive(true);
                 }
@@ -1240,8 +1237,8 @@ public class ProductControl : MonoBehaviour
             }
             else {
                 if (currentProfit > 0) {
-                    timeCount = totalColldown;
-                    isAcpectRun = false;
+                    timeCount = totalCooldown;
+                    isRunning = false;
                     tmp = currentProfit * (GameManager.Instance.dataConfig.x5Offline ? 5 : 1);
                     imgBarProfit.fillAmount = 1;
                     if (barObj.activeInHierarchy) {
@@ -1257,9 +1254,9 @@ public class ProductControl : MonoBehaviour
                 }
                 else {
                     timeCount += GameManager.Instance.listGroundData.data[indexGround].currentCoolDown;
-                    if (timeCount / totalColldown >= 1) {
-                        timeCount = totalColldown;
-                        isAcpectRun = false;
+                    if (timeCount / totalCooldown >= 1) {
+                        timeCount = totalCooldown;
+                        isRunning = false;
                         tmp = countProfit * (GameManager.Instance.dataConfig.x5Offline ? 5 : 1);
                         imgBarProfit.fillAmount = 1;
                         if (barObj.activeInHierarchy) {
@@ -1276,9 +1273,9 @@ public class ProductControl : MonoBehaviour
                     }
                     else {
                         tmp = 0;
-                        isAcpectRun = true;
+                        isRunning = true;
                         GameManager.Instance.listGroundData.data[indexGround].currentCoolDown = (float)timeCount;
-                        imgBarProfit.fillAmount = GameManager.Instance.listGroundData.data[indexGround].currentCoolDown / totalColldown;
+                        imgBarProfit.fillAmount = GameManager.Instance.listGroundData.data[indexGround].currentCoolDown / totalCooldown;
                         if (!barObj.activeInHierarchy) {
                             barObj.SetActive(true);
                         }
@@ -1322,14 +1319,14 @@ public class ProductControl : MonoBehaviour
     public double SetProfitAfterTimeItem(double timeCount) {
         double tmp = 0;
         
-        if(totalColldown <= 0.25f) {
+        if(totalCooldown <= 0.25f) {
             if(GameManager.Instance.listGroundData.data[indexGround].isAuto) {
-                tmp = currentProfit + (countProfit * (timeCount / totalColldown));
+                tmp = currentProfit + (countProfit * (timeCount / totalCooldown));
 
                 if (!barObj.activeInHierarchy) {
                     barObj.SetActive(true);
                 }
-                isAcpectRun = true;
+                isRunning = true;
             }
             else {
                 if (currentProfit > 0) {
@@ -1337,13 +1334,13 @@ public class ProductControl : MonoBehaviour
                     if (barObj.activeInHierarchy) {
                         barObj.SetActive(false);
                     }
-                    isAcpectRun = false;
+                    isRunning = false;
                 }
                 else {
                     if (!barObj.activeInHierarchy) {
                         barObj.SetActive(true);
                     }
-                    isAcpectRun = true;
+                    isRunning = true;
                 }
             }
             currentProfit = tmp;
@@ -1351,20 +1348,20 @@ public class ProductControl : MonoBehaviour
         else {
             if(GameManager.Instance.listGroundData.data[indexGround].isAuto) {
                 timeCount += GameManager.Instance.listGroundData.data[indexGround].currentCoolDown;
-                double tmp2 = timeCount % totalColldown;
+                double tmp2 = timeCount % totalCooldown;
                 GameManager.Instance.listGroundData.data[indexGround].currentCoolDown = (float)tmp2;
-                tmp = currentProfit + (countProfit * ((timeCount - tmp2) / totalColldown));
+                tmp = currentProfit + (countProfit * ((timeCount - tmp2) / totalCooldown));
 
-                isAcpectRun = true;
-                imgBarProfit.fillAmount = GameManager.Instance.listGroundData.data[indexGround].currentCoolDown / totalColldown;
+                isRunning = true;
+                imgBarProfit.fillAmount = GameManager.Instance.listGroundData.data[indexGround].currentCoolDown / totalCooldown;
                 if (!barObj.activeInHierarchy) {
                     barObj.SetActive(true);
                 }
             }
             else {
                 if (currentProfit > 0) {
-                    timeCount = totalColldown;
-                    isAcpectRun = false;
+                    timeCount = totalCooldown;
+                    isRunning = false;
                     tmp = currentProfit;
                     imgBarProfit.fillAmount = 1;
                     if (barObj.activeInHierarchy) {
@@ -1373,9 +1370,9 @@ public class ProductControl : MonoBehaviour
                 }
                 else {
                     timeCount += GameManager.Instance.listGroundData.data[indexGround].currentCoolDown;
-                    if (timeCount / totalColldown >= 1) {
-                        timeCount = totalColldown;
-                        isAcpectRun = false;
+                    if (timeCount / totalCooldown >= 1) {
+                        timeCount = totalCooldown;
+                        isRunning = false;
                         tmp = countProfit;
                         imgBarProfit.fillAmount = 1;
                         if (barObj.activeInHierarchy) {
@@ -1384,9 +1381,9 @@ public class ProductControl : MonoBehaviour
                     }
                     else {
                         tmp = 0;
-                        isAcpectRun = true;
+                        isRunning = true;
                         GameManager.Instance.listGroundData.data[indexGround].currentCoolDown = (float)timeCount;
-                        imgBarProfit.fillAmount = GameManager.Instance.listGroundData.data[indexGround].currentCoolDown / totalColldown;
+                        imgBarProfit.fillAmount = GameManager.Instance.listGroundData.data[indexGround].currentCoolDown / totalCooldown;
                         if (!barObj.activeInHierarchy) {
                             barObj.SetActive(true);
                         }
@@ -1420,10 +1417,10 @@ public class ProductControl : MonoBehaviour
             return 0;
         }
 
-        return (countProfit / totalColldown);
+        return (countProfit / totalCooldown);
     }
 
-    public void UpgradeLEvel(int lv) {
+    public void UpgradeLevel(int lv) {
         int lvCr = currentLevel;
         for (int i = 0; i < baseProduct.levelDecreaseCoolDown.Length; i++) {
             if (lvCr < baseProduct.levelDecreaseCoolDown[i]) {
@@ -1431,17 +1428,17 @@ public class ProductControl : MonoBehaviour
                     currentLevel = baseProduct.levelDecreaseCoolDown[i];
                     lv -= baseProduct.levelDecreaseCoolDown[i] - lvCr;
                     if (lv > 0) {
-                        UpgradeLEvel(lv);
+                        UpgradeLevel(lv);
                     }
-                    BaseLevel tmpB = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[i];
-                    if (tmpB.type == 1) {
+                    BaseLevel milestone = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[i];
+                    if (milestone.type == 1) {
                         float tmp = 100 - (float)GameManager.Instance.listGroundData.data[indexGround].cutTime;
-                        tmp *= tmpB.value / 100;
+                        tmp *= milestone.value / 100;
 
                         GameManager.Instance.listGroundData.data[indexGround].cutTime += tmp;
                     }
                     else {
-                        GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= tmpB.value;
+                        GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= milestone.value;
                     }
                     GameManager.Instance.ShowProfitsPerSeconds();
                     return;
@@ -1459,20 +1456,20 @@ public class ProductControl : MonoBehaviour
                 currentLevel += 100;
                 lv -= 100;
                 if (lv > 0) {
-                    UpgradeLEvel(lv);
+                    UpgradeLevel(lv);
                 }
 
                 int k = currentLevel / 100;
                 if (k + 1 < 34) {
-                    BaseLevel tmpB = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[k + 1];
-                    if (tmpB.type == 1) {
+                    BaseLevel milestone = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[k + 1];
+                    if (milestone.type == 1) {
                         float tmp = 100 - (float)GameManager.Instance.listGroundData.data[indexGround].cutTime;
-                        tmp *= tmpB.value / 100;
+                        tmp *= milestone.value / 100;
 
                         GameManager.Instance.listGroundData.data[indexGround].cutTime += tmp;
                     }
                     else {
-                        GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= tmpB.value;
+                        GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= milestone.value;
                     }
                 }
                 else {
@@ -1492,20 +1489,20 @@ public class ProductControl : MonoBehaviour
                 currentLevel += 100 - lvCr % 100;
                 lv -= 100 - lvCr % 100;
                 if (lv > 0) {
-                    UpgradeLEvel(lv);
+                    UpgradeLevel(lv);
                 }
 
                 int k = currentLevel / 100;
                 if (k + 1 < 34) {
-                    BaseLevel tmpB = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[k + 1];
-                    if (tmpB.type == 1) {
+                    BaseLevel milestone = GameManager.Instance.listDataUpgradeGround[indexGround].baseLevels[k + 1];
+                    if (milestone.type == 1) {
                         float tmp = 100 - (float)GameManager.Instance.listGroundData.data[indexGround].cutTime;
-                        tmp *= tmpB.value / 100;
+                        tmp *= milestone.value / 100;
 
                         GameManager.Instance.listGroundData.data[indexGround].cutTime += tmp;
                     }
                     else {
-                        GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= tmpB.value;
+                        GameManager.Instance.listGroundData.data[indexGround].ScaleProfit *= milestone.value;
                     }
                 }
                 else {

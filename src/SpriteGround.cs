@@ -30,7 +30,7 @@ public class SpriteGround : MonoBehaviour
         render.color = Color.white;
     }
 
-    public void ChangeImageGroudn(int index, string type)
+    public void ChangeImageGround(int index, string type)
     {
         switch (type)
         {

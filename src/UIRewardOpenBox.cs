@@ -19,7 +19,7 @@ public class UIRewardOpenBox : MonoBehaviour
     /// <summary>
     /// Tier sound index from the last Change call, between 0 and 4. ActiveProduct reads it.
     /// </summary>
-    int indexAdui;
+    int indexAudio;
     /// <summary>
     /// Index is the piece's cell in the product picture, counted row by row within a grid whose
     /// size depends on the tier.
@@ -71,7 +71,7 @@ public class UIRewardOpenBox : MonoBehaviour
         switch (!isUpgrade ? d.index : (d.index - 1))
         {
             case 0:
-                indexAdui = 0;
+                indexAudio = 0;
                 // Two-by-two grid. The integer division runs before the float multiply, so index 3
                 // gives an offset of (0.5, 0.5), the top-right quarter in UV space.
                 material.SetTextureOffset("_MainTex", new Vector2((index % 2) * 1.0f / 2, (index / 2) * 1.0f / 2));
@@ -79,13 +79,13 @@ public class UIRewardOpenBox : MonoBehaviour
                 bg.color = GameManager.Instance.frameColor[0];
                 break;
             case 1:
-                indexAdui = 1;
+                indexAudio = 1;
                 material.SetTextureOffset("_MainTex", new Vector2((index % 2) * 1.0f / 2, (index / 2) * 1.0f / 2));
                 material.SetTextureScale("_MainTex", new Vector2(0.5f, 0.5f));
                 bg.color = GameManager.Instance.frameColor[1];
                 break;
             case 2:
-                indexAdui = 2;
+                indexAudio = 2;
                 // Three-by-three grid. Index 5 gives an x offset of 2/3 and a y offset of 1/3,
                 // with each cell one third wide.
                 material.SetTextureOffset("_MainTex", new Vector2((index % 3) * 1.0f / 3, (index / 3) * 1.0f / 3));
@@ -93,13 +93,13 @@ public class UIRewardOpenBox : MonoBehaviour
                 bg.color = GameManager.Instance.frameColor[2];
                 break;
             case 3:
-                indexAdui = 3;
+                indexAudio = 3;
                 material.SetTextureOffset("_MainTex", new Vector2((index % 3) * 1.0f / 3, (index / 3) * 1.0f / 3));
                 material.SetTextureScale("_MainTex", new Vector2(1.0f / 3, 1.0f / 3));
                 bg.color = GameManager.Instance.frameColor[3];
                 break;
             case 4:
-                indexAdui = 4;
+                indexAudio = 4;
                 material.SetTextureOffset("_MainTex", new Vector2((index % 4) * 1.0f / 4, (index / 4) * 1.0f / 4));
                 material.SetTextureScale("_MainTex", new Vector2(1.0f / 4, 1.0f / 4));
                 bg.color = GameManager.Instance.frameColor[4];
@@ -107,7 +107,7 @@ public class UIRewardOpenBox : MonoBehaviour
             // Tiers above 4 reuse the four-by-four grid and the tier-4 sound. Odd tiers, such as
             // 5, take frameColor[5], and even tiers, such as 6, take frameColor[4].
             default:
-                indexAdui = 4;
+                indexAudio = 4;
                 material.SetTextureOffset("_MainTex", new Vector2((index % 4) * 1.0f / 4, (index / 4) * 1.0f / 4));
                 material.SetTextureScale("_MainTex", new Vector2(1.0f / 4, 1.0f / 4));
                 if ((!isUpgrade ? d.index : (d.index - 1)) % 2 == 1)
@@ -128,7 +128,7 @@ public class UIRewardOpenBox : MonoBehaviour
     public void ActiveProduct()
     {
         par.Stop();
-        GameManager.Instance.audioControl.OpenPiece(indexAdui);
+        GameManager.Instance.audioControl.OpenPiece(indexAudio);
     }
 
     public void Close()

@@ -6,9 +6,9 @@ public class vetController : MonoBehaviour {
     private int randomIndex;
 
     private void OnEnable () {
-        Randomanim ();
+        RandomAnim ();
     }
-    private void Randomanim () {
+    private void RandomAnim () {
         randomIndex = UnityEngine.Random.Range (0, 100) % 4;
         switch (randomIndex) {
             case 0:

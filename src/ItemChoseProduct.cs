@@ -496,7 +496,7 @@ public class ItemChoseProduct : MonoBehaviour
                 // redrawn like level 1 from its Cu flags. The lock is removed and anim plays.
                 if (choosePlant)
                 {
-                    if (d.idProduct.Contains("golden") || GameManager.Instance.GetBaseProduct(d.idProduct).qualityItem == 4)
+                    if (d.idProduct.Contains("golden") || GameManager.Instance.GetBaseProduct(d.idProduct).qualityItem == Quality.vip)
                     {
                         if (d.index == 0)
                         {
@@ -907,7 +907,7 @@ public class ItemChoseProduct : MonoBehaviour
         // is 4.
         if (iconvip != null)
         {
-            if (GameManager.Instance.GetBaseProduct(d.idProduct).qualityItem == 4)
+            if (GameManager.Instance.GetBaseProduct(d.idProduct).qualityItem == Quality.vip)
             {
                 iconvip.SetActive(true);
             }
@@ -940,7 +940,7 @@ public class ItemChoseProduct : MonoBehaviour
         // product name.
         if (choosePlant)
         {
-            if (d.idProduct.Contains("golden") || GameManager.Instance.GetBaseProduct(d.idProduct).qualityItem == 4)
+            if (d.idProduct.Contains("golden") || GameManager.Instance.GetBaseProduct(d.idProduct).qualityItem == Quality.vip)
             {
                 if (d.index >= 1)
                 {

@@ -30,7 +30,7 @@ public class ItemShopItem : MonoBehaviour {
 		if (!coinImg.gameObject.activeInHierarchy)
 			coinImg.gameObject.SetActive (true);
 		stateBase = state;
-		 string a= string.Empty;
+		 string description= string.Empty;
 		if (structItem != null) {
 			priceTxt.text = GameManager.Instance.GetTextUnit (structItem.price);
 			switch (structItem.idItem) {
@@ -50,14 +50,14 @@ public class ItemShopItem : MonoBehaviour {
 				avaImg.SetNativeSize ();
 				break;
 			case 3:
-				a=b.txtItem.Replace("\"Product\"", GameManager.Instance.GetBaseProduct(GameManager.Instance.listGroundData.data[structItem.index].idProduct).nameProduct);
-				desTxt.text = a.Replace("\"Value\"", structItem.value.ToString());
+				description=b.txtItem.Replace("\"Product\"", GameManager.Instance.GetBaseProduct(GameManager.Instance.listGroundData.data[structItem.index].idProduct).nameProduct);
+				desTxt.text = description.Replace("\"Value\"", structItem.value.ToString());
 				avaImg.sprite = b.sprAva;
 				avaImg.SetNativeSize ();
 				break;
 			case 25:
-				a=b.txtItem.Replace("\"Product\"", GameManager.Instance.GetBaseProduct(GameManager.Instance.listGroundData.data[structItem.index].idProduct).nameProduct);
-				desTxt.text = a.Replace("\"Value\"", "20");
+				description=b.txtItem.Replace("\"Product\"", GameManager.Instance.GetBaseProduct(GameManager.Instance.listGroundData.data[structItem.index].idProduct).nameProduct);
+				desTxt.text = description.Replace("\"Value\"", "20");
 				avaImg.sprite = b.sprAva;
 				avaImg.SetNativeSize ();
 				break;
@@ -80,13 +80,13 @@ public class ItemShopItem : MonoBehaviour {
 				break;
 			default:
 				if (structItem.idItem < 15) {
-					a=b.txtItem.Replace("\"Product\"", GameManager.Instance.GetBaseProduct(GameManager.Instance.listGroundData.data[structItem.index].idProduct).nameProduct);
-					desTxt.text = a.Replace("\"Value\"", structItem.value.ToString());
+					description=b.txtItem.Replace("\"Product\"", GameManager.Instance.GetBaseProduct(GameManager.Instance.listGroundData.data[structItem.index].idProduct).nameProduct);
+					desTxt.text = description.Replace("\"Value\"", structItem.value.ToString());
 					avaImg.sprite = GameManager.Instance.GetBaseProduct(GameManager.Instance.listGroundData.data[structItem.index].idProduct).defaultGroundSpr;
 					avaImg.SetNativeSize ();
 				} else {
-					a=b.txtItem.Replace("\"Product\"", GameManager.Instance.GetBaseProduct(GameManager.Instance.listGroundData.data[structItem.idItem-16].idProduct).nameProduct);
-					desTxt.text = a.Replace("\"Value\"", structItem.value.ToString());
+					description=b.txtItem.Replace("\"Product\"", GameManager.Instance.GetBaseProduct(GameManager.Instance.listGroundData.data[structItem.idItem-16].idProduct).nameProduct);
+					desTxt.text = description.Replace("\"Value\"", structItem.value.ToString());
 					avaImg.sprite = GameManager.Instance.GetBaseProduct(GameManager.Instance.listGroundData.data[structItem.idItem-16].idProduct).defaultGroundSpr;
 					avaImg.SetNativeSize ();
 				}

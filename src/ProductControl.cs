@@ -114,14 +114,14 @@ public class ProductControl : MonoBehaviour
 
         if(dataZigg.index < 5)
         {
-            if(dataZigg.index == 1)
+            if(dataZigg.index == (int)IndexProduct.unlock)
             {
                 groundSpr.render.sprite = baseProduct.GroundSpr;
                 groundSpr.render.color = Color.white;
             }
             else
             {
-                if(GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4)
+                if(GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == Quality.vip)
                 {
                     groundSpr.ChangeImageGround(dataZigg.index - 1, "vip");
                 }
@@ -143,7 +143,7 @@ public class ProductControl : MonoBehaviour
         else
         {
             bootsValue = GameManager.Instance.baseBoots + (dataZigg.index - 5) * GameManager.Instance.speedBoots;
-            if(GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4)
+            if(GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == Quality.vip)
             {
                 groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "vip");
             }
@@ -299,7 +299,7 @@ public class ProductControl : MonoBehaviour
                 }
 
                 if (GameManager.Instance.dataConfig.dataZiggProducts[index].index == 0) {
-                    GameManager.Instance.dataConfig.dataZiggProducts[index].index = 1;
+                    GameManager.Instance.dataConfig.dataZiggProducts[index].index = (int)IndexProduct.unlock;
                     if (GameManager.Instance.listLock.Contains(GameManager.Instance.GetBaseProduct(GameManager.Instance.dataConfig.dataZiggProducts[index].idProduct))) {
                         GameManager.Instance.listLock.Remove(GameManager.Instance.GetBaseProduct(GameManager.Instance.dataConfig.dataZiggProducts[index].idProduct));
                     }
@@ -436,12 +436,12 @@ public class ProductControl : MonoBehaviour
         DataZiggProduct dataZigg = GameManager.Instance.GetDataZigg(baseProduct.idProduct);
 
         if (dataZigg.index < 5) {
-            if (dataZigg.index == 1) {
+            if (dataZigg.index == (int)IndexProduct.unlock) {
                 groundSpr.render.sprite = baseProduct.GroundSpr;
                 groundSpr.render.color = Color.white;
             }
             else {
-                if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4) {
+                if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == Quality.vip) {
                     groundSpr.ChangeImageGround(dataZigg.index - 1, "vip");
                 }
                 else {
@@ -457,7 +457,7 @@ public class ProductControl : MonoBehaviour
         }
         else {
             bootsValue = GameManager.Instance.baseBoots + (dataZigg.index - 5) * GameManager.Instance.speedBoots;
-            if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4) {
+            if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == Quality.vip) {
                 groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "vip");
             }
             else {
@@ -552,12 +552,12 @@ public class ProductControl : MonoBehaviour
                 DataZiggProduct dataZigg = GameManager.Instance.GetDataZigg(baseProduct.idProduct);
 
                 if (dataZigg.index < 5) {
-                    if (dataZigg.index == 1) {
+                    if (dataZigg.index == (int)IndexProduct.unlock) {
                         groundSpr.render.sprite = baseProduct.GroundSpr;
                         groundSpr.render.color = Color.white;
                     }
                     else {
-                        if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4) {
+                        if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == Quality.vip) {
                             groundSpr.ChangeImageGround(dataZigg.index - 1, "vip");
                         }
                         else {
@@ -573,7 +573,7 @@ public class ProductControl : MonoBehaviour
                 }
                 else {
                     bootsValue = GameManager.Instance.baseBoots + (dataZigg.index - 5) * GameManager.Instance.speedBoots;
-                    if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == 4) {
+                    if (GameManager.Instance.GetBaseProduct(dataZigg.idProduct).qualityItem == Quality.vip) {
                         groundSpr.ChangeImageGround(5 - dataZigg.index % 2, "vip");
                     }
                     else {

@@ -283,17 +283,15 @@ public class UIControl : MonoBehaviour
     /// </summary>
     public bool checkGameObjectActive()
     {
-        bool activeOBJ = false;
         for (int i = 0; i < transform.childCount; i++)
         {
             // Matching is by exact GameObject name, so renaming one of these children in the scene
             // makes it count as an open panel.
             if (transform.GetChild(i).gameObject.activeInHierarchy && transform.GetChild(i).gameObject.name != "gameplay" && transform.GetChild(i).gameObject.name != "PanelTutorial" && transform.GetChild(i).gameObject.name != "obj" && transform.GetChild(i).gameObject.name != "noti" && transform.GetChild(i).gameObject.name != "gemlevelup")
             {
-                activeOBJ = true;
-                return activeOBJ;
+                return true;
             }
         }
-        return activeOBJ;
+        return false;
     }
 }

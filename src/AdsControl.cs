@@ -3,8 +3,8 @@
  * singleton. Start initializes Unity Ads and requests one Audience Network ad of each kind. Each
  * show call prefers the loaded Audience Network ad, falls back to Unity Ads, and then requests a
  * new Audience Network ad. Rewarded shows take the reward as a callback stored in rewarded, count
- * views in GameManager's ground data, and log an ads_show or ads_fail event labelled by the tindex
- * slot.
+ * views in GameManager's ground data, and log an ads_show or ads_fail event labelled by
+ * labelIndex.
  */
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -154,13 +154,13 @@ public class AdsControl : MonoBehaviour
         rewardedVideoAd.LoadAd();
     }
     /// <summary>
-    /// tindex sets the event label: 0 rain, 1 high, 2 harvest, 3 x2Open, 4 loadai, 5 reloadMission,
+    /// labelIndex sets the event label: 0 rain, 1 high, 2 harvest, 3 x2Open, 4 loadai, 5 reloadMission,
     /// 6 buyAdsMission, 7 x2DropExp; any other value logs nothing. On the Audience Network path,
     /// the ShowAds flag, the view count and ads_show are recorded as soon as Show is called, and
     /// the reward waits for the completion delegate. On the Unity Ads path, all of these and the
     /// reward happen only when the result is Finished.
     /// </summary>
-    public void showAdsRewarded(System.Action action, int tindex)
+    public void showAdsRewarded(System.Action action, int labelIndex)
     {
         // The action is stored before either path runs so the Audience Network completion delegate
         // sees this call's action.
@@ -175,7 +175,7 @@ public class AdsControl : MonoBehaviour
                 rewarded = action;
                 GameManager.Instance.listGroundData.countAds++;
 
-                switch (tindex)
+                switch (labelIndex)
                 {
                     case 0:
                         GameManager.Instance.LogEventAds("ads_show", "rain");
@@ -226,7 +226,7 @@ public class AdsControl : MonoBehaviour
                             GameManager.Instance.ShowAds = true;
                             rewarded = action;
                             GameManager.Instance.listGroundData.countAds++;
-                            switch (tindex)
+                            switch (labelIndex)
                             {
                                 case 0:
                                     GameManager.Instance.LogEventAds("ads_show", "rain");
@@ -265,7 +265,7 @@ public class AdsControl : MonoBehaviour
                 GameManager.Instance.uIControl.ShowNoti(GameManager.Instance.uIControl.likeSpr, "Video not available!", 0);
                 GameManager.Instance.audioControl.GoldReach(2);
 
-                switch (tindex)
+                switch (labelIndex)
                 {
                     case 0:
                         GameManager.Instance.LogEventAds("ads_fail", "rain");

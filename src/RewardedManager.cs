@@ -64,8 +64,7 @@ public class RewardedManager : MonoBehaviour
             // On failure only the Unity flag is refreshed. ShowRewardedVideoAds checks Unity Ads
             // readiness again on its own before falling back.
             isLoadedRewarded = false;
-            string rewarded = "rewardedVideo";
-            if (Advertisement.IsReady(rewarded))
+            if (Advertisement.IsReady("rewardedVideo"))
             {
                 isLoadedRewardedUnity = true;
             }
@@ -97,10 +96,10 @@ public class RewardedManager : MonoBehaviour
         }
         else
         {
-            string rewarded = "rewardedVideo";
-            if (Advertisement.IsReady(rewarded))
+            string placement = "rewardedVideo";
+            if (Advertisement.IsReady(placement))
             {
-                Advertisement.Show(rewarded, new ShowOptions()
+                Advertisement.Show(placement, new ShowOptions()
                 {
                     resultCallback = HandleShowResult
                 });

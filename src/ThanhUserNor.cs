@@ -32,7 +32,7 @@ public class ThanhUserNor : MonoBehaviour
         {
             imgSTT.gameObject.SetActive(false);
             txtSTT.gameObject.SetActive(true);
-            txtSTT.text = GameManager.Instance.dataConfig.listTopUser[GameManager.Instance.dataConfig.listTopUser.Length - 1].index.ToString();
+            txtSTT.text = GameManager.Instance.dataConfig.listTopUser[GameManager.Instance.dataConfig.listTopUser.Length - 1].index;
             khungAva.sprite = sprkhungAva[3];
         }
         else

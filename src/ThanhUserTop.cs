@@ -28,7 +28,7 @@ public class ThanhUserTop : MonoBehaviour
         {
             imgSTT.gameObject.SetActive(false);
             txtSTT.gameObject.SetActive(true);
-            txtSTT.text = GameManager.Instance.dataConfig.listTopIAP[GameManager.Instance.dataConfig.listTopIAP.Length - 1].index.ToString();
+            txtSTT.text = GameManager.Instance.dataConfig.listTopIAP[GameManager.Instance.dataConfig.listTopIAP.Length - 1].index;
             khungAva.sprite = sprkhungAva[3];
         }
         else

@@ -190,8 +190,7 @@ public partial class GameManager : MonoBehaviour
         }
         else
         {
-            GameObject fly = Instantiate(coinFly, transform) as GameObject;
-            fly.GetComponent<CoinFly>().Init(trs.position);
+            Instantiate(coinFly, transform).GetComponent<CoinFly>().Init(trs.position);
         }
     }
     public void InitGem(Transform trs)
@@ -202,8 +201,7 @@ public partial class GameManager : MonoBehaviour
         }
         else
         {
-            GameObject fly = Instantiate(gemFly, transform) as GameObject;
-            fly.GetComponent<GemFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0));
+            Instantiate(gemFly, transform).GetComponent<GemFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0));
         }
     }
     public void InitSeed(Transform trs)
@@ -214,8 +212,7 @@ public partial class GameManager : MonoBehaviour
         }
         else
         {
-            GameObject fly = Instantiate(seedFly, transform) as GameObject;
-            fly.GetComponent<SeedFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0));
+            Instantiate(seedFly, transform).GetComponent<SeedFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0));
         }
     }
     public void InitBox(Transform trs)
@@ -230,8 +227,7 @@ public partial class GameManager : MonoBehaviour
         }
         else
         {
-            GameObject fly = Instantiate(boxFly, transform) as GameObject;
-            fly.GetComponent<BoxFly>().Init(trs.position);
+            Instantiate(boxFly, transform).GetComponent<BoxFly>().Init(trs.position);
         }
     }
 
@@ -243,8 +239,7 @@ public partial class GameManager : MonoBehaviour
         }
         else
         {
-            GameObject fly = Instantiate(resetObjFly, transform) as GameObject;
-            fly.GetComponent<ResetObjControl>().Init(spr, pos, c);
+            Instantiate(resetObjFly, transform).GetComponent<ResetObjControl>().Init(spr, pos, c);
         }
     }
 
@@ -282,8 +277,7 @@ public partial class GameManager : MonoBehaviour
             }
             else
             {
-                GameObject fly = Instantiate(expFly, transform) as GameObject;
-                fly.GetComponent<ExpFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.8f, 0.8f), UnityEngine.Random.Range(-0.8f, 0.8f), 0));
+                Instantiate(expFly, transform).GetComponent<ExpFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.8f, 0.8f), UnityEngine.Random.Range(-0.8f, 0.8f), 0));
             }
         }
     }

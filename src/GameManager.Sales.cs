@@ -187,88 +187,77 @@ public partial class GameManager : MonoBehaviour
 			{
 			case 0:
 				if(sale0Scripts == null){
-					GameObject obj = Instantiate(sale0,uIControl.transform);
-					sale0Scripts = obj.GetComponent<Sale0>();
+					sale0Scripts = Instantiate(sale0,uIControl.transform).GetComponent<Sale0>();
 				}
 				sale0Scripts.Init();
 				StartCoroutine(sale0Scripts.CountDownTimeSale());
 				break;
 			case 1:
 				if(sale1Scripts == null){
-					GameObject obj = Instantiate(sale1,uIControl.transform);
-					sale1Scripts = obj.GetComponent<Sale1>();
+					sale1Scripts = Instantiate(sale1,uIControl.transform).GetComponent<Sale1>();
 				}
 				sale1Scripts.Init();
 				StartCoroutine(sale1Scripts.CountDownTimeSale());
 				break;
 			case 2:
 				if(sale2Scripts == null){
-					GameObject obj = Instantiate(sale2,uIControl.transform);
-					sale2Scripts = obj.GetComponent<Sale2>();
+					sale2Scripts = Instantiate(sale2,uIControl.transform).GetComponent<Sale2>();
 				}
 				sale2Scripts.Init(dataConfig.idProfitsSale);
 				StartCoroutine(sale2Scripts.CountDownTimeSale());
 				break;
 			case 3:
 				if(sale3Scripts == null){
-					GameObject obj = Instantiate(sale3,uIControl.transform);
-					sale3Scripts = obj.GetComponent<Sale3>();
+					sale3Scripts = Instantiate(sale3,uIControl.transform).GetComponent<Sale3>();
 				}
 				sale3Scripts.Init();
 				StartCoroutine(sale3Scripts.CountDownTimeSale());
 				break;
 			case 4:
 				if(sale4Scripts == null){
-					GameObject obj = Instantiate(sale4,uIControl.transform);
-					sale4Scripts = obj.GetComponent<Sale4>();
+					sale4Scripts = Instantiate(sale4,uIControl.transform).GetComponent<Sale4>();
 				}
 				sale4Scripts.Init();
 				StartCoroutine(sale4Scripts.CountDownTimeSale());
 				break;
 			case 5:
 				if(sale5Scripts == null){
-					GameObject obj = Instantiate(sale5,uIControl.transform);
-					sale5Scripts = obj.GetComponent<Sale5>();
+					sale5Scripts = Instantiate(sale5,uIControl.transform).GetComponent<Sale5>();
 				}
 				sale5Scripts.Init(dataConfig.idProfitsSale);
 				StartCoroutine(sale5Scripts.CountDownTimeSale());
 				break;
 			case 6:
 				if(sale6Scripts == null){
-					GameObject obj = Instantiate(sale6,uIControl.transform);
-					sale6Scripts = obj.GetComponent<Sale6>();
+					sale6Scripts = Instantiate(sale6,uIControl.transform).GetComponent<Sale6>();
 				}
 				sale6Scripts.Init();
 				StartCoroutine(sale6Scripts.CountDownTimeSale());
 				break;
 			case 7:
 				if(sale7Scripts == null){
-					GameObject obj = Instantiate(sale7,uIControl.transform);
-					sale7Scripts = obj.GetComponent<Sale7>();
+					sale7Scripts = Instantiate(sale7,uIControl.transform).GetComponent<Sale7>();
 				}
 				sale7Scripts.Init();
 				StartCoroutine(sale7Scripts.CountDownTimeSale());
 				break;
 			case 8:
 				if(sale8Scripts == null){
-					GameObject obj = Instantiate(sale8,uIControl.transform);
-					sale8Scripts = obj.GetComponent<Sale8>();
+					sale8Scripts = Instantiate(sale8,uIControl.transform).GetComponent<Sale8>();
 				}
 				sale8Scripts.Init();
 				StartCoroutine(sale8Scripts.CountDownTimeSale());
 				break;
 			case 9:
 				if(sale9Scripts == null){
-					GameObject obj = Instantiate(sale9,uIControl.transform);
-					sale9Scripts = obj.GetComponent<Sale9>();
+					sale9Scripts = Instantiate(sale9,uIControl.transform).GetComponent<Sale9>();
 				}
 				sale9Scripts.Init();
 				StartCoroutine(sale9Scripts.CountDownTimeSale());
 				break;
 			case 10:
 				if(sale10Scripts == null){
-					GameObject obj = Instantiate(sale10,uIControl.transform);
-					sale10Scripts = obj.GetComponent<Sale10>();
+					sale10Scripts = Instantiate(sale10,uIControl.transform).GetComponent<Sale10>();
 				}
 				sale10Scripts.Init();
 				StartCoroutine(sale10Scripts.CountDownTimeSale());

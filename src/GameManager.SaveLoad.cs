@@ -331,8 +331,7 @@ public partial class GameManager : MonoBehaviour
     {
         Instance = this;
         Application.targetFrameRate = 50;
-        DateTime now = DateTime.UtcNow;
-        if (now.Hour >= 15)
+        if (DateTime.UtcNow.Hour >= 15)
         {
             bg.GetComponent<SpriteRenderer>().sprite = bgDem;
         }

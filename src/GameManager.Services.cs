@@ -603,8 +603,7 @@ public partial class GameManager : MonoBehaviour
                 case 0:
                     if (sale0Scripts == null)
                     {
-                        var go = Instantiate(sale0, uIControl.transform);
-                        sale0Scripts = go.GetComponent<Sale0>();
+                        sale0Scripts = Instantiate(sale0, uIControl.transform).GetComponent<Sale0>();
                     }
 
                     sale0Scripts.Init();
@@ -615,8 +614,7 @@ public partial class GameManager : MonoBehaviour
                 case 1:
                     if (sale1Scripts == null)
                     {
-                        var go = Instantiate(sale1, uIControl.transform);
-                        sale1Scripts = go.GetComponent<Sale1>();
+                        sale1Scripts = Instantiate(sale1, uIControl.transform).GetComponent<Sale1>();
                     }
 
                     sale1Scripts.Init();
@@ -627,8 +625,7 @@ public partial class GameManager : MonoBehaviour
                 case 2:
                     if (sale2Scripts == null)
                     {
-                        var go = Instantiate(sale2, uIControl.transform);
-                        sale2Scripts = go.GetComponent<Sale2>();
+                        sale2Scripts = Instantiate(sale2, uIControl.transform).GetComponent<Sale2>();
                     }
 
 
@@ -640,8 +637,7 @@ public partial class GameManager : MonoBehaviour
                 case 3:
                     if (sale3Scripts == null)
                     {
-                        var go = Instantiate(sale3, uIControl.transform);
-                        sale3Scripts = go.GetComponent<Sale3>();
+                        sale3Scripts = Instantiate(sale3, uIControl.transform).GetComponent<Sale3>();
                     }
 
                     sale3Scripts.Init();
@@ -652,8 +648,7 @@ public partial class GameManager : MonoBehaviour
                 case 4:
                     if (sale4Scripts == null)
                     {
-                        var go = Instantiate(sale4, uIControl.transform);
-                        sale4Scripts = go.GetComponent<Sale4>();
+                        sale4Scripts = Instantiate(sale4, uIControl.transform).GetComponent<Sale4>();
                     }
 
                     sale4Scripts.Init();
@@ -664,8 +659,7 @@ public partial class GameManager : MonoBehaviour
                 case 5:
                     if (sale5Scripts == null)
                     {
-                        var go = Instantiate(sale5, uIControl.transform);
-                        sale5Scripts = go.GetComponent<Sale5>();
+                        sale5Scripts = Instantiate(sale5, uIControl.transform).GetComponent<Sale5>();
                     }
 
                     sale5Scripts.Init(dataConfig.idProfitsSale);
@@ -677,8 +671,7 @@ public partial class GameManager : MonoBehaviour
                 case 6:
                     if (sale6Scripts == null)
                     {
-                        var go = Instantiate(sale6, uIControl.transform);
-                        sale6Scripts = go.GetComponent<Sale6>();
+                        sale6Scripts = Instantiate(sale6, uIControl.transform).GetComponent<Sale6>();
                     }
 
                     sale6Scripts.Init();
@@ -688,8 +681,7 @@ public partial class GameManager : MonoBehaviour
                 case 7:
                     if (sale7Scripts == null)
                     {
-                        var go = Instantiate(sale7, uIControl.transform);
-                        sale7Scripts = go.GetComponent<Sale7>();
+                        sale7Scripts = Instantiate(sale7, uIControl.transform).GetComponent<Sale7>();
                     }
                     sale7Scripts.Init();
 
@@ -699,8 +691,7 @@ public partial class GameManager : MonoBehaviour
                 case 8:
                     if (sale8Scripts == null)
                     {
-                        var go = Instantiate(sale8, uIControl.transform);
-                        sale8Scripts = go.GetComponent<Sale8>();
+                        sale8Scripts = Instantiate(sale8, uIControl.transform).GetComponent<Sale8>();
                     }
                     sale8Scripts.Init();
 
@@ -710,8 +701,7 @@ public partial class GameManager : MonoBehaviour
                 case 9:
                     if (sale9Scripts == null)
                     {
-                        var go = Instantiate(sale9, uIControl.transform);
-                        sale9Scripts = go.GetComponent<Sale9>();
+                        sale9Scripts = Instantiate(sale9, uIControl.transform).GetComponent<Sale9>();
                     }
                     sale9Scripts.Init();
 
@@ -720,8 +710,7 @@ public partial class GameManager : MonoBehaviour
                 case 10:
                     if (sale10Scripts == null)
                     {
-                        var go = Instantiate(sale10, uIControl.transform);
-                        sale10Scripts = go.GetComponent<Sale10>();
+                        sale10Scripts = Instantiate(sale10, uIControl.transform).GetComponent<Sale10>();
                     }
                     sale10Scripts.Init();
 

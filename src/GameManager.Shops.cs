@@ -400,8 +400,7 @@ public partial class GameManager : MonoBehaviour
             audioControl.OpenButtonNormal();
             audioControl.Discover(0);
             uIControl.obj.SetActive(false);
-            var countSeed = GetSeedReset();
-            uIControl.totalSeedReset.text = GetTextUnit(countSeed);
+            uIControl.totalSeedReset.text = GetTextUnit(GetSeedReset());
         }
         if (!uIControl.seedInfo.activeInHierarchy)
         {
@@ -451,8 +450,7 @@ public partial class GameManager : MonoBehaviour
         {
             audioControl.OpenButtonNormal();
             audioControl.Discover(0);
-            var countSeed = GetSeedReset();
-            uIControl.totalSeedReset.text = GetTextUnit(countSeed);
+            uIControl.totalSeedReset.text = GetTextUnit(GetSeedReset());
             
             if (dataConfig.timeHarvest == String.Empty || DateTime.Compare(ReadTimestamp(dataConfig.timeHarvest),UnbiasedTime.Instance.Now()) <= 0)
             {

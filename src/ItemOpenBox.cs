@@ -5,7 +5,7 @@ public class ItemOpenBox : MonoBehaviour {
 	public Image btImg;
 	public Text txtPrice,txtFreeCount;
 	public GameObject objTien,freeObj;
-	double k = 0;
+	double price = 0;
 	public void Init(){
 		if(GameManager.Instance.CountFreeBox>0){
 			txtPrice.text="Free";
@@ -14,9 +14,9 @@ public class ItemOpenBox : MonoBehaviour {
 			if(objTien.activeSelf) objTien.SetActive(false);
 			btImg.sprite=GameManager.Instance.uIControl.btShopSpr[0];
 		}else{
-			k=System.Math.Pow(10,19)*System.Math.Pow(3,GameManager.Instance.dataConfig.countOpenBox);
-			txtPrice.text=GameManager.Instance.GetTextUnit(k);
-			if(k<=GameManager.Instance.Profit){
+			price=System.Math.Pow(10,19)*System.Math.Pow(3,GameManager.Instance.dataConfig.countOpenBox);
+			txtPrice.text=GameManager.Instance.GetTextUnit(price);
+			if(price<=GameManager.Instance.Profit){
 				btImg.sprite=GameManager.Instance.uIControl.btShopSpr[0];
 			}else{
 				btImg.sprite=GameManager.Instance.uIControl.btShopSpr[1];

@@ -101,14 +101,14 @@ public class ProductControl : MonoBehaviour
         currentLevel = currentLevel;
 
         imgAva.sprite = baseProduct.iconGroundSpr;
-        GameObject tmp = Instantiate(GameManager.Instance.ground, GameManager.Instance.positionGround[indexGround]);
-        tmp.transform.localPosition = Vector3.zero;
-        groundSpr = tmp.GetComponent<SpriteGround>();
+        GameObject ground = Instantiate(GameManager.Instance.ground, GameManager.Instance.positionGround[indexGround]);
+        ground.transform.localPosition = Vector3.zero;
+        groundSpr = ground.GetComponent<SpriteGround>();
 
-        GameObject tmp2 = Instantiate(baseProduct.Obj, groundSpr.transform);
-        tmp2.transform.localPosition = Vector3.zero;
+        GameObject crop = Instantiate(baseProduct.Obj, groundSpr.transform);
+        crop.transform.localPosition = Vector3.zero;
 
-        groundSpr.Init(tmp2);
+        groundSpr.Init(crop);
 
         DataZiggProduct dataZigg = GameManager.Instance.GetDataZigg(baseProduct.idProduct);
 
@@ -163,7 +163,7 @@ public class ProductControl : MonoBehaviour
         GetCoolDown();
         GetProfit();
 
-        GameObject fx = Instantiate(baseProduct.fxUpgrade, tmp2.transform.position, Quaternion.identity);
+        GameObject fx = Instantiate(baseProduct.fxUpgrade, crop.transform.position, Quaternion.identity);
         parFx = fx.GetComponentInChildren<ParticleSystem>();
 
         switch (GameManager.Instance.stateUpgrade) {
@@ -193,9 +193,9 @@ public class ProductControl : MonoBehaviour
         indexGround = index;
         isRunCoroutine = false;
 
-        GameObject tmp = Instantiate(GameManager.Instance.ground, GameManager.Instance.positionGround[index]);
-        tmp.transform.localPosition = Vector3.zero;
-        groundSpr = tmp.GetComponent<SpriteGround>();
+        GameObject ground = Instantiate(GameManager.Instance.ground, GameManager.Instance.positionGround[index]);
+        ground.transform.localPosition = Vector3.zero;
+        groundSpr = ground.GetComponent<SpriteGround>();
         groundSpr.Init(null);
 
         GameManager.Instance.listGroundData.data[indexGround].currentCoolDown = 0;
@@ -429,9 +429,9 @@ public class ProductControl : MonoBehaviour
 
         GameManager.Instance.UnlockGround(indexGround);
 
-        GameObject tmp = Instantiate(baseProduct.Obj, groundSpr.transform);
-        tmp.transform.localPosition = Vector3.zero;
-        groundSpr.Init(tmp);
+        GameObject crop = Instantiate(baseProduct.Obj, groundSpr.transform);
+        crop.transform.localPosition = Vector3.zero;
+        groundSpr.Init(crop);
 
         DataZiggProduct dataZigg = GameManager.Instance.GetDataZigg(baseProduct.idProduct);
 
@@ -474,7 +474,7 @@ public class ProductControl : MonoBehaviour
         profitTxt.text = GameManager.Instance.GetTextUnit(0);
         isRunning = true;
 
-        GameObject fx = Instantiate(baseProduct.fxUpgrade, tmp.transform.position, Quaternion.identity);
+        GameObject fx = Instantiate(baseProduct.fxUpgrade, crop.transform.position, Quaternion.identity);
         parFx = fx.GetComponentInChildren<ParticleSystem>();
 
         imgBarUpgrade.fillAmount = 0;

@@ -134,8 +134,7 @@ public class AdsControl : MonoBehaviour
         rewardedVideoAd.RewardedVideoAdDidFailWithError = delegate (string error)
         {
             isLoadedRewarded = false;
-            string rewarded = "rewardedVideo";
-            if (Advertisement.IsReady(rewarded))
+            if (Advertisement.IsReady("rewardedVideo"))
             {
                 isLoadedRewardedUnity = true;
             }

@@ -6,5 +6,5 @@ public class Constant : MonoBehaviour
     public const string haicham = ":";
     public const string thanks = "Thank you";
     public const string chamthan = "!";
-    public const string openmartket = "Open Market After : ";
+    public const string openMarket = "Open Market After : ";
 }

@@ -417,9 +417,9 @@ public partial class GameManager : MonoBehaviour
         audioControl.GoldReach(2);
     }
 
-    public void CallNoti(TimeSpan t, string txt, string key)
+    public void CallNoti(TimeSpan delay, string message, string key)
     {
-        var id = NotificationManager.SendWithAppIcon(t, "Idle Bud Farming", txt,
+        var id = NotificationManager.SendWithAppIcon(delay, "Idle Bud Farming", message,
             new Color(0, 0.6f, 1), NotificationIcon.Message);
         PlayerPrefs.SetInt(key, id);
     }

@@ -121,28 +121,28 @@ public partial class GameManager : MonoBehaviour
         shopCow.SetActive(true);
         audioControl.OpenButtonNormal();
     }
-    public void buyItemGold(StructItemList str)
+    public void buyItemGold(StructItemList offer)
     {
-        Profit -= str.price;
+        Profit -= offer.price;
         uIControl.ShowNoti(1);
-        switch (str.idItem)
+        switch (offer.idItem)
         {
             case 0:
-                listGroundData.data[str.index].isAuto = true;
+                listGroundData.data[offer.index].isAuto = true;
                 break;
             case 1:
                 float a = 100 - CutAllTime;
-                CutAllTime += a * (float)str.value / 100;
+                CutAllTime += a * (float)offer.value / 100;
                 break;
             case 2:
-                PowerSeedBonus += str.value;
+                PowerSeedBonus += offer.value;
                 break;
             case 3:
-                float a1 = 100 - (float)listGroundData.data[(int)str.value].saleUpgrade;
-                listGroundData.data[(int)str.value].saleUpgrade += (a1 * 90) / 100;
+                float a1 = 100 - (float)listGroundData.data[(int)offer.value].saleUpgrade;
+                listGroundData.data[(int)offer.value].saleUpgrade += (a1 * 90) / 100;
                 break;
             case 4:
-                ScaleAllProfit *= (float)str.value;
+                ScaleAllProfit *= (float)offer.value;
 
                 StructItemList structItemNew = new StructItemList();
                 int c = listGroundData.maxIndexScaleAllProfit % 25;
@@ -162,13 +162,13 @@ public partial class GameManager : MonoBehaviour
 
                 break;
             default:
-                listGroundData.data[(str.idItem - 5)].ScaleProfit *= str.value;
-                productControl[str.idItem - 5].GetProfit();
+                listGroundData.data[(offer.idItem - 5)].ScaleProfit *= offer.value;
+                productControl[offer.idItem - 5].GetProfit();
                 break;
         }
 
         GameManager.Instance.ShowProfitsPerSeconds();
-        listGroundData.structItemList.Remove(str);
+        listGroundData.structItemList.Remove(offer);
         if (shopItemNormal.activeInHierarchy)
         {
             OpenShopNprmal();
@@ -179,16 +179,16 @@ public partial class GameManager : MonoBehaviour
         }
     }
 
-    public void buyItemSeed(StructItemList str)
+    public void buyItemSeed(StructItemList offer)
     {
-        Seed -= str.price;
+        Seed -= offer.price;
         audioControl.BuySeed();
         uIControl.ShowNoti(0);
         CheckMission(2, 1);
-        switch (str.idItem)
+        switch (offer.idItem)
         {
             case 15:
-                ScaleAllProfit *= (float)str.value;
+                ScaleAllProfit *= (float)offer.value;
 
                 StructItemList structItemNew1 = new StructItemList();
                 int c = listGroundData.maxIndexScaleAllProfitSeed % 13;
@@ -225,23 +225,23 @@ public partial class GameManager : MonoBehaviour
 
                 break;
             case 2:
-                PowerSeedBonus += str.value;
+                PowerSeedBonus += offer.value;
                 break;
             case 25:
-                float a = 100 - (float)listGroundData.data[(int)str.value].saleUpgrade;
-                listGroundData.data[(int)str.value].saleUpgrade += (a * 20) / 100;
+                float a = 100 - (float)listGroundData.data[(int)offer.value].saleUpgrade;
+                listGroundData.data[(int)offer.value].saleUpgrade += (a * 20) / 100;
                 break;
             case 14:
-                listGroundData.data[str.index].ScaleProfit *= 3;
+                listGroundData.data[offer.index].ScaleProfit *= 3;
                 break;
             default:
-                productControl[str.idItem - 16].UpgradeLevel((int)str.value);
-                productControl[str.idItem - 16].GetProfit();
+                productControl[offer.idItem - 16].UpgradeLevel((int)offer.value);
+                productControl[offer.idItem - 16].GetProfit();
                 break;
         }
 
         GameManager.Instance.ShowProfitsPerSeconds();
-        listGroundData.itemSeedList.Remove(str);
+        listGroundData.itemSeedList.Remove(offer);
         if (shopItemNormal.activeInHierarchy)
         {
             OpenShopNprmal();
@@ -252,11 +252,11 @@ public partial class GameManager : MonoBehaviour
         }
     }
 
-    public void BuyItemSeedOver50(StructItemList str)
+    public void BuyItemSeedOver50(StructItemList offer)
     {
         audioControl.Discover(0);
         ConfirmSeed = () => {
-            buyItemSeed(str);
+            buyItemSeed(offer);
             audioControl.BuySeed();
         };
         uIControl.confirmSeedObj.SetActive(true);

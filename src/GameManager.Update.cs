@@ -253,11 +253,11 @@ public partial class GameManager:MonoBehaviour
         }
         return null;
     }
-    public DataZiggProduct GetDataZigg(string productid)
+    public DataZiggProduct GetDataZigg(string productId)
     {
         for (int i = 0; i < dataConfig.dataZiggProducts.Count; i++)
         {
-            if (dataConfig.dataZiggProducts[i].idProduct == productid)
+            if (dataConfig.dataZiggProducts[i].idProduct == productId)
             {
                 return dataConfig.dataZiggProducts[i];
             }
@@ -444,9 +444,9 @@ public partial class GameManager:MonoBehaviour
         
         
     }
-    void SetSizeCam(float v)
+    void SetSizeCam(float size)
     {
-        Camera.main.orthographicSize = v;
+        Camera.main.orthographicSize = size;
     }
     IEnumerator OutHigh()
     {

@@ -5,9 +5,9 @@ public class ButtonTur : MonoBehaviour
 
     System.Action pointerClick;
     public Transform trsi;
-    public void Init(Transform trs,System.Action a)
+    public void Init(Transform trs,System.Action onClick)
     {
-        pointerClick = a;
+        pointerClick = onClick;
         trsi.position = trs.position;
         gameObject.SetActive(true);
     }

@@ -6,9 +6,9 @@ public class ExpControl : MonoBehaviour
     public Text lvTxt;
     public Image bar;
 
-    public void Change(double lv, float value)
+    public void Change(double level, float value)
     {
-        lvTxt.text = lv.ToString();
+        lvTxt.text = level.ToString();
         bar.fillAmount = value;
     }
 
